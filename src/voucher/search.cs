@@ -12,6 +12,7 @@ namespace voucher
     public partial class search : FAForm
     {
         private FATabControl tabSearch;
+        private FACombo txtMa_gd, txtStatus;
 
         private TabPage pageDk;
 

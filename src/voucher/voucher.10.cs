@@ -4,18 +4,12 @@ using System.Data;
 using FA.Form.Control;
 using FA.Global;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1FlexGrid.Util;
 using C1.Win.C1List;
 using C1.Win.C1Input;
 using Npgsql;
 using solib;
-using LookUplib;
 using voucherlib;
-using smrightslib;
 using System.Data.OleDb;
-using soreportlib;
-using seriallib;
-using batchlib;
 
 namespace voucher
 {

@@ -13,8 +13,6 @@ using C1.Win.C1Input;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1List;
 
-using C1.Win.C1FlexGrid.Util;
-using voucherlib.Properties;
 using Message = FA.Global.Message;
 
 namespace voucher

@@ -7,7 +7,6 @@ using C1.Win.C1Input;
 using FA.Global;
 using FA.Form.Control;
 using FA.Business;
-using FA.Report;
 using solib;
 using Math = FA.Global.Math;
 

@@ -4,8 +4,6 @@ using System.Data.SqlClient;
 using C1.Win.C1FlexGrid;
 using FA.Global;
 using FA.Form.Control;
-using FA.Drawing;
-using FA.Cryptography;
 using C1.Win.C1Input;
 
 namespace voucher

@@ -7,11 +7,8 @@ using FA.Global;
 using C1.Win.C1FlexGrid;
 using FA.Business;
 using voucherlib;
-using LookUplib;
 using solib;
-using Listlib;
 using voucher;
-using pocp;
 
 namespace voucher
 {

@@ -374,15 +374,6 @@ namespace voucher
                 ImportItemQC1();
             }
         }
-
-        /// <summary>
-        /// Doubles single quotes so the value can sit inside a SQL string literal. A null value
-        /// becomes an empty string.
-        /// </summary>
-        private static string QuoteSql(object value)
-        {
-            return Convert.ToString(value).Replace("'", "''");
-        }
         #endregion
 
     }

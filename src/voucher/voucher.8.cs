@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using FA.Form;
-using FA.Type;
 using FA.Form.Control;
-using FA.Form.GridSuport;
 using FA.Global;
 using Math = FA.Global.Math;
 namespace voucher

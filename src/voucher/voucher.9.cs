@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data;
 using FA.Global;
 using FA.Form.Control;
-using FA.Grid.Flex;
 using voucherlib;
 using solib;
 using Processlib;
@@ -248,15 +247,6 @@ namespace voucher
                 ;
             Sql.SQLExecuteNonQuery(Public.cn, sql);
             return true;
-        }
-
-        /// <summary>
-        /// Doubles single quotes and turns null into an empty string so an id or code can be placed
-        /// inside a quoted SQL literal. For example, ab'c becomes ab''c.
-        /// </summary>
-        private static string SqlText(string value)
-        {
-            return (value ?? "").Replace("'", "''");
         }
     }
 }

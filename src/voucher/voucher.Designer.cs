@@ -5,64 +5,16 @@ using System.ComponentModel;
 using C1.Win.C1Input;
 using System.Data;
 using FA.Global;
-using FA.Lib;
 using FA.Form.Control;
 using C1.Win.C1List;
 using C1.Win.C1FlexGrid;
-using FA.FlexGrid;
-using FA.SqlDb;
 using Math = FA.Global.Math;
+using static FA.Global.Public;
 
 namespace voucher
 {
     public partial class voucher : FAForm
     {
-        public static MultiColumnDictionary dvt_ck_map;//dvt_ck4,dvt_ck5
-        private FATextBoxPadL txtSo_Ct;
-        private FADateTime  txtNgay_Lct;
-        private FADateTime  txtNgay_Ct;
-        private FATextBox   txtMa_Nt;
-        private FANumericTyGia txtTy_Gia;
-        private FATextBox   txtOng_Ba;
-        private FATextBox   txtDien_Giai;
-        private FATextBox   txtMa_Nx;
-        private FANumericTien  txtT_Tien0;
-        private FANumericTien  txtT_Cp;
-        private FANumericTien  txtT_Tt;
-        public FATextBox    txtMa_Kh;
-        public FATextBox    txtMa_nvbh;
-        private FATextBox   txtDia_chi;
-        public FATextBox    txtMa_kh2;
-        private FATextBox   txtDia_chi2;
-        private FATextBox   txtMa_httt;
-        private FADateTime  txtNgay_tt_ck;
-        private FANumericHeSo   txtPt_tt_ck;
-        private FATextBox   txtOng_ba2;
-        private FADateTime  txtNgay_tt;
-        private FATextBox   txtMa_tt;
-        private FATextBox   txtMa_So_Thue2;
-        private FADateTime  txtNgay_Nh;
-        private FADateTimeFormula   txtThoi_gian_ch;
-        private FADateTime  txtNgay_de_nghi_nh;
-        private FATextBox   txtMa_kho;
-        private FADateTime  txtNgay_hua_nh;
-        private FATextBox   txtMa_htvc;
-        private FATextBox   txtOng_ba3;
-        private FATextBox   txtDia_chi3;
-        private FANumericTien   txtT_Tien;
-        private FANumericTien   txtT_thue;
-        private FANumericTien   txtT_ck;
-        private FACheckBox  txtCach_tinh_thue;
-        private FACheckBox  txtCach_tinh_ck;
-        private FATextBox   txtDien_Giai2;
-        private FANumericTien   txtT_tien_mua;
-        private FACheckBox  txtCach_tinh_gv;
-        private FANumericTien   txtT_Nk;
-        private FACheckBox  txtLoai_gia;
-        public FANumeric   txtMa_Gd;
-
-        private int static_cach_tinh_gv;
-        private int static_cach_tinh_ck;
 
         public void vFCRate()
         {

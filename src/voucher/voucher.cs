@@ -3,39 +3,18 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using voucherlib;
-using pocplib;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Input;
 using FA.Form.Control;
 using FA.Global;
-using FA.Language;
 using FA.Form;
-using LookUplib;
-using reportlib;
-using smrightslib;
-using soreportlib;
-using smctlib;
 using polib;
-using Control;
-using control;
-using FA.Decle;
-using smmenulib;
-using processlib;
-using FA.XmlSchema;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Reflection.Emit;
 using System.Security.Cryptography;
-using DBindings;
-using FA.Decl;
-using seriallib;
-using batchlib;
 
-using pocp.SmartLookUp;
 using auditamount;
-using ActComboBox = batchlib.ActComboBox;
-using ActDateTime = batchlib.ActDateTime;
-using ActScrollableTabControl = batchlib.ActScrollableTabControl;
 
 namespace voucher
 {
@@ -191,6 +170,7 @@ namespace voucher
         private FALabel txtTen_httt;
         private FALabel txtTen_tt;
         public FANumeric txtMa_Gd;
+        public FACombo cboAction, txtStatus, txtMa_bang_gia;
         private System.ComponentModel.IContainer components = null;
         private TabPage tabpagePh_page3;
         private FALabel faLabel1;
@@ -244,6 +224,23 @@ namespace voucher
         {
             ReCalAllOnRows();
             UpdateTotal();
+        }
+
+        /// <summary>
+        /// The detail grids are made by voucherlib before the form is shown; their edit and
+        /// delete events are joined to this form's handlers here.
+        /// </summary>
+        void voucher_Load(object sender, System.EventArgs e)
+        {
+            FAGrid[] grids = voucherlib.voucherlib.ListGridDetails;
+            grids[0].BeforeEdit += GridCt_BeforeEdit;
+            grids[0].AfterEdit += GridCt_AfterEdit;
+            grids[0].BeforeDeleteRow += GridCt_BeforeDeleteRow;
+            grids[0].AfterDeleteRow += GridCt_AfterDeleteRow;
+            grids[1].AfterEdit += GridCp_AfterEdit;
+            grids[1].AfterDeleteRow += GridCp_AfterDeleteRow;
+            grids[2].AfterEdit += GridCk_AfterEdit;
+            grids[2].AfterDeleteRow += GridCk_AfterDeleteRow;
         }
     }
 }

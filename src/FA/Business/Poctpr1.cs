@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Control.Front_end;
 using System.Data;
 using Microsoft.VisualBasic;
 using C1.Win.C1FlexGrid;

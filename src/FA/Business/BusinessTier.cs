@@ -1,0 +1,19 @@
+namespace FA.Business
+{
+    public class BusinessTier
+    {
+        public BusinessTier() { }
+        public virtual System.Data.DataSet ReadData() { throw new System.NotImplementedException("BusinessTier.ReadData"); }
+        public virtual void SaveData(System.Data.DataSet ds) { throw new System.NotImplementedException("BusinessTier.SaveData"); }
+        public long AffectedRecords { get; set; }
+        public string CtGroup { get; set; }
+        public string CtOrder { get; set; }
+        public string CtWhere { get; set; }
+        public System.Exception Exception { get; set; }
+        public int First { get; set; }
+        public string PhGroup { get; set; }
+        public string PhOrder { get; set; }
+        public string PhWhere { get; set; }
+        public string Where { get; set; }
+    }
+}

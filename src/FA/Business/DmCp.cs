@@ -1,0 +1,7 @@
+namespace FA.Business
+{
+    public class DmCp : FA.Business.BusinessTier
+    {
+        public DmCp() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FA.Form.Control
+{
+    public class FAButton : System.Windows.Forms.Button
+    {
+        public FAButton() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FA.Form.Control
+{
+    public class FADateTimeFormula : FA.Form.Control.FADateTime
+    {
+        public FADateTimeFormula() { }
+    }
+}

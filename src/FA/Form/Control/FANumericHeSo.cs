@@ -1,0 +1,7 @@
+namespace FA.Form.Control
+{
+    public class FANumericHeSo : FA.Form.Control.FANumeric
+    {
+        public FANumericHeSo() { }
+    }
+}

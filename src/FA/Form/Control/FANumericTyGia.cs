@@ -1,0 +1,7 @@
+namespace FA.Form.Control
+{
+    public class FANumericTyGia : FA.Form.Control.FANumeric
+    {
+        public FANumericTyGia() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace voucherlib
+{
+    public class Language
+    {
+        public string KeyName { get; set; }
+    }
+}

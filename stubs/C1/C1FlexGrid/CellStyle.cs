@@ -1,0 +1,6 @@
+namespace C1.Win.C1FlexGrid
+{
+    public class CellStyle
+    {
+    }
+}

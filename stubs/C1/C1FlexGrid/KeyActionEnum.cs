@@ -1,0 +1,7 @@
+namespace C1.Win.C1FlexGrid
+{
+    public enum KeyActionEnum
+    {
+        MoveAcross = 2,
+    }
+}

@@ -1,0 +1,4 @@
+namespace C1.Win.C1FlexGrid
+{
+    public delegate void RowColEventHandler(object sender, C1.Win.C1FlexGrid.RowColEventArgs e);
+}

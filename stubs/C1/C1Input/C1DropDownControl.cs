@@ -1,0 +1,7 @@
+namespace C1.Win.C1Input
+{
+    public class C1DropDownControl : C1.Win.C1Input.C1TextBox
+    {
+        public C1.Win.C1Input.DropDownControlButtonFlags VisibleButtons { get; set; }
+    }
+}

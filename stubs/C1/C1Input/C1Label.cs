@@ -1,0 +1,7 @@
+namespace C1.Win.C1Input
+{
+    public class C1Label : System.Windows.Forms.Label
+    {
+        public object Value { get; set; }
+    }
+}

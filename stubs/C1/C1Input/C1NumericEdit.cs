@@ -1,0 +1,7 @@
+namespace C1.Win.C1Input
+{
+    public class C1NumericEdit : C1.Win.C1Input.C1DropDownControl
+    {
+        public string CustomFormat { get; set; }
+    }
+}

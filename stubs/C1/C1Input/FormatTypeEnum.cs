@@ -1,0 +1,8 @@
+namespace C1.Win.C1Input
+{
+    public enum FormatTypeEnum
+    {
+        NumericEditFixedPoint = 1,
+        ShortDate = 0,
+    }
+}

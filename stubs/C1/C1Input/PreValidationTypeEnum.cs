@@ -1,0 +1,9 @@
+namespace C1.Win.C1Input
+{
+    public enum PreValidationTypeEnum
+    {
+        AlwaysValid = 1,
+        CharactersChecked = 0,
+        ExactList = 2,
+    }
+}

@@ -1,0 +1,8 @@
+namespace C1.Win.C1List
+{
+    public class GridLines
+    {
+        public System.Drawing.Color Color { get; set; }
+        public C1.Win.C1List.LineStyleEnum Style { get; set; }
+    }
+}
