@@ -56,7 +56,8 @@ $$;
 -- that point to it, on destination vouchers that count; mode 'DEL' leaves voucher p_stt_rec out.
 -- The source header gets p_st_none when nothing is consumed, p_st_full when every line is
 -- consumed in full, p_st_partial otherwise. Only headers whose status is one of these three
--- are changed. Returns the number of headers changed.
+-- are changed. Table and column names are taken in lower case. Returns the number of headers
+-- changed.
 -- Example: updatestatus('ph94','ct94','sl_duyet','ph77','ct77','so_luong',
 --                       'stt_rec_po1','ln_po1','PR10000000003','DEL','3','4','2')
 CREATE FUNCTION updatestatus(p_ph_src text, p_ct_src text, p_qty_src text,
@@ -78,7 +79,7 @@ DECLARE
 BEGIN
     FOR v_src IN EXECUTE format(
             'SELECT DISTINCT %1$I FROM %2$I WHERE stt_rec = $1 AND %1$I <> %3$L',
-            p_link_stt_rec, p_ct_dst, '')
+            lower(p_link_stt_rec), lower(p_ct_dst), '')
         USING p_stt_rec
     LOOP
         EXECUTE format(
@@ -94,8 +95,8 @@ BEGIN
                        AND d.%7$I = s.ln
                        AND d.stt_rec <> $2
                        AND h.status NOT IN (%8$L, %9$L)) u',
-            p_qty_src, p_ct_src, p_qty_dst, p_ct_dst, p_ph_dst,
-            p_link_stt_rec, p_link_ln, '0', '*')
+            lower(p_qty_src), lower(p_ct_src), lower(p_qty_dst), lower(p_ct_dst), lower(p_ph_dst),
+            lower(p_link_stt_rec), lower(p_link_ln), '0', '*')
             INTO v_lines, v_full, v_used
             USING v_src, v_exclude;
 
@@ -112,7 +113,7 @@ BEGIN
         EXECUTE format(
             'UPDATE %I SET status = $1
               WHERE stt_rec = $2 AND status <> $1 AND status IN ($3, $4, $5)',
-            p_ph_src)
+            lower(p_ph_src))
             USING v_status, v_src, p_st_none, p_st_partial, p_st_full;
         GET DIAGNOSTICS v_count = ROW_COUNT;
         v_changed := v_changed + v_count;
