@@ -279,7 +279,7 @@ namespace voucher
             frm1.StartPosition = FormStartPosition.CenterParent;
             frm1.Width = ((voucher)voucherlib.voucherlib.frmVoucher).Width;
             frm1.Height = voucherlib.voucherlib.frmVoucher.Height;
-            frm1.Show();
+            frm1.ShowDialog();
 
             if (frm1.DialogResult == DialogResult.OK)
             {
@@ -410,7 +410,7 @@ namespace voucher
             frm1.StartPosition = FormStartPosition.CenterParent;
             frm1.Width = ((voucher)voucherlib.voucherlib.frmVoucher).Width;
             frm1.Height = voucherlib.voucherlib.frmVoucher.Height;
-            frm1.Show();
+            frm1.ShowDialog();
 
             // In mode 'U' the dialog is shown, but existing batch rows are neither removed nor
             // rebuilt.
