@@ -1,8 +1,10 @@
+// Stands in for ComponentOne's C1Input FormatTypeEnum: ShortDate shows a date value as a short date;
+// NumericEditFixedPoint leaves a number to its CustomFormat (plain digits without one).
 namespace C1.Win.C1Input
 {
     public enum FormatTypeEnum
     {
-        NumericEditFixedPoint = 1,
-        ShortDate = 0,
+        ShortDate = 1,
+        NumericEditFixedPoint = 2,
     }
 }

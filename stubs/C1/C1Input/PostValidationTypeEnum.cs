@@ -1,3 +1,4 @@
+// Stands in for ComponentOne's C1Input PostValidationTypeEnum (a designer setting, kept, not applied).
 namespace C1.Win.C1Input
 {
     public enum PostValidationTypeEnum

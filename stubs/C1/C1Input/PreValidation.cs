@@ -1,3 +1,4 @@
+// Stands in for ComponentOne's C1Input PreValidation: the designer's settings, kept, not applied.
 namespace C1.Win.C1Input
 {
     public class PreValidation

@@ -1,3 +1,4 @@
+// Stands in for ComponentOne's C1Input PreValidationInheritFlags (a designer setting, kept, not applied).
 namespace C1.Win.C1Input
 {
     [System.Flags]

@@ -1,3 +1,4 @@
+// Stands in for ComponentOne's C1List GridLines: the designer's row divider setting, kept, not applied.
 namespace C1.Win.C1List
 {
     public class GridLines

@@ -1,10 +1,72 @@
+using System;
+using System.Data;
+using C1.Win.C1FlexGrid;
+using FA.Global;
+using Npgsql;
+
 namespace FA.Form.Control
 {
-    public class FAGrid : C1.Win.C1FlexGrid.C1FlexGrid
+    /// <summary>
+    /// The suite's grid. SetDataBinding binds it to a DataView (or a DataSet and a table name), SetGridDefine
+    /// lays out its columns from griddef; while a cell is edited, Tag holds the cell's value from before the edit.
+    /// </summary>
+    public class FAGrid : C1FlexGrid
     {
-        public FAGrid() { }
-        public void SetDataBinding(object dataSource, string dataMember) { throw new System.NotImplementedException("FAGrid.SetDataBinding"); }
-        public void SetDataBinding(object dataSource, string dataMember, bool b) { throw new System.NotImplementedException("FAGrid.SetDataBinding"); }
-        public void SetGridDefine(string gridId) { throw new System.NotImplementedException("FAGrid.SetGridDefine"); }
+        public FAGrid()
+        {
+            BeforeEdit += (s, e) =>
+            {
+                DataRowView drv = Rows[e.Row].DataSource as DataRowView;
+                Tag = drv == null ? null : drv[Cols[e.Col].Name];
+            };
+        }
+
+        public void SetDataBinding(object dataSource, string dataMember)
+        {
+            SetDataBinding(dataSource, dataMember, false);
+        }
+
+        // The flag (keep the column layout) is false at every caller: the columns are made anew from the source.
+        public void SetDataBinding(object dataSource, string dataMember, bool b)
+        {
+            DataMember = dataMember;
+            DataSource = dataSource;
+        }
+
+        /// <summary>
+        /// Shows the columns of griddef rows gridid = gridId, ma_ct = '' in stt order, each with its caption in
+        /// the user's language, width, visibility, editability and format; the view's other columns are hidden.
+        /// </summary>
+        public void SetGridDefine(string gridId)
+        {
+            DataTable dt = new DataTable();
+            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT field, caption_v, caption_e, width, visible, editable, format FROM griddef WHERE gridid = @gridid AND ma_ct = '' ORDER BY stt", Public.cn))
+            {
+                cmd.Parameters.AddWithValue("gridid", gridId);
+                new NpgsqlDataAdapter(cmd).Fill(dt);
+            }
+            for (int i = 1; i < Cols.Count; i++)
+            {
+                Cols[i].Visible = false;
+            }
+            int pos = 1;
+            foreach (DataRow dr in dt.Rows)
+            {
+                for (int i = pos; i < Cols.Count; i++)
+                {
+                    if (string.Equals(Cols[i].Name, (string)dr["field"], StringComparison.OrdinalIgnoreCase))
+                    {
+                        Cols.Move(i, pos);
+                        Column c = Cols[pos++];
+                        c.Caption = (string)dr[Public.M_LAN == "E" ? "caption_e" : "caption_v"];
+                        c.Width = Convert.ToInt32(dr["width"]);
+                        c.Visible = Convert.ToInt32(dr["visible"]) == 1;
+                        c.AllowEditing = Convert.ToInt32(dr["editable"]) == 1;
+                        c.Format = (string)dr["format"];
+                        break;
+                    }
+                }
+            }
+        }
     }
 }

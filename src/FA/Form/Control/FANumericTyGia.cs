@@ -1,7 +1,9 @@
 namespace FA.Form.Control
 {
+    /// <summary>
+    /// The suite's number box for an exchange rate.
+    /// </summary>
     public class FANumericTyGia : FA.Form.Control.FANumeric
     {
-        public FANumericTyGia() { }
     }
 }
