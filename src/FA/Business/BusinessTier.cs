@@ -1,10 +1,21 @@
 namespace FA.Business
 {
+    // Base of the business objects: the filters of the read and the outcome of the last read or save.
     public class BusinessTier
     {
-        public BusinessTier() { }
-        public virtual System.Data.DataSet ReadData() { throw new System.NotImplementedException("BusinessTier.ReadData"); }
-        public virtual void SaveData(System.Data.DataSet ds) { throw new System.NotImplementedException("BusinessTier.SaveData"); }
+        public BusinessTier()
+        {
+        }
+
+        public virtual System.Data.DataSet ReadData()
+        {
+            return new System.Data.DataSet();
+        }
+
+        public virtual void SaveData(System.Data.DataSet ds)
+        {
+        }
+
         public long AffectedRecords { get; set; }
         public string CtGroup { get; set; }
         public string CtOrder { get; set; }

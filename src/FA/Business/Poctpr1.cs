@@ -195,7 +195,7 @@ namespace FA.Business
                     DataTable ck30 = dsDataSet.Tables["ctck30"].GetChanges();
                     DataTable lo = dsDataSet.Tables["Ctlo"].GetChanges();
                     DataTable vt = dsDataSet.Tables["ctvitri"].GetChanges();
-                    if (gctqt77 != null || ctqt77 != null || cp30 != null || lo != null || vt != null || serial != null)
+                    if (gctqt77 != null || ctqt77 != null || cp30 != null || ck30 != null || lo != null || vt != null || serial != null)
                     {
                         Table gTableCtqt77 = new Table("Ct77");
                         Table tableCtqt77 = new Table("Ph77");

@@ -2,7 +2,17 @@ namespace FA.Data
 {
     public class DataTier
     {
-        public DataTier(string tablename) { }
-        protected virtual void ConstructDataAdapter() { throw new System.NotImplementedException("DataTier.ConstructDataAdapter"); }
+        // The table's name as PostgreSQL folds it (lower case).
+        protected readonly string TableName;
+
+        public DataTier(string tablename)
+        {
+            TableName = tablename.ToLowerInvariant();
+            ConstructDataAdapter();
+        }
+
+        protected virtual void ConstructDataAdapter()
+        {
+        }
     }
 }

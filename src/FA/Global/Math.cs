@@ -2,6 +2,10 @@ namespace FA.Global
 {
     public static class Math
     {
-        public static decimal Round(decimal value, int digits) { throw new System.NotImplementedException("Math.Round"); }
+        // Halves go away from zero, as money is rounded.
+        public static decimal Round(decimal value, int digits)
+        {
+            return System.Math.Round(value, digits, System.MidpointRounding.AwayFromZero);
+        }
     }
 }

@@ -1,7 +1,19 @@
+using System.Collections.Generic;
+using System.Data;
+
 namespace FA.Global
 {
     public static class SysMessage
     {
-        public static string Str(string id) { throw new System.NotImplementedException("SysMessage.Str"); }
+        static Dictionary<string, DataRow> texts;
+
+        public static string Str(string id)
+        {
+            if (texts == null)
+            {
+                texts = Message.Texts(Public.syscn.Query("SELECT id, text_v, text_e FROM sysmessages"));
+            }
+            return Message.Text(texts, id);
+        }
     }
 }
