@@ -116,8 +116,8 @@ namespace FA.Data
             {
                 foreach (string column in columns)
                 {
-                    // An empty value takes the column's default where the column may not be null.
-                    if (dr[column] == DBNull.Value && notNull.Contains(column))
+                    // An empty value takes the column's default in a new row or where the column may not be null.
+                    if (dr[column] == DBNull.Value && (dr.RowState == DataRowState.Added || notNull.Contains(column)))
                     {
                         values.Add("DEFAULT");
                     }
