@@ -79,9 +79,11 @@ namespace C1.Win.C1FlexGrid
         public event RowColEventHandler BeforeDeleteRow;
         public event RowColEventHandler AfterDeleteRow;
 
-        // Makes (row, col) the current cell; the header row and column, and cells out of range, are left alone.
+        // Ends an edit and makes (row, col) the current cell; the header row and column, hidden columns and cells
+        // out of range are left alone.
         public void Select(int row, int col)
         {
+            grid.EndEdit();
             if (row < 1 || row > grid.Rows.Count || col < 1 || col >= Cols.Count || !Cols[col].Visible)
             {
                 return;
