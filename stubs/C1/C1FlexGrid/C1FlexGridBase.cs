@@ -1,6 +1,7 @@
 // Stands in for ComponentOne's C1FlexGridBase: a grid over the rows of a bound DataView, shown and edited
 // through a DataGridView. As in the original, Rows[0] is the header row and Cols[0] the row-header column,
 // so the data cell of DataView row i, column j is (i + 1, j + 1), and the events report that numbering.
+// There is no new-row line: with AllowAddNew, Down on the last row or moving across from the last cell adds a row.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -176,8 +177,9 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        // A text picked from a DataMap gives its key; typed numbers may carry group separators and typed dates
-        // follow the column's format; empty text is null. Null when none of these applies.
+        // A text picked from a DataMap gives its key; text is kept as typed (empty too); typed numbers may carry
+        // group separators and typed dates follow the column's format; an empty number or date is null. Null when
+        // none of these applies.
         internal static object Parse(DataGridViewCell cell, object formattedValue, DataGridViewCellStyle style)
         {
             C1FlexGridBase owner = ((GridView)cell.DataGridView).Owner;
@@ -202,7 +204,7 @@ namespace C1.Win.C1FlexGrid
             }
             if (type == typeof(string))
             {
-                return null;
+                return text;
             }
             if (text.Trim() == "")
             {
@@ -265,7 +267,7 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        // AllowAddNew: a new row of the view, at the end, its first cell made current.
+        // AllowAddNew: a new row of the view's table, its first visible cell made current.
         private void AddRow()
         {
             DataView view = grid.DataSource as DataView;
@@ -289,8 +291,8 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        // Enter and Tab move across when KeyActionEnter / KeyActionTab are MoveAcross; Down on the last row, or moving across
-        // from the last cell, adds a row when AllowAddNew; Delete removes the current row.
+        // Enter and Tab move across when KeyActionEnter / KeyActionTab are MoveAcross; Down on the last row, or
+        // moving across from the last cell, adds a row when AllowAddNew; Delete removes the current row.
         internal class GridView : DataGridView
         {
             public GridView(C1FlexGridBase owner)

@@ -103,10 +103,9 @@ namespace C1.Win.C1FlexGrid
                 {
                     combo.Items.Add(Convert.ToString(de.Value));
                 }
-                int index = GridColumn.Index, displayIndex = GridColumn.DisplayIndex;
+                int index = GridColumn.Index;
                 grid.Columns.RemoveAt(index);
                 grid.Columns.Insert(index, combo);
-                combo.DisplayIndex = displayIndex;
                 GridColumn = combo;
             }
         }

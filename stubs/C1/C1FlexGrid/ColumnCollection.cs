@@ -25,15 +25,18 @@ namespace C1.Win.C1FlexGrid
             get { return list[index]; }
         }
 
-        // Moves a column to another place, and the grid shows it there.
+        // Moves a column to another place, and the grid shows it there (its column i - 1 is Cols[i]).
         public void Move(int indexOld, int indexNew)
         {
             Column c = list[indexOld];
+            DataGridView grid = c.GridColumn.DataGridView;
             list.RemoveAt(indexOld);
             list.Insert(indexNew, c);
-            for (int i = 1; i < list.Count; i++)
+            grid.Columns.Remove(c.GridColumn);
+            grid.Columns.Insert(indexNew - 1, c.GridColumn);
+            foreach (DataGridViewColumn gc in grid.Columns)
             {
-                list[i].GridColumn.DisplayIndex = i - 1;
+                gc.DisplayIndex = gc.Index;
             }
         }
 

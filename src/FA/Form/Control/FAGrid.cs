@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using C1.Win.C1FlexGrid;
 using FA.Global;
-using Npgsql;
 
 namespace FA.Form.Control
 {
@@ -39,12 +38,7 @@ namespace FA.Form.Control
         /// </summary>
         public void SetGridDefine(string gridId)
         {
-            DataTable dt = new DataTable();
-            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT field, caption_v, caption_e, width, visible, editable, format FROM griddef WHERE gridid = @gridid AND ma_ct = '' ORDER BY stt", Public.cn))
-            {
-                cmd.Parameters.AddWithValue("gridid", gridId);
-                new NpgsqlDataAdapter(cmd).Fill(dt);
-            }
+            DataTable dt = Public.cn.Query("SELECT field, caption_v, caption_e, width, visible, editable, format FROM griddef WHERE gridid = @p0 AND ma_ct = '' ORDER BY stt", gridId);
             for (int i = 1; i < Cols.Count; i++)
             {
                 Cols[i].Visible = false;
