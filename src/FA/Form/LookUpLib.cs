@@ -74,7 +74,7 @@ namespace FA.Form
 
         private DataRow Definition()
         {
-            DataTable dt = voucherlib.Db.Table("SELECT * FROM lookupdef WHERE lookupid = @p0", id);
+            DataTable dt = Public.cn.Query("SELECT * FROM lookupdef WHERE lookupid = @p0", id);
             if (dt.Rows.Count == 0)
             {
                 throw new ArgumentException("Lookup " + id + " is not defined.");
@@ -102,7 +102,7 @@ namespace FA.Form
             string sql = "SELECT * FROM " + Public.Get_String(def["table_name"]) + " WHERE " + filter;
             if (check && value != "")
             {
-                DataTable found = voucherlib.Db.Table(sql + " AND " + key + "::text = @p0", value);
+                DataTable found = Public.cn.Query(sql + " AND " + key + "::text = @p0", value);
                 if (found.Rows.Count > 0)
                 {
                     return found.DefaultView[0];
@@ -112,7 +112,7 @@ namespace FA.Form
             {
                 return null;
             }
-            DataTable rows = voucherlib.Db.Table(sql + " ORDER BY " + key);
+            DataTable rows = Public.cn.Query(sql + " ORDER BY " + key);
             return Pick(rows, id, key, NameField(def), Public.Get_String(def["fields"]), value);
         }
 

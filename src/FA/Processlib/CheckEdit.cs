@@ -1,3 +1,5 @@
+using FA.Global;
+
 namespace Processlib
 {
     public static class CheckEdit
@@ -9,12 +11,12 @@ namespace Processlib
         /// </summary>
         public static bool PoProcess(string stt_rec, string ma_ct, ref int is_edit)
         {
-            object linked = voucherlib.Db.Scalar(
+            bool linked = Public.cn.Query(
                 "SELECT 1 FROM ct67 a JOIN ph67 b ON b.stt_rec = a.stt_rec WHERE a.stt_rec_pr1 = @p0 AND b.status <> '0'" +
                 " UNION ALL SELECT 1 FROM ctqc a JOIN phqc b ON b.stt_rec = a.stt_rec WHERE a.stt_rec_pr1 = @p0 AND b.status <> '0'" +
-                " LIMIT 1", stt_rec ?? "");
-            is_edit = linked == null ? 0 : 1;
-            return linked == null;
+                " LIMIT 1", stt_rec ?? "").Rows.Count > 0;
+            is_edit = linked ? 1 : 0;
+            return !linked;
         }
     }
 }

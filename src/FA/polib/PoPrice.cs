@@ -1,4 +1,5 @@
 using System.Data;
+using FA.Global;
 
 namespace polib
 {
@@ -10,7 +11,7 @@ namespace polib
         /// </summary>
         public static DataRowView GetLastPurchasePrice(string ma_dvcs, string ma_vt)
         {
-            DataTable dt = voucherlib.Db.Table(
+            DataTable dt = Public.cn.Query(
                 "SELECT d.gia_mua_nt AS gia_mua2, d.gia_nt0 AS gia_net2, h.ma_nt, h.ngay_ct, h.so_ct" +
                 " FROM ct77 d JOIN ph77 h ON h.stt_rec = d.stt_rec" +
                 " WHERE h.ma_dvcs = @p0 AND d.ma_vt = @p1 AND h.stt_rec <> @p2 AND h.status NOT IN ('0', '*')" +

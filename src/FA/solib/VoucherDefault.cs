@@ -16,7 +16,7 @@ namespace solib
 
         public VoucherDefault(string ma_dvcs, string ma_ct)
         {
-            DataTable dt = voucherlib.Db.Table("SELECT ma_nx, ma_ck, ma_thue, check_seri FROM dmctdf WHERE ma_ct = @p0 AND ma_dvcs = @p1", ma_ct, ma_dvcs);
+            DataTable dt = Public.cn.Query("SELECT ma_nx, ma_ck, ma_thue, check_seri FROM dmctdf WHERE ma_ct = @p0 AND ma_dvcs = @p1", ma_ct, ma_dvcs);
             if (dt.Rows.Count == 0)
             {
                 return;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using FA.Business;
 using FA.Form.Control;
 using FA.Global;
+using Npgsql;
 
 namespace voucherlib
 {
@@ -116,6 +117,14 @@ namespace voucherlib
             catch (TargetInvocationException ex)
             {
                 throw ex.InnerException;
+            }
+        }
+
+        private static object Scalar(string sql, params object[] args)
+        {
+            using (NpgsqlCommand cmd = Sql.Command(Public.cn, sql, args))
+            {
+                return cmd.ExecuteScalar();
             }
         }
 
@@ -280,7 +289,7 @@ namespace voucherlib
         /// </summary>
         public static void SetGridDefine(string ma_ct, string gridId, FAGrid grid)
         {
-            DataTable dt = Db.Table("SELECT * FROM griddef WHERE gridid = @p0 AND ma_ct = " +
+            DataTable dt = Public.cn.Query("SELECT * FROM griddef WHERE gridid = @p0 AND ma_ct = " +
                 "(SELECT max(ma_ct) FROM griddef WHERE gridid = @p0 AND ma_ct IN (@p1, '')) ORDER BY stt", gridId, ma_ct ?? "");
             for (int i = 0; i < grid.Cols.Count; i++)
             {
@@ -548,9 +557,9 @@ namespace voucherlib
         private static void New()
         {
             DataRow r = ListDataTables[0].NewRow();
-            r["stt_rec"] = Public.Get_String(Db.Scalar("SELECT @p0 || lpad(nextval('stt_rec_seq')::text, 10, '0')", Ma_Ct));
-            int width = Public.Get_Int(Db.Scalar("SELECT length FROM columns WHERE column_name = 'so_ct'"));
-            r["so_ct"] = Public.Get_String(Db.Scalar("UPDATE dmct SET so_ct = so_ct + 1 WHERE ma_ct = @p0 RETURNING so_ct", Ma_Ct)).PadLeft(width);
+            r["stt_rec"] = Public.Get_String(Scalar("SELECT @p0 || lpad(nextval('stt_rec_seq')::text, 10, '0')", Ma_Ct));
+            int width = Public.Get_Int(Scalar("SELECT length FROM columns WHERE column_name = 'so_ct'"));
+            r["so_ct"] = Public.Get_String(Scalar("SELECT so_ct + 1 FROM dmct WHERE ma_ct = @p0", Ma_Ct)).PadLeft(width);
             r["ma_ct"] = Ma_Ct;
             r["ma_dvcs"] = Session.DfUnit;
             r["status"] = "1";
