@@ -161,7 +161,7 @@ namespace C1.Win.C1FlexGrid
         // A cell of a column with a DataMap shows the map's text for its value.
         private void Grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            IDictionary map = Cols[Cols.IndexOf(grid.Columns[e.ColumnIndex])].DataMap;
+            IDictionary map = e.ColumnIndex < 0 ? null : Cols[Cols.IndexOf(grid.Columns[e.ColumnIndex])].DataMap;
             if (map == null)
             {
                 return;
