@@ -1664,8 +1664,8 @@ namespace voucher
             this.txtMa_bang_gia.Images.Add(((System.Drawing.Image)(resources.GetObject("txtMa_bang_gia.Images"))));
             this.txtMa_bang_gia.ItemHeight = 15;
             this.txtMa_bang_gia.ItemsString = null;
-            li5.Display = "Sử dụng";
-            li5.Value = "1";
+            li5.Display = "01 - Bảng giá mua";
+            li5.Value = "01";
             this.txtMa_bang_gia.List = new FAList[] {
         li5};
             this.txtMa_bang_gia.Location = new System.Drawing.Point(5, 261);
@@ -1679,8 +1679,8 @@ namespace voucher
             this.txtMa_bang_gia.RowDivider.Color = System.Drawing.Color.DarkGray;
             this.txtMa_bang_gia.RowDivider.Style = C1.Win.C1List.LineStyleEnum.None;
             this.txtMa_bang_gia.RowSubDividerColor = System.Drawing.Color.DarkGray;
-            li6.Display = "Sử dụng";
-            li6.Value = "1";
+            li6.Display = "01 - Bảng giá mua";
+            li6.Value = "01";
             this.txtMa_bang_gia.select = li6;
             this.txtMa_bang_gia.SelectedStyle = style23;
             this.txtMa_bang_gia.Size = new System.Drawing.Size(148, 21);

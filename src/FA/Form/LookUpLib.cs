@@ -125,12 +125,7 @@ namespace FA.Form
             using (System.Windows.Forms.Form frm = new System.Windows.Forms.Form())
             {
                 TextBox txt = new TextBox { Dock = DockStyle.Top, Text = value };
-                DataGridView grid = new DataGridView
-                {
-                    Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                    SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, RowHeadersVisible = false,
-                    AutoGenerateColumns = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-                };
+                ListGrid grid = new ListGrid();
                 foreach (string f in fields.Split(','))
                 {
                     if (rows.Columns.Contains(f.Trim()))
@@ -164,7 +159,6 @@ namespace FA.Form
                         grid.Focus();
                     }
                 };
-                grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) frm.DialogResult = DialogResult.OK; };
                 frm.Shown += (s, e) => { txt.Focus(); txt.SelectionStart = txt.Text.Length; };
                 refilter(null, null);
                 if (dv.Count == 0)
@@ -177,6 +171,47 @@ namespace FA.Form
                 }
                 return grid.CurrentRow.DataBoundItem as DataRowView;
             }
+        }
+    }
+
+    /// <summary>
+    /// A read-only list of rows; Enter or a double click accepts its form with the current row.
+    /// </summary>
+    internal class ListGrid : DataGridView
+    {
+        public ListGrid()
+        {
+            Dock = DockStyle.Fill;
+            ReadOnly = true;
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            MultiSelect = false;
+            RowHeadersVisible = false;
+            AutoGenerateColumns = false;
+            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            CellDoubleClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0)
+                {
+                    FindForm().DialogResult = DialogResult.OK;
+                }
+            };
+        }
+
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData != Keys.Enter)
+            {
+                return base.ProcessDialogKey(keyData);
+            }
+            FindForm().DialogResult = DialogResult.OK;
+            return true;
+        }
+
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            return e.KeyData == Keys.Enter ? ProcessDialogKey(Keys.Enter) : base.ProcessDataGridViewKey(e);
         }
     }
 }

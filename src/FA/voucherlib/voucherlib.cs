@@ -190,7 +190,7 @@ namespace voucherlib
                 ListGridDetails = new FAGrid[pages.Length];
                 for (int i = 0; i < pages.Length; i++)
                 {
-                    ListGridDetails[i] = new FAGrid { Dock = DockStyle.Fill, Name = "grdDetail" + i };
+                    ListGridDetails[i] = new FAGrid { Dock = DockStyle.Fill, Name = "grdDetail" + i, KeyActionEnter = C1.Win.C1FlexGrid.KeyActionEnum.MoveAcross };
                     pages[i].Controls.Add(ListGridDetails[i]);
                 }
                 txtTy_Gia = (FANumericTyGia)Find("txtTy_Gia");
@@ -284,27 +284,32 @@ namespace voucherlib
 
         /// <summary>
         /// Lays a grid out by the rows of griddef for the voucher type (or, when it has none, the
-        /// common ones): caption in the user's language, visibility, editing, in the stt order.
-        /// Columns that griddef does not list are hidden.
+        /// common ones), as FAGrid.SetGridDefine does: in stt order, caption in the user's
+        /// language, width, visibility, editing and format; columns griddef does not list are hidden.
         /// </summary>
         public static void SetGridDefine(string ma_ct, string gridId, FAGrid grid)
         {
             DataTable dt = Public.cn.Query("SELECT * FROM griddef WHERE gridid = @p0 AND ma_ct = " +
                 "(SELECT max(ma_ct) FROM griddef WHERE gridid = @p0 AND ma_ct IN (@p1, '')) ORDER BY stt", gridId, ma_ct ?? "");
-            for (int i = 0; i < grid.Cols.Count; i++)
+            for (int i = 1; i < grid.Cols.Count; i++)
             {
                 grid.Cols[i].Visible = false;
             }
+            int pos = 1;
             foreach (DataRow r in dt.Rows)
             {
                 C1.Win.C1FlexGrid.Column col = grid.Cols[Public.Get_String(r["field"])];
-                if (col == null)
+                int i = col == null ? -1 : Enumerable.Range(pos, grid.Cols.Count - pos).FirstOrDefault(k => grid.Cols[k] == col);
+                if (i < pos)
                 {
                     continue;
                 }
-                col.Caption = Public.Get_String(r[Public.M_LAN == "V" ? "caption_v" : "caption_e"]);
+                grid.Cols.Move(i, pos++);
+                col.Caption = Public.Get_String(r[Public.M_LAN == "E" ? "caption_e" : "caption_v"]);
+                col.Width = Public.Get_Int(r["width"]);
                 col.Visible = Public.Get_Int(r["visible"]) == 1;
                 col.AllowEditing = Public.Get_Int(r["editable"]) == 1;
+                col.Format = Public.Get_String(r["format"]);
             }
         }
 
@@ -351,21 +356,16 @@ namespace voucherlib
         {
             using (Form frm = new Form())
             {
-                DataGridView grid = new DataGridView
-                {
-                    Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                    SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, RowHeadersVisible = false,
-                    AutoGenerateColumns = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-                };
+                FA.Form.ListGrid grid = new FA.Form.ListGrid();
                 string[] fields = { "so_ct", "ngay_ct", "ma_kh", "ten_kh", "ma_nt", "t_tt_nt", "dien_giai" };
                 string[] captions = { "Số|No.", "Ngày|Date", "Mã NCC|Supplier", "Tên nhà cung cấp|Supplier name", "NT|Cur.", "Tổng tiền|Total", "Diễn giải|Description" };
                 for (int i = 0; i < fields.Length; i++)
                 {
                     grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = fields[i], HeaderText = Text(captions[i]) });
                 }
+                grid.Columns[1].DefaultCellStyle.Format = "dd/MM/yyyy";
+                grid.Columns[5].DefaultCellStyle.Format = "#,##0.##";
                 grid.DataSource = ListDataViews[0];
-                grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) frm.DialogResult = DialogResult.OK; };
-                grid.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) frm.DialogResult = DialogResult.OK; };
                 frm.Controls.Add(grid);
                 frm.Text = frmVoucher == null ? "" : frmVoucher.Text;
                 frm.Size = new Size(720, 420);
@@ -497,7 +497,8 @@ namespace voucherlib
                         }
                         break;
                     case 3:
-                        frmVoucher.Validate();
+                        // Leaving the control being typed in validates it and writes its value to the row.
+                        frmVoucher.SelectNextControl(frmVoucher.ActiveControl, true, true, true, true);
                         for (int i = 0; i < ListDataViews.Length; i++)
                         {
                             frmVoucher.BindingContext[ListDataViews[i]].EndCurrentEdit();
