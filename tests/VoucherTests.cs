@@ -1,0 +1,251 @@
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using FA.Business;
+using FA.Form.Control;
+using FA.Global;
+using Xunit;
+using Message = FA.Global.Message;
+using V = voucherlib.voucherlib;
+
+namespace tests
+{
+    [Collection("db")]
+    public class VoucherTests
+    {
+        static string dialog;
+
+        // The voucher form of PR1 as MainApp.Main builds it after the login.
+        static voucher.voucher Open()
+        {
+            Message.InitMessage(Public.SysID);
+            BusinessTier bo = new Poctpr1 { PhOrder = V.PhOrderDefault, CtOrder = V.CtOrderDefault };
+            voucher.voucher frm = new voucher.voucher();
+            DmCt dmct = new DmCt("PR1");
+            V.Ma_Ct = "PR1";
+            V.boDmct = dmct;
+            V.boVoucher = bo;
+            bo.PhWhere = V.GetPhWhere("status <> '*'  AND ma_ct = 'PR1' AND ma_dvcs = '" + Session.DfUnit + "'");
+            bo.First = dmct.M_Sl_Ct0;
+            V.dsVoucher = bo.ReadData();
+            V.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
+            V.frmVoucher = frm;
+            V.frmVoucherFirstControl = frm.txtMa_Kh;
+            V.vlib = new voucherlib.voucherlib();
+            V.M_MODE = 'U';
+            V.VoucherInit(true);
+            V.vlib.frmVoucher_Init(frm);
+            V.ListDataViews[0].RowFilter = "status <> '*'";
+            V.ListDataViews[1].Sort = "stt_rec, ln";
+            V.ListDataViews[2].Sort = "stt_rec, ln";
+            frm.Show();
+            return frm;
+        }
+
+        // A command of the voucher menu: 0 New, 2 Edit, 3 Save, 4 Cancel, 5 Delete, 11 Previous, 12 Next.
+        static void Run(int command)
+        {
+            ((MenuItem[])V.vlib.MenuItems)[command].PerformClick();
+        }
+
+        // Closes the next modal dialog with the result, keeping its caption.
+        static void Answer(DialogResult result)
+        {
+            dialog = null;
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.Modal)
+                    {
+                        t.Dispose();
+                        dialog = f.Text;
+                        f.DialogResult = result;
+                        return;
+                    }
+                }
+            };
+            t.Start();
+        }
+
+        // Types into a header field and leaves it, as a user does.
+        static void Enter(voucher.voucher frm, FATextBox box, string text)
+        {
+            box.Focus();
+            box.Value = text;
+            frm.SelectNextControl(box, true, true, true, true);
+        }
+
+        // Types text into a cell of the items grid, as a user ends an edit.
+        static void Cell(int row, string column, string text)
+        {
+            FAGrid grid = V.ListGridDetails[0];
+            DataGridView view = (DataGridView)grid.Controls[0];
+            for (int c = 1; c < grid.Cols.Count; c++)
+            {
+                if (grid.Cols[c].Name == column)
+                {
+                    grid.Select(row, c);
+                }
+            }
+            view.BeginEdit(true);
+            view.EditingControl.Text = text;
+            view.EndEdit();
+        }
+
+        // Down on the last line adds a line; the item and quantity are typed into it.
+        static void Line(string ma_vt, string so_luong)
+        {
+            DataGridView view = (DataGridView)V.ListGridDetails[0].Controls[0];
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new KeyEventArgs(Keys.Down) });
+            Cell(V.ListDataViews[1].Count, "ma_vt", ma_vt);
+            Cell(V.ListDataViews[1].Count, "so_luong", so_luong);
+        }
+
+        // New, supplier NCC01, two lines (10 VT01 at 25,000 and 20 VT02 at 12,000 from price list 01), Save.
+        static voucher.voucher AddVoucher()
+        {
+            voucher.voucher frm = Open();
+            Run(0);
+            Enter(frm, frm.txtMa_Kh, "NCC01");
+            Line("VT01", "10");
+            Line("VT02", "20");
+            Run(3);
+            Assert.Equal('U', V.M_MODE);
+            return frm;
+        }
+
+        static DataRow Stored(string stt_rec)
+        {
+            DataSet ds = null;
+            Public.cn.SQLRetrieve("SELECT h.t_so_luong, h.t_tien_mua_nt, h.t_tt_nt, sum(d.tien_mua_nt) AS lines, count(d.ln) AS n" +
+                " FROM ph77 h LEFT JOIN ct77 d ON d.stt_rec = h.stt_rec WHERE h.stt_rec = '" + stt_rec + "' GROUP BY h.stt_rec", "ph", ref ds);
+            return ds.Tables["ph"].Rows.Count == 0 ? null : ds.Tables["ph"].Rows[0];
+        }
+
+        static void Drop(string stt_rec)
+        {
+            Public.cn.SQLExecuteNonQuery("DELETE FROM ct77 WHERE stt_rec = '" + stt_rec + "'; DELETE FROM ph77 WHERE stt_rec = '" + stt_rec + "'; SELECT postpr('" + stt_rec + "')");
+        }
+
+        [Fact]
+        public void NewVoucherWithTwoLinesIsSavedWithTotalsOfItsLines()
+        {
+            using (voucher.voucher frm = AddVoucher())
+            {
+                DataRow ph = Stored(V.curVoucherID);
+                Assert.Equal(2L, ph["n"]);
+                Assert.Equal(490000m, ph["t_tien_mua_nt"]);
+                Assert.Equal(ph["lines"], ph["t_tien_mua_nt"]);
+                Assert.Equal(539000m, ph["t_tt_nt"]);
+                Drop(V.curVoucherID);
+            }
+        }
+
+        [Fact]
+        public void EditedQuantityIsSaved()
+        {
+            using (voucher.voucher frm = AddVoucher())
+            {
+                Run(2);
+                Assert.Equal('E', V.M_MODE);
+                Cell(1, "so_luong", "15");
+                Run(3);
+                DataRow ph = Stored(V.curVoucherID);
+                Assert.Equal(35m, ph["t_so_luong"]);
+                Assert.Equal(615000m, ph["lines"]);
+                Assert.Equal(676500m, ph["t_tt_nt"]);
+                Drop(V.curVoucherID);
+            }
+        }
+
+        [Fact]
+        public void DeletedVoucherIsRemoved()
+        {
+            using (voucher.voucher frm = AddVoucher())
+            {
+                string stt_rec = V.curVoucherID;
+                Answer(DialogResult.Yes);
+                Run(5);
+                Assert.Null(Stored(stt_rec));
+                Assert.NotEqual(stt_rec, V.curVoucherID);
+            }
+        }
+
+        [Fact]
+        public void NextAndPreviousMoveBetweenVouchersAndTheLinesFollow()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                Assert.Equal("PR10000000001", V.curVoucherID);
+                Run(12);
+                Assert.Equal("PR10000000002", V.curVoucherID);
+                DataGridView view = (DataGridView)V.ListGridDetails[0].Controls[0];
+                Assert.Equal(2, view.Rows.Count);
+                Assert.Equal("VT03", ((DataRowView)view.Rows[1].DataBoundItem)["ma_vt"]);
+                Assert.Equal("PR10000000002", ((DataRowView)view.Rows[1].DataBoundItem)["stt_rec"]);
+                Run(11);
+                Assert.Equal("PR10000000001", V.curVoucherID);
+                Assert.Equal("VT02", ((DataRowView)view.Rows[1].DataBoundItem)["ma_vt"]);
+            }
+        }
+
+        [Fact]
+        public void UnknownSupplierOpensThePickerAndAKnownOneIsTakenAtOnce()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                Run(0);
+                Answer(DialogResult.Cancel);
+                Enter(frm, frm.txtMa_Kh, "ZZZ");
+                Assert.Equal("dmkh", dialog);
+                Assert.Equal("", V.drvPh["ten_kh"]);
+                Enter(frm, frm.txtMa_Kh, "NCC02");
+                Assert.Equal("Công ty TNHH Bao bì Sài Gòn", V.drvPh["ten_kh"]);
+                Run(4);
+            }
+        }
+
+        [Fact]
+        public void VoucherWithoutLinesIsNotSavedAndCancelDropsIt()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                int count = V.ListDataViews[0].Count;
+                Run(0);
+                Enter(frm, frm.txtMa_Kh, "NCC01");
+                Answer(DialogResult.OK);
+                Run(3);
+                Assert.Equal('A', V.M_MODE);
+                Assert.Null(Stored(V.curVoucherID));
+                Run(4);
+                Assert.Equal('U', V.M_MODE);
+                Assert.Equal(count, V.ListDataViews[0].Count);
+            }
+        }
+
+        [Fact]
+        public void VoucherTakenByAQualityCheckCannotBeEdited()
+        {
+            using (voucher.voucher frm = AddVoucher())
+            {
+                string stt_rec = V.curVoucherID;
+                Public.cn.SQLExecuteNonQuery("INSERT INTO phqc (stt_rec, status) VALUES ('QCT" + stt_rec.Substring(3) + "', '1');" +
+                    "INSERT INTO ctqc (stt_rec, ln, stt_rec_pr1) VALUES ('QCT" + stt_rec.Substring(3) + "', 1, '" + stt_rec + "')");
+                try
+                {
+                    Answer(DialogResult.OK);
+                    Run(2);
+                    Assert.Equal('U', V.M_MODE);
+                }
+                finally
+                {
+                    Public.cn.SQLExecuteNonQuery("DELETE FROM ctqc WHERE stt_rec_pr1 = '" + stt_rec + "'; DELETE FROM phqc WHERE stt_rec = 'QCT" + stt_rec.Substring(3) + "'");
+                    Drop(stt_rec);
+                }
+            }
+        }
+    }
+}
