@@ -214,12 +214,21 @@ namespace voucherlib
             }
         }
 
+        /// <summary>
+        /// Ma_Nt and Ty_Gia follow the header as it is typed; a new currency lays the form out again.
+        /// </summary>
         private static void Header_ColumnChanged(object sender, DataColumnChangeEventArgs e)
         {
-            if (drvPh != null && e.Row == drvPh.Row)
+            if (drvPh == null || e.Row != drvPh.Row)
             {
-                Ma_Nt = Public.Get_String(drvPh["ma_nt"]);
-                Ty_Gia = Public.Get_Decimal(drvPh["ty_gia"]);
+                return;
+            }
+            string ma_nt = Ma_Nt;
+            Ma_Nt = Public.Get_String(drvPh["ma_nt"]);
+            Ty_Gia = Public.Get_Decimal(drvPh["ty_gia"]);
+            if (Ma_Nt != ma_nt && vlib != null && vlib.MenuItems != null)
+            {
+                Refresh();
             }
         }
 
