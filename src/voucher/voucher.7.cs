@@ -209,7 +209,7 @@ namespace voucher
                         "SELECT ln_dh FROM ct96 WHERE stt_rec = '" + QuoteSql(stt_rec) + "' AND ln = " + ImportDetailView[k]["ln"]));
                     // Discount and VAT fields come from the order line. If that line is not found,
                     // they keep their new-row defaults.
-                    DataRowView drpoitc1 = FA.Business.Poctpr1.GetLnDetailFromPO1(stt_rec, ln_dh);
+                    DataRowView drpoitc1 = FA.Business.Poctpr1.GetLnDetailFromPO1(FA.Global.Public.Get_String(drvQ1ctDetail["stt_rec_dh"]), ln_dh);
                     if (drpoitc1 != null)
                     {
                         string ma_ck = FA.Global.Public.Get_String(drpoitc1["ma_ck"]);

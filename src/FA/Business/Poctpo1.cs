@@ -44,7 +44,7 @@ namespace FA.Business
             string SQLdetail = string.Format( strSql_ct,
                                                                     FA.Global.Public.Convert_to_en_US(Ngay_Ct1),
                                                                     FA.Global.Public.Convert_to_en_US(Ngay_Ct2),
-                                                                    Poctpr1.SqlText(_so_lenh_vc),
+                                                                    Poctpr1.SqlText(_so_dh),
                                                                     Poctpr1.SqlText(Ma_kh),
                                                                     Poctpr1.SqlText(Ma_dvcs));
             DataSet dsdetail = new DataSet();
