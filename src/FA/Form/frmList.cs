@@ -40,7 +40,7 @@ namespace FA.Form
             grdLookUp.Dock = DockStyle.Fill;
             tbFile.Appearance = ToolBarAppearance.Flat;
             tbFile.TextAlign = ToolBarTextAlign.Right;
-            tbFile.ButtonClick += delegate (object s, ToolBarButtonClickEventArgs e) { if (toolbarButtonClickEventHandler != null) toolbarButtonClickEventHandler(s, e); };
+            tbFile.ButtonClick += delegate (object s, ToolBarButtonClickEventArgs e) { Commit(); if (toolbarButtonClickEventHandler != null) toolbarButtonClickEventHandler(s, e); };
             Controls.Add(grdLookUp);
             Controls.Add(tbFile);
             StartPosition = FormStartPosition.CenterScreen;
@@ -55,7 +55,7 @@ namespace FA.Form
             tbFile.ImageList = new ImageList();
             for (int i = 0; i < texts.Length; i++)
             {
-                MenuItem item = new MenuItem(texts[i], delegate (object s, EventArgs a) { if (menuEventHandler != null) menuEventHandler(s, a); });
+                MenuItem item = new MenuItem(texts[i], delegate (object s, EventArgs a) { Commit(); if (menuEventHandler != null) menuEventHandler(s, a); });
                 int key;
                 if (i < keys.Length && int.TryParse(keys[i], out key) && key != 0)
                 {
@@ -73,6 +73,18 @@ namespace FA.Form
             gridId = Public.SysID;
             Refresh();
             base.OnLoad(e);
+        }
+
+        // Rows still in edit in the grids (a tag just typed) are committed before a command runs.
+        private static void Commit()
+        {
+            foreach (DataTable t in ds.Tables)
+            {
+                foreach (DataRow r in t.Rows)
+                {
+                    r.EndEdit();
+                }
+            }
         }
 
         // Reads boObject again into ds/dv and binds the grid of the open list to it.

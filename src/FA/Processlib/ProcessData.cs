@@ -18,7 +18,7 @@ namespace Processlib
         public static DateTime DfDFrom;
         public static DateTime DfDTo;
         public static string DfMa_kh;
-        // Grid layouts (griddef) of the line grid; Gridid first, then SysID.
+        // The griddef layout of the line grid for the next call only; Gridid first, then SysID.
         public static string Gridid;
         public static string SysID;
         public static DataSet dsImp;
@@ -33,8 +33,10 @@ namespace Processlib
             dvImp = new DataView(dsImp.Tables["ph"]);
             dvImp1 = new DataView(dsImp.Tables["ct"]);
             dsImp.Tables["ph"].ColumnChanged += PhTagChanged;
+            string gridId = Gridid ?? SysID ?? "GetDataCT";
+            Gridid = SysID = null;
             bool ok;
-            using (frmGetData f = new frmGetData())
+            using (frmGetData f = new frmGetData(gridId))
             {
                 ok = f.ShowDialog() == DialogResult.OK;
             }
@@ -92,16 +94,23 @@ namespace Processlib
             return ds;
         }
 
-        // Headers take the tag of their lines; dvImp and dvImp1 then show only what is ticked.
-        // False when nothing is.
+        // Rows still in edit in the grids are committed; headers take the tag of their lines;
+        // dvImp and dvImp1 then show only what is ticked. False when nothing is.
         private static bool TakeTicked()
         {
+            foreach (DataTable t in dsImp.Tables)
+            {
+                foreach (DataRow r in t.Rows)
+                {
+                    r.EndEdit();
+                }
+            }
             foreach (DataRow h in dsImp.Tables["ph"].Rows)
             {
-                h["tag"] = h.GetChildRows("ph_ct").Any(r => Public.Get_Int(r["tag"]) == 1) ? 1 : 0;
+                h["tag"] = h.GetChildRows("ph_ct").Any(r => Public.Get_Int(r["tag"]) != 0) ? 1 : 0;
             }
-            dvImp.RowFilter = "tag = 1";
-            dvImp1.RowFilter = "tag = 1";
+            dvImp.RowFilter = "tag <> 0";
+            dvImp1.RowFilter = "tag <> 0";
             return dvImp.Count > 0;
         }
 
@@ -136,17 +145,19 @@ namespace Processlib
             private FAGrid grdCt = new FAGrid();
             private CurrencyManager cmPh;
             private CurrencyManager cmCt;
+            private string gridId;
 
-            public frmGetData()
+            public frmGetData(string gridId)
             {
+                this.gridId = gridId;
                 bool v = Public.M_LAN == "V";
                 Text = v ? "Chọn dữ liệu" : "Select data";
                 Size = new Size(900, 600);
                 StartPosition = FormStartPosition.CenterParent;
-                Button btnOk = new Button { Text = v ? "Nhận" : "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right | AnchorStyles.Top, Location = new Point(700, 6) };
-                Button btnCancel = new Button { Text = v ? "Hủy" : "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right | AnchorStyles.Top, Location = new Point(790, 6) };
-                Panel pnl = new Panel { Dock = DockStyle.Bottom, Height = 36 };
-                pnl.Controls.AddRange(new System.Windows.Forms.Control[] { btnOk, btnCancel });
+                Button btnOk = new Button { Text = v ? "Nhận" : "OK", DialogResult = DialogResult.OK };
+                Button btnCancel = new Button { Text = v ? "Hủy" : "Cancel", DialogResult = DialogResult.Cancel };
+                FlowLayoutPanel pnl = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
+                pnl.Controls.AddRange(new System.Windows.Forms.Control[] { btnCancel, btnOk });
                 grdPh.Dock = DockStyle.Top;
                 grdPh.Height = 220;
                 grdCt.Dock = DockStyle.Fill;
@@ -161,7 +172,7 @@ namespace Processlib
                 grdPh.SetGridDefine("GetDataPH");
                 grdPh.AllowEditing = true;
                 grdCt.SetDataBinding(dvImp1, null);
-                grdCt.SetGridDefine(Gridid ?? SysID ?? "GetDataCT");
+                grdCt.SetGridDefine(gridId);
                 grdCt.AllowEditing = true;
                 cmPh = (CurrencyManager)BindingContext[dvImp];
                 cmCt = (CurrencyManager)BindingContext[dvImp1];
@@ -183,7 +194,7 @@ namespace Processlib
                 if (cm.Position >= 0)
                 {
                     DataRowView r = (DataRowView)cm.Current;
-                    r["tag"] = Public.Get_Int(r["tag"]) == 1 ? 0 : 1;
+                    r["tag"] = Public.Get_Int(r["tag"]) == 0 ? 1 : 0;
                     r.EndEdit();
                 }
             }
