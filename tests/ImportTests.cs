@@ -1,0 +1,151 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using FA.Business;
+using FA.Form;
+using FA.Global;
+using Processlib;
+using Xunit;
+using vl = voucherlib.voucherlib;
+
+namespace tests
+{
+    // The imports of lines from earlier vouchers, on a new receipt of supplier NCC01 in the receipt
+    // form as MainApp opens it; the picker is answered as a user does: all lines ticked, then OK.
+    [Collection("db")]
+    public class ImportTests : IDisposable
+    {
+        readonly global::voucher.voucher form = new global::voucher.voucher();
+
+        public ImportTests()
+        {
+            FA.Global.Message.InitMessage("PRTran");
+            Poctpr1 bo = new Poctpr1 { PhOrder = vl.PhOrderDefault, CtOrder = vl.CtOrderDefault };
+            vl.Ma_Ct = "PR1";
+            vl.boDmct = new DmCt("PR1");
+            vl.boVoucher = bo;
+            vl.M_MODE = 'U';
+            bo.PhWhere = vl.GetPhWhere("status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'");
+            bo.First = vl.boDmct.M_Sl_Ct0;
+            vl.dsVoucher = bo.ReadData();
+            vl.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
+            vl.frmVoucher = form;
+            vl.frmVoucherFirstControl = form.txtMa_Kh;
+            vl.vlib = new voucherlib.voucherlib();
+            vl.VoucherInit(true);
+            vl.vlib.frmVoucher_Init(form);
+            form.Show();
+            ((MenuItem[])vl.vlib.MenuItems)[0].PerformClick();
+            vl.drvPh["ma_kh"] = "NCC01";
+        }
+
+        public void Dispose()
+        {
+            ((MenuItem[])vl.vlib.MenuItems)[4].PerformClick();
+            form.Dispose();
+        }
+
+        // Runs answer on the next modal form the program shows.
+        static void When(Action<Form> answer)
+        {
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms[Application.OpenForms.Count - 1];
+                if (f.Modal)
+                {
+                    t.Dispose();
+                    answer(f);
+                }
+            };
+            t.Start();
+        }
+
+        static DataRow[] Import(int ma_gd, Action retrieve)
+        {
+            vl.drvPh["ma_gd"] = ma_gd;
+            When(f =>
+            {
+                foreach (DataRow h in ProcessData.dvImp.Table.Rows)
+                {
+                    h["tag"] = 1;
+                }
+                f.AcceptButton.PerformClick();
+            });
+            retrieve();
+            return vl.ListDataTables[1].Select("stt_rec = '" + vl.curVoucherID + "'", "ln");
+        }
+
+        [Fact]
+        public void Contract_lines_come_with_quantity_price_and_link()
+        {
+            DataRow[] rows = Import(3, form.RetrieveItemsFromHDA);
+            Assert.Equal(new[] { "VT01", "VT02" }, rows.Select(r => (string)r["ma_vt"]));
+            Assert.All(rows, r => Assert.Equal("HDA0000000001", r["stt_rec_hda"]));
+            Assert.Equal(24500m, rows[0]["gia_mua"]);
+            Assert.True((decimal)rows[0]["so_luong"] > 0);
+        }
+
+        [Fact]
+        public void Issue_lines_come_with_warehouse_price_and_link()
+        {
+            DataRow[] rows = Import(2, form.RetrieveItemsFromPXC);
+            Assert.Equal(2, rows.Length);
+            Assert.All(rows, r => Assert.Equal("PXC0000000001", r["stt_rec_pxc"]));
+            Assert.Equal(new[] { 25000m, 12000m }, rows.Select(r => (decimal)r["gia_mua"]));
+            Assert.Equal("K01", rows[0]["ma_kho"]);
+        }
+
+        // The tax comes from the purchase-order line the transfer-order line names.
+        [Fact]
+        public void Transfer_order_lines_take_the_tax_of_their_order_line()
+        {
+            DataRow[] rows = Import(1, form.RetrieveItemsFromTO2);
+            Assert.Equal(2, rows.Length);
+            Assert.All(rows, r => Assert.Equal("TO20000000001", r["stt_rec_vc"]));
+            Assert.All(rows, r => Assert.Equal("PO10000000001", r["stt_rec_po1"]));
+            Assert.All(rows, r => Assert.Equal(10m, r["thue_suat"]));
+        }
+
+        [Fact]
+        public void Quality_check_lines_are_priced_from_their_order_line()
+        {
+            DataRow[] rows = Import(1, form.RetrieveItemsFromQC1);
+            Assert.Equal(2, rows.Length);
+            Assert.All(rows, r => Assert.Equal("QC10000000001", r["stt_rec_qc1"]));
+            Assert.Equal(new[] { 85000m, 25000m }, rows.Select(r => (decimal)r["gia_mua"]));
+        }
+
+        // The order number typed in the filter leaves only that order in the list; "Chọn" takes
+        // its ticked lines.
+        [Fact]
+        public void Purchase_order_filter_by_number_lists_that_order_only()
+        {
+            vl.drvPh["ma_gd"] = 1;
+            When(f =>
+            {
+                ((global::voucher.frmDataFilter)f).txtSo_phieu_yc.Value = "2";
+                f.DialogResult = DialogResult.OK;
+            });
+            form.RetrieveItemsFromPO1();
+            try
+            {
+                Assert.Equal(new[] { "2" }, frmList.dv.Cast<DataRowView>().Select(r => ((string)r["so_ct"]).Trim()));
+                frmList.dv[0]["tag"] = 1;
+                foreach (DataRowView r in global::voucher.voucher.ImportDetailView)
+                {
+                    r["tag"] = 1;
+                }
+                frmList.FormList.Menu.MenuItems[0].MenuItems[0].PerformClick();
+                DataRow[] rows = vl.ListDataTables[1].Select("stt_rec = '" + vl.curVoucherID + "'", "ln");
+                Assert.Equal(new[] { "VT02", "VT01" }, rows.Select(r => (string)r["ma_vt"]));
+                Assert.All(rows, r => Assert.Equal("PO10000000002", r["stt_rec_po1"]));
+            }
+            finally
+            {
+                frmList.FormList.Close();
+            }
+        }
+    }
+}
