@@ -66,7 +66,7 @@ namespace voucher
                 string T_Number = Message.Str("402");
                 T_Number = string.Format(T_Number, Public.Get_String(voucherlib.drvPh["so_ct"]));
                 string s_by_word = Message.Str("403");
-                s_by_word = string.Format(s_by_word, reportlib.Num2Words(voucherlib.drvPh["t_tt_nt"]));
+                s_by_word = string.Format(s_by_word, reportlib.Num2Words(voucherlib.drvPh["t_tien"]));
                 reportlib.SetReportVar("title", prt.txtTitle.Value);
                 reportlib.SetReportVar("t_Date", T_Date);
                 reportlib.SetReportVar("t_Number", T_Number);
@@ -74,9 +74,8 @@ namespace voucher
                 // text.
                 reportlib.SetReportVar("so_ct_goc", (Public.Get_Int(prt.txtSo_Ct_Goc.Value) == 0) ? 0 : prt.txtSo_Ct_Goc.Value);
                 reportlib.SetReportVar("s_byword", s_by_word);
-                // Get_Single keeps only about seven significant digits, so very large totals are
-                // rounded in nTotal.
-                reportlib.SetReportVar("nTotal", Public.Get_Single(voucherlib.drvPh["t_tien"]));
+                // nTotal and the amount in words are the same local total t_tien.
+                reportlib.SetReportVar("nTotal", Public.Get_Decimal(voucherlib.drvPh["t_tien"]));
                 reportlib.SetReportVar("f_ncc", Public.Get_String(voucherlib.drvPh["ma_kh"]) + " - " + Public.Get_String(voucherlib.drvPh["ten_kh"]));
                 reportlib.SetReportVar("f_nvbh", Public.Get_String(voucherlib.drvPh["ma_nvbh"]) + " - " + Public.Get_String(voucherlib.drvPh["ten_nvbh"]));
                 reportlib.SetReportVar("c_ma_nt", Options.Str("M_MA_NT0"));
