@@ -477,10 +477,13 @@ namespace voucher
                     frmList.dv.Sort = "stt_rec,ln";
                     break;
                 case 3:// in
+                    // The list prints with its own report templates, those of PRTran2.
+                    Public.SysID = "PRTran2";
                     PrintPR();
+                    Public.SysID = "PRTran";
                     break;
                 case 5:
-                    Form.ActiveForm.Close();
+                    frmList.FormList.Close();
                     break;
             }
         }
@@ -503,10 +506,12 @@ namespace voucher
                     frmList.dv.Sort = "stt_rec,ln";
                     break;
                 case 3:
+                    Public.SysID = "PRTran2";
                     PrintPR();
+                    Public.SysID = "PRTran";
                     break;
                 case 5:
-                    Form.ActiveForm.Close();
+                    frmList.FormList.Close();
                     break;
             }
         }

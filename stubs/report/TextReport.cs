@@ -1,6 +1,6 @@
 // Stand-in for the report renderer the suite prints with: its .rpt templates are not to be had,
 // so this draws a report as plain text instead: the template's name, the report's variables, the
-// header row and the rows of each table (the columns that hold a value), in a preview window or
+// rows of each table, and the header row (the columns that hold a value), in a preview window or
 // in a text file.
 using System;
 using System.Collections.Generic;
@@ -26,19 +26,10 @@ namespace FA.Report
                 sb.AppendLine(v.Key + ": " + Fmt(v.Value));
             }
             string sttRec = null;
-            if (header != null)
-            {
-                sb.AppendLine();
-                sb.AppendLine("--- " + header.Table.TableName + " ---");
-                foreach (DataColumn c in header.Table.Columns)
-                {
-                    if (Fmt(header[c]) != "") sb.AppendLine(c.ColumnName + ": " + Fmt(header[c]));
-                }
-                if (header.Table.Columns.Contains("stt_rec")) sttRec = Convert.ToString(header["stt_rec"]);
-            }
+            if (header != null && header.Table.Columns.Contains("stt_rec")) sttRec = Convert.ToString(header["stt_rec"]);
             foreach (DataTable t in data.Tables)
             {
-                // The header table is drawn from the header row above; the other tables show the
+                // The header table is drawn from the header row below; the other tables show the
                 // rows of the header's voucher (stt_rec), as a report links them.
                 if (header != null && t.TableName == header.Table.TableName) continue;
                 List<DataRow> rows = t.Rows.Cast<DataRow>()
@@ -59,6 +50,15 @@ namespace FA.Report
                     sb.AppendLine(string.Join(" | ", line.Select((x, i) => x.PadRight(width[i]))).TrimEnd());
                 }
             }
+            if (header != null)
+            {
+                sb.AppendLine();
+                sb.AppendLine("--- " + header.Table.TableName + " ---");
+                foreach (DataColumn c in header.Table.Columns)
+                {
+                    if (Fmt(header[c]) != "") sb.AppendLine(c.ColumnName + ": " + Fmt(header[c]));
+                }
+            }
             return sb.ToString();
         }
 
@@ -67,7 +67,11 @@ namespace FA.Report
         {
             if (value == null || value == DBNull.Value) return "";
             if (value is DateTime) return ((DateTime)value).ToString("dd/MM/yyyy");
-            if (value is decimal || value is double || value is float || value is int || value is long || value is short)
+            if (value is int || value is long || value is short)
+            {
+                return Convert.ToInt64(value) == 0 ? "" : Convert.ToString(value);
+            }
+            if (value is decimal || value is double || value is float)
             {
                 decimal d = Convert.ToDecimal(value);
                 return d == 0 ? "" : d.ToString("#,##0.####", CultureInfo.InvariantCulture);
@@ -90,6 +94,7 @@ namespace FA.Report
             txt.Dock = DockStyle.Fill;
             txt.Text = text.Replace("\r\n", "\n").Replace("\n", "\r\n");
             frm.Controls.Add(txt);
+            frm.Shown += delegate { txt.Select(0, 0); };
             frm.Show();
         }
 
@@ -99,7 +104,7 @@ namespace FA.Report
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print");
             Directory.CreateDirectory(dir);
             string path = Path.Combine(dir, fileName);
-            File.WriteAllText(path, text, Encoding.UTF8);
+            File.WriteAllText(path, text, new UTF8Encoding(false));
             return path;
         }
     }

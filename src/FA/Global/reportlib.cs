@@ -69,7 +69,7 @@ namespace FA.Global
             {
                 combo.Items.Clear();
             }
-            if (combo.Items.Count == 0) combo.Items.Add(Public.M_LAN == "V" ? "In ra tệp" : "Print to file");
+            if (combo.Items.Count == 0) combo.Items.Add(ToFile());
             if (combo.SelectedIndex < 0) combo.SelectedIndex = 0;
         }
 
@@ -97,13 +97,18 @@ namespace FA.Global
         {
             bool v = Public.M_LAN == "V";
             FA.Form.print dlg = current.owner as FA.Form.print;
-            string printer = dlg != null ? dlg.cboPrinterList.Text : "";
+            string printer = dlg != null && dlg.cboPrinterList.Text != "" ? dlg.cboPrinterList.Text : ToFile();
             string name = Path.GetFileNameWithoutExtension(current.reportFile) + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff");
             for (int i = 1; i <= copies; i++)
             {
                 string head = string.Format("{0}: {1}  {2} {3}/{4}", v ? "Máy in" : "Printer", printer, v ? "Liên" : "Copy", i, copies);
                 TextReport.PrintToFile(name + "_" + i + ".txt", current.Render(head));
             }
+        }
+
+        private static string ToFile()
+        {
+            return Public.M_LAN == "V" ? "In ra tệp" : "Print to file";
         }
 
         private string Render(string head)
