@@ -45,10 +45,12 @@ namespace MgBatch
                 {
                     if (Public.Get_Int(s["ln_item"]) != ln) continue;
                     DataRow b = batch.NewRow();
-                    foreach (DataColumn c in batch.Columns) b[c] = s[c.ColumnName];
-                    b["stt_rec"] = dr["stt_rec"];
-                    b["ma_vt"] = dr["ma_vt"];
-                    b["ma_kho"] = dr["ma_kho"];
+                    foreach (DataColumn c in batch.Columns)
+                    {
+                        // The item, warehouse, unit and price are the line's.
+                        b[c] = s[c.ColumnName];
+                        if (Array.IndexOf(new string[] { "stt_rec", "ma_vt", "ma_kho", "dvt", "he_so", "gia_nt", "gia" }, c.ColumnName) >= 0) b[c] = dr[c.ColumnName];
+                    }
                     batch.Rows.Add(b);
                 }
             }

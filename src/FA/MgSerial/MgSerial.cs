@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using FA.Global;
-using Npgsql;
 
 namespace MgSerial
 {
@@ -67,12 +66,7 @@ namespace MgSerial
         {
             List<string> codes = new List<string>();
             foreach (DataRowView dr in detail) codes.Add(Public.Get_String(dr["ma_vt"]));
-            DataTable dt = new DataTable();
-            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT ma_vt FROM dmvt WHERE " + flag + " = 1 AND ma_vt = ANY(@ma_vt)", Public.cn))
-            {
-                cmd.Parameters.AddWithValue("ma_vt", codes.ToArray());
-                new NpgsqlDataAdapter(cmd).Fill(dt);
-            }
+            DataTable dt = Public.cn.Query("SELECT ma_vt FROM dmvt WHERE " + flag + " = 1 AND ma_vt = ANY(@p0)", (object)codes.ToArray());
             List<string> list = new List<string>();
             foreach (DataRow dr in dt.Rows) list.Add((string)dr["ma_vt"]);
             return list;
