@@ -1,10 +1,60 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FA.Business;
+using FA.Form;
 using FA.Global;
 using Xunit;
+using vl = voucherlib.voucherlib;
 
 namespace tests
 {
+    [Collection("db")]
     public class PrintTests
     {
+        // The voucher form on the first receipt of unit CTY (PR10000000001), joined as MainApp joins it.
+        static voucher.voucher OpenVoucher()
+        {
+            Public.SysID = "PRTran";
+            FA.Global.Message.InitMessage(Public.SysID);
+            BusinessTier bo = new Poctpr1();
+            bo.PhOrder = vl.PhOrderDefault;
+            bo.CtOrder = vl.CtOrderDefault;
+            voucher.voucher frm = new voucher.voucher();
+            vl.Ma_Ct = "PR1";
+            vl.boDmct = new DmCt("PR1");
+            vl.boVoucher = bo;
+            bo.PhWhere = vl.GetPhWhere("status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'");
+            bo.First = vl.boDmct.M_Sl_Ct0;
+            vl.dsVoucher = bo.ReadData();
+            vl.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
+            vl.frmVoucher = frm;
+            vl.frmVoucherFirstControl = frm.txtMa_Kh;
+            vl.vlib = new voucherlib.voucherlib();
+            vl.VoucherInit(true);
+            vl.vlib.frmVoucher_Init(frm);
+            vl.M_MODE = 'U';
+            return frm;
+        }
+
+        // Acts on the dialog of type T once it shows (the caller then opens it modally).
+        static void OnDialog<T>(Action<T> act) where T : Form
+        {
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (f != null)
+                {
+                    t.Stop();
+                    act(f);
+                }
+            };
+            t.Start();
+        }
+
         [Fact]
         public void Num2Words_reads_amounts_in_Vietnamese_and_English()
         {
@@ -27,6 +77,66 @@ namespace tests
             finally
             {
                 Public.M_LAN = lan;
+            }
+        }
+
+        [Fact]
+        public void Print_with_preview_shows_the_voucher_and_its_total_in_words()
+        {
+            using (voucher.voucher frm = OpenVoucher())
+            {
+                DateTime ngay = (DateTime)vl.drvPh["ngay_ct"];
+                OnDialog<print>(p => p.DialogResult = DialogResult.Yes);
+                frm.Print();
+                Form preview = Application.OpenForms["TextReportPreview"];
+                string text = preview.Controls[0].Text;
+                preview.Close();
+                Assert.Contains("title: PHIẾU NHẬP MUA HÀNG", text);
+                Assert.Contains(string.Format("t_Date: Ngày {0} tháng {1} năm {2}", ngay.Day, ngay.Month, ngay.Year), text);
+                Assert.Matches(@"t_Number: Số: +1\r?\n", text);
+                Assert.Contains("f_ncc: NCC01 - Công ty CP Thép Việt", text);
+                Assert.Contains("Thép tấm 2mm", text);
+                Assert.Contains("Thùng carton 5 lớp", text);
+                Assert.Contains("nTotal: 3,100,000", text);
+                Assert.Contains("s_byword: Bằng chữ: Ba triệu một trăm nghìn đồng", text);
+            }
+        }
+
+        [Fact]
+        public void Print_with_two_copies_writes_two_copies()
+        {
+            using (voucher.voucher frm = OpenVoucher())
+            {
+                string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print");
+                int before = Directory.Exists(dir) ? Directory.GetFiles(dir).Length : 0;
+                OnDialog<print>(p =>
+                {
+                    p.txtSo_Lien.Value = 2;
+                    p.DialogResult = DialogResult.OK;
+                });
+                frm.Print();
+                string[] copies = Directory.GetFiles(dir).OrderByDescending(f => f).Take(2).OrderBy(f => f).ToArray();
+                Assert.Equal(before + 2, Directory.GetFiles(dir).Length);
+                Assert.Contains("Liên 1/2", File.ReadAllText(copies[0]));
+                Assert.Contains("Liên 2/2", File.ReadAllText(copies[1]));
+                Assert.Contains("Thép tấm 2mm", File.ReadAllText(copies[1]));
+            }
+        }
+
+        [Fact]
+        public void Price_comparison_lists_each_line_with_its_prices_and_closes()
+        {
+            using (voucher.voucher frm = OpenVoucher())
+            {
+                OnDialog<voucher.frmDataFilter2>(f => ((Button)f.Controls["btnOk"]).PerformClick());
+                frm.SoPriceCompare();
+                DataRowView[] rows = frmList.dv.Cast<DataRowView>().ToArray();
+                Assert.Equal(new[] { "VT01", "VT02" }, rows.Select(r => (string)r["ma_vt"]));
+                Assert.Equal(new[] { 25000m, 12000m }, rows.Select(r => (decimal)r["gia_bang_gia"]));
+                Assert.All(rows, r => Assert.Equal("01", r["ma_bang_gia"]));
+                ToolBarButton close = new ToolBarButton { ImageIndex = 5 };
+                frmList.toolbarButtonClickEventHandler(close, new ToolBarButtonClickEventArgs(close));
+                Assert.False(frmList.FormList.Visible);
             }
         }
     }
