@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using Npgsql;
 using FA.Report;
 
 namespace FA.Global
@@ -38,12 +37,7 @@ namespace FA.Global
         // combo's SelectedIndex.
         public static void InitComboReport(ComboBox combo, string sysId)
         {
-            dtReports = new DataTable("reports");
-            using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT rep_file, rep_name_v, rep_name_e FROM reports WHERE sysid = @sysid ORDER BY stt", Public.syscn))
-            {
-                cmd.Parameters.AddWithValue("sysid", sysId);
-                new NpgsqlDataAdapter(cmd).Fill(dtReports);
-            }
+            dtReports = Public.syscn.Query("SELECT rep_file, rep_name_v, rep_name_e FROM reports WHERE sysid = @p0 ORDER BY stt", sysId);
             combo.Items.Clear();
             foreach (DataRow dr in dtReports.Rows)
             {
