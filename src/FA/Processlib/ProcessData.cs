@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using FA.Form.Control;
 using FA.Global;
-using Npgsql;
-using NpgsqlTypes;
 
 namespace Processlib
 {
@@ -51,7 +49,7 @@ namespace Processlib
         {
             // Columns of the source line table; so_luong becomes the quantity still open, and
             // so_ct, ngay_ct, ten_vt come from the header and the item list when the lines lack them.
-            DataTable cols = Fill("SELECT column_name::text FROM information_schema.columns WHERE table_schema = current_schema() AND table_name = @t ORDER BY ordinal_position", "cols", new NpgsqlParameter("t", ct.ToLower()));
+            DataTable cols = Public.cn.Query("SELECT column_name::text FROM information_schema.columns WHERE table_schema = current_schema() AND table_name = @p0 ORDER BY ordinal_position", ct.ToLower());
             HashSet<string> own = new HashSet<string>(cols.Rows.Cast<DataRow>().Select(r => (string)r[0]));
             HashSet<string> skip = new HashSet<string> { "so_luong" };
             foreach (string s in (extraSelect ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
@@ -81,15 +79,17 @@ namespace Processlib
                 + " FROM (SELECT * FROM " + ct2 + " WHERE " + ctWhere2 + ") d_"
                 + " JOIN (SELECT * FROM " + ph2 + " WHERE " + phWhere2 + ") p_ ON p_.stt_rec = d_.stt_rec"
                 + " WHERE d_." + sttRecField + " = a.stt_rec AND d_." + lnField + " = a.ln) r_ ON true"
-                + " WHERE h_.ngay_ct BETWEEN @dfrom AND @dto AND h_.ma_kh = @ma_kh AND " + open + " > 0"
+                + " WHERE h_.ngay_ct BETWEEN @p0 AND @p1 AND h_.ma_kh = @p2 AND " + open + " > 0"
                 + " ORDER BY h_.so_ct, a.stt_rec, a.ln";
+            DataTable lines = Public.cn.Query(sql, DfDFrom.Date, DfDTo.Date, DfMa_kh ?? "");
+            string[] ids = lines.Rows.Cast<DataRow>().Select(r => (string)r["stt_rec"]).Distinct().ToArray();
+            DataTable heads = Public.cn.Query("SELECT 0 AS tag, h_.*, k_.ten_kh FROM " + ph + " h_ LEFT JOIN dmkh k_ ON k_.ma_kh = h_.ma_kh"
+                + " WHERE h_.stt_rec = ANY(@p0) ORDER BY h_.so_ct, h_.stt_rec", (object)ids);
+            lines.TableName = "ct";
+            heads.TableName = "ph";
             DataSet ds = new DataSet();
-            ds.Tables.Add(Fill(sql, "ct", new NpgsqlParameter("dfrom", NpgsqlDbType.Date) { Value = DfDFrom.Date },
-                new NpgsqlParameter("dto", NpgsqlDbType.Date) { Value = DfDTo.Date }, new NpgsqlParameter("ma_kh", DfMa_kh ?? "")));
-
-            string[] ids = ds.Tables["ct"].Rows.Cast<DataRow>().Select(r => (string)r["stt_rec"]).Distinct().ToArray();
-            ds.Tables.Add(Fill("SELECT 0 AS tag, h_.*, k_.ten_kh FROM " + ph + " h_ LEFT JOIN dmkh k_ ON k_.ma_kh = h_.ma_kh"
-                + " WHERE h_.stt_rec = ANY(@ids) ORDER BY h_.so_ct, h_.stt_rec", "ph", new NpgsqlParameter("ids", ids)));
+            ds.Tables.Add(lines);
+            ds.Tables.Add(heads);
             ds.Relations.Add("ph_ct", ds.Tables["ph"].Columns["stt_rec"], ds.Tables["ct"].Columns["stt_rec"], false);
             return ds;
         }
@@ -98,13 +98,7 @@ namespace Processlib
         // dvImp and dvImp1 then show only what is ticked. False when nothing is.
         private static bool TakeTicked()
         {
-            foreach (DataTable t in dsImp.Tables)
-            {
-                foreach (DataRow r in t.Rows)
-                {
-                    r.EndEdit();
-                }
-            }
+            dsImp.AcceptChanges();
             foreach (DataRow h in dsImp.Tables["ph"].Rows)
             {
                 h["tag"] = h.GetChildRows("ph_ct").Any(r => Public.Get_Int(r["tag"]) != 0) ? 1 : 0;
@@ -124,17 +118,6 @@ namespace Processlib
                     r["tag"] = e.ProposedValue;
                 }
             }
-        }
-
-        private static DataTable Fill(string sql, string name, params NpgsqlParameter[] pars)
-        {
-            DataTable dt = new DataTable(name);
-            using (NpgsqlCommand cmd = new NpgsqlCommand(sql, Public.cn))
-            {
-                cmd.Parameters.AddRange(pars);
-                new NpgsqlDataAdapter(cmd).Fill(dt);
-            }
-            return dt;
         }
 
         // The picker: headers above, the lines of the current header below; Space toggles the tag
