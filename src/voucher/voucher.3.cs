@@ -204,6 +204,11 @@ namespace voucher
             frmCharge.Controls.Add(btOk);
             frmCharge.Controls.Add(btCancel);
 
+            // Must run before the grid is bound: it adds a "2" copy of each charge column, which
+            // the grid must show as columns and both the OK and Cancel paths later remove. Opening
+            // the dialog twice without removing them would make Columns.Add throw on the duplicate
+            // name.
+            SaveGridCp();
             // The grid is bound to the live item view, so edits land in the data at once. A cancel
             // has to undo them from the "2" backup columns.
             XG_Charge.SetDataBinding(voucherlib.voucherlib.ListDataViews[1], null);
@@ -217,10 +222,6 @@ namespace voucher
             XG_Charge.Cols["so_luong"].AllowEditing =
             XG_Charge.Cols["ten_vt"].AllowEditing =
             XG_Charge.Cols["ma_vt"].AllowEditing = false;
-            // Must run before the dialog opens: it adds a "2" copy of each charge column, which
-            // both the OK and Cancel paths later remove. Opening the dialog twice without removing
-            // them would make Columns.Add throw on the duplicate name.
-            SaveGridCp();
             // In the base currency the local charge columns would only mirror the foreign ones, so
             // they are hidden.
             if (voucherlib.voucherlib.Ma_Nt == Options.Str("M_MA_NT0").Get_String())
@@ -240,7 +241,6 @@ namespace voucher
             #endregion
             #region
 
-            DataTable dt_ct77_plus = voucherlib.voucherlib.ListDataTables[1].Copy();
 
             #endregion
             // On OK, each row's cp and cp_nt become the sum of its three charges, e.g. 100 + 20 +
@@ -281,10 +281,8 @@ namespace voucher
             }
             else
             {
-                // Copies the backed-up values into the live columns and drops the backups. The
-                // table copy taken before the dialog is also put back as table 1.
+                // Copies the backed-up values into the live columns and drops the backups.
                 RestoreGridCp();
-                voucherlib.voucherlib.ListDataTables[1] = dt_ct77_plus;
             }
             // Reapplies the "ct77" layout to the main detail grid and refreshes from the header
             // position, since the table's columns changed while the dialog was open.
