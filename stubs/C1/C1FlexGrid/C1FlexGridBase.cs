@@ -302,6 +302,19 @@ namespace C1.Win.C1FlexGrid
 
             public C1FlexGridBase Owner { get; private set; }
 
+            // Key and mouse events of the cells are the grid's own, as in the original.
+            protected override void OnKeyUp(KeyEventArgs e)
+            {
+                base.OnKeyUp(e);
+                Owner.OnKeyUp(e);
+            }
+
+            protected override void OnMouseClick(MouseEventArgs e)
+            {
+                base.OnMouseClick(e);
+                Owner.OnMouseClick(e);
+            }
+
             protected override bool ProcessDialogKey(Keys keyData)
             {
                 return MoveKey(keyData) || base.ProcessDialogKey(keyData);
