@@ -1,0 +1,346 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using FA.Business;
+using FA.Form.Control;
+using FA.Global;
+using Xunit;
+using vl = voucherlib.voucherlib;
+
+namespace tests
+{
+    // The search dialog, charges, discounts, rate and the line-entry rules, through the receipt form
+    // as MainApp opens it: its menu, toolbar, grids and check boxes.
+    [Collection("db")]
+    public class SearchTests : IDisposable
+    {
+        readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
+        readonly List<string> unasked = new List<string>();
+        readonly HashSet<Form> shown = new HashSet<Form>();
+        readonly Timer timer = new Timer { Interval = 100 };
+        readonly global::voucher.voucher form;
+
+        // Each dialog the form shows gets the next answer given; one not looked for is closed and noted.
+        public SearchTests()
+        {
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms[Application.OpenForms.Count - 1];
+                if (!f.Modal || !shown.Add(f))
+                {
+                    return;
+                }
+                f.VisibleChanged += (s2, e2) => shown.Remove(f);
+                Action<Form> answer = answers.Count > 0 ? answers.Dequeue() : null;
+                f.BeginInvoke((Action)(() =>
+                {
+                    try
+                    {
+                        answer(f);
+                    }
+                    catch (Exception)
+                    {
+                        unasked.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+                        f.Close();
+                    }
+                }));
+            };
+            timer.Start();
+            form = Open();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+            form.Dispose();
+            Assert.Empty(unasked);
+            Assert.Empty(answers);
+        }
+
+        static global::voucher.voucher Open()
+        {
+            FA.Global.Message.InitMessage("PRTran");
+            Poctpr1 bo = new Poctpr1();
+            bo.PhOrder = vl.PhOrderDefault;
+            bo.CtOrder = vl.CtOrderDefault;
+            global::voucher.voucher form = new global::voucher.voucher();
+            vl.Ma_Ct = "PR1";
+            vl.boDmct = new DmCt("PR1");
+            vl.boVoucher = bo;
+            vl.M_MODE = 'U';
+            vl.frmSearch = null;
+            bo.PhWhere = vl.GetPhWhere("status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'");
+            bo.First = vl.boDmct.M_Sl_Ct0;
+            vl.dsVoucher = bo.ReadData();
+            vl.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
+            vl.frmVoucher = form;
+            vl.frmVoucherFirstControl = form.txtMa_Kh;
+            vl.vlib = new voucherlib.voucherlib();
+            vl.VoucherInit(true);
+            vl.vlib.frmVoucher_Init(form);
+            vl.ListDataViews[0].RowFilter = "status <> '*'";
+            vl.ListDataViews[1].Sort = "stt_rec, ln";
+            vl.ListDataViews[2].Sort = "stt_rec, ln";
+            form.Show();
+            return form;
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        // Types text into a cell of a detail grid as a user does (its tab shown first); row 0 is the
+        // first line.
+        static void Type(FAGrid grid, int row, string col, string text)
+        {
+            TabControl tabs = Find<TabControl>(vl.frmVoucher, "tabCt");
+            foreach (TabPage page in tabs.TabPages)
+            {
+                if (page.Contains(grid))
+                {
+                    tabs.SelectedTab = page;
+                }
+            }
+            int c = 1;
+            while (!string.Equals(grid.Cols[c].Name, col, StringComparison.OrdinalIgnoreCase))
+            {
+                c++;
+            }
+            grid.Select(row + 1, c);
+            DataGridView view = (DataGridView)grid.Controls[0];
+            view.BeginEdit(true);
+            if (view.EditingControl != null)
+            {
+                view.EditingControl.Text = text;
+            }
+            view.EndEdit();
+        }
+
+        static void NewRow(int table)
+        {
+            vl.ListDataTables[table].Rows.Add(vl.ListDataTables[table].NewRow());
+        }
+
+        static void Toolbar(int button)
+        {
+            ((MenuItem[])vl.vlib.MenuItems)[button].PerformClick();
+        }
+
+        // The form's own commands on the second menu: 0 allocate charges, 1 edit allocated charges.
+        static void Command(int item)
+        {
+            vl.frmVoucher.Menu.MenuItems[1].MenuItems[item].PerformClick();
+        }
+
+        static decimal Line(int row, string field)
+        {
+            return Public.Get_Decimal(vl.ListDataViews[1][row][field]);
+        }
+
+        static decimal Header(string field)
+        {
+            return Public.Get_Decimal(vl.drvPh[field]);
+        }
+
+        // A new voucher of NCC01 (the supplier typed and left, as a user does) with an empty line.
+        void New()
+        {
+            Toolbar(0);
+            form.txtMa_Kh.Value = "NCC01";
+            vl.ListGridDetails[0].Focus();
+            NewRow(1);
+        }
+
+        // A new voucher with the lines VT01 1 x 100 and VT02 3 x 300.
+        void NewVoucher()
+        {
+            New();
+            NewRow(1);
+            for (int i = 0; i < 2; i++)
+            {
+                Type(vl.ListGridDetails[0], i, "ma_vt", i == 0 ? "VT01" : "VT02");
+                Type(vl.ListGridDetails[0], i, "so_luong", i == 0 ? "1" : "3");
+                Type(vl.ListGridDetails[0], i, "gia_mua_nt", i == 0 ? "100" : "300");
+            }
+        }
+
+        static void Charge(string ma_cp, string amount)
+        {
+            if (vl.ListDataViews[2].Count == 0)
+            {
+                NewRow(2);
+            }
+            Type(vl.ListGridDetails[1], 0, "ma_cp", ma_cp);
+            Type(vl.ListGridDetails[1], 0, "tien_cp_nt", amount);
+        }
+
+        static void Discount(string percent)
+        {
+            NewRow(3);
+            Type(vl.ListGridDetails[2], 0, "ma_loai_ck", "CKTM");
+            Type(vl.ListGridDetails[2], 0, "pt_ck", percent);
+        }
+
+        // A user's click on a check box: it turns, then MouseClick is raised.
+        static void Click(CheckBox box)
+        {
+            box.Checked = !box.Checked;
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+        }
+
+        // Fills the search dialog and presses OK.
+        static Action<Form> Filter(string so_ct, string ma_kh)
+        {
+            return f =>
+            {
+                Find<FATextBox>(f, "txtSo_ct").Value = so_ct;
+                Find<FATextBox>(f, "txtMa_Kh").Value = ma_kh;
+                Find<FADateTime>(f, "txtNgay_Ct1").Value = DateTime.Today.AddDays(-60);
+                Find<FAButton>(f, "cmdOk").PerformClick();
+            };
+        }
+
+        [Fact]
+        public void SearchFindsByNumberAndBySupplierAndSaysSoWhenNothingMatches()
+        {
+            answers.Enqueue(Filter("1", ""));
+            Toolbar(6);
+            Assert.Equal("PR10000000001", vl.curVoucherID);
+            Assert.Equal(1, vl.cmPh.Count);
+            answers.Enqueue(Filter("", "NCC02"));
+            Toolbar(6);
+            Assert.Equal("PR10000000002", vl.curVoucherID);
+            string phWhere = vl.boVoucher.PhWhere, said = null;
+            answers.Enqueue(Filter("2", "NCC01"));
+            answers.Enqueue(box => { said = box.Text; box.Close(); });
+            Toolbar(6);
+            Assert.Equal(SysMessage.Str("122"), said);
+            Assert.Equal(phWhere, vl.boVoucher.PhWhere);
+            Assert.Equal("*", Find<FACombo>(vl.frmSearch, "txtMa_gd").SelectedValue);
+        }
+
+        [Fact]
+        public void FreightIsAllocatedByQuantityAndInsuranceByAmount()
+        {
+            NewVoucher();
+            Charge("VC", "100");
+            Assert.Equal(100m, Public.Get_Decimal(vl.ListDataViews[2][0]["tien_cp"]));
+            Command(0);
+            Assert.Equal(new[] { 25m, 75m }, new[] { Line(0, "cp"), Line(1, "cp") });
+            Assert.Equal(975m, Line(1, "tien"));
+            Charge("BH", "100");
+            Command(0);
+            Assert.Equal(new[] { 10m, 90m }, new[] { Line(0, "cp"), Line(1, "cp") });
+        }
+
+        [Fact]
+        public void TheRoundingRemainderOfAChargeGoesToTheLargestLine()
+        {
+            NewVoucher();
+            Type(vl.ListGridDetails[0], 1, "so_luong", "1");
+            NewRow(1);
+            Type(vl.ListGridDetails[0], 2, "ma_vt", "VT03");
+            Type(vl.ListGridDetails[0], 2, "so_luong", "4");
+            Charge("VC", "100");
+            Command(0);
+            Assert.Equal(new[] { 17m, 17m, 66m }, new[] { Line(0, "cp_vc"), Line(1, "cp_vc"), Line(2, "cp_vc") });
+        }
+
+        [Fact]
+        public void EditedChargesAreKeptOnOkAndPutBackOnCancel()
+        {
+            NewVoucher();
+            Charge("VC", "100");
+            Command(0);
+            answers.Enqueue(f =>
+            {
+                Type((FAGrid)f.Controls[0], 0, "cp_vc_nt", "40");
+                Type((FAGrid)f.Controls[0], 1, "cp_vc_nt", "60");
+                ((Button)f.Controls[1]).PerformClick();
+            });
+            Command(1);
+            Assert.Equal(new[] { 40m, 60m }, new[] { Line(0, "cp"), Line(1, "cp") });
+            Assert.Equal(100m, Header("t_cp"));
+            answers.Enqueue(f =>
+            {
+                Type((FAGrid)f.Controls[0], 0, "cp_vc_nt", "99");
+                ((Button)f.Controls[2]).PerformClick();
+            });
+            Command(1);
+            Assert.Equal(40m, Line(0, "cp_vc_nt"));
+            Type(vl.ListGridDetails[0], 1, "so_luong", "4");
+            Assert.Equal(5m, Header("t_so_luong"));
+        }
+
+        [Fact]
+        public void AnOrderDiscountChosenByItsTypeIsSpreadOverTheLines()
+        {
+            NewVoucher();
+            Discount("10");
+            Assert.Equal("Chiết khấu thương mại", vl.ListDataViews[3][0]["ten_loai_ck"]);
+            Assert.Equal(100m, Public.Get_Decimal(vl.ListDataViews[3][0]["tien_ck_nt"]));
+            Assert.Equal(new[] { 10m, 90m }, new[] { Line(0, "ck_nt3"), Line(1, "ck_nt3") });
+            Assert.Equal(100m, Header("t_ck"));
+        }
+
+        [Fact]
+        public void EachCalculationOptionRecomputesTheLines()
+        {
+            NewVoucher();
+            Discount("10");
+            Click(Find<CheckBox>(form, "txtCach_tinh_ck"));
+            Assert.Equal(90m, Line(0, "tien"));
+            Click(Find<CheckBox>(form, "txtCach_tinh_thue"));
+            Assert.Equal(9m, Line(0, "thue"));
+            Click(Find<CheckBox>(form, "txtLoai_gia"));
+            Assert.Equal(82m, Line(0, "tien_nt0"));
+            Click(Find<CheckBox>(form, "txbHide_col_yn"));
+            Assert.True(vl.ListGridDetails[0].Cols["gia_nt0"].Visible);
+        }
+
+        [Fact]
+        public void ANewRateChangesTheLocalAmounts()
+        {
+            while (vl.curVoucherID != "PR10000000002")
+            {
+                vl.cmPh.Position++;
+            }
+            vl.M_MODE = 'E';
+            vl.txtTy_Gia.Value = 25000m;
+            typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vl.txtTy_Gia, new object[] { EventArgs.Empty });
+            Assert.Equal(5250000m, Line(0, "tien_mua"));
+            Assert.Equal(7000000m, Header("t_tien0"));
+        }
+
+        [Fact]
+        public void AScannedBarcodeFillsTheItem()
+        {
+            New();
+            Type(vl.ListGridDetails[0], 0, "part_no", "8934567000012");
+            Assert.Equal("VT02", vl.ListDataViews[1][0]["ma_vt"]);
+            Assert.Equal("CAI", vl.ListDataViews[1][0]["dvt"]);
+        }
+
+        [Fact]
+        public void ALineOfAnOrderKeepsItsItemAndWarnsPastItsDeliveryPlan()
+        {
+            New();
+            Type(vl.ListGridDetails[0], 0, "ma_vt", "VT01");
+            DataRowView line = vl.ListDataViews[1][0];
+            line["stt_rec_po1"] = "PO10000000001";
+            line["ln_po1"] = 1;
+            line["ln_po12"] = 1;
+            Type(vl.ListGridDetails[0], 0, "ma_vt", "VT03");
+            Assert.Equal("VT01", line["ma_vt"]);
+            Type(vl.ListGridDetails[0], 0, "so_luong", "400");
+            string said = null;
+            answers.Enqueue(box => { said = box.Text; box.Close(); });
+            Type(vl.ListGridDetails[0], 0, "so_luong", "600");
+            Assert.NotNull(said);
+        }
+    }
+}
