@@ -4,4 +4,4 @@ INSERT INTO sysmessages (id, text_v, text_e) VALUES
 
 -- The line's share of the order discount (AllocateDiscount), shown on the item grid.
 INSERT INTO griddef (gridid, ma_ct, stt, field, caption_v, caption_e, width, visible, editable, format) VALUES
-    ('ct77', 'PR1', 49, 'ck_nt3', 'CK phân bổ', 'Order discount share', 100, 1, 0, '#,##0.##');
+    ('ct77', 'PR1', 16, 'ck_nt3', 'CK phân bổ', 'Order discount share', 100, 1, 0, '#,##0.##');

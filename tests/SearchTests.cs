@@ -224,11 +224,12 @@ namespace tests
         }
 
         [Fact]
-        public void FreightIsAllocatedByQuantityAndInsuranceByAmount()
+        public void FreightIsAllocatedByQuantityAndInsuranceByAmountPastABlankChargeRow()
         {
             NewVoucher();
             Charge("VC", "100");
             Assert.Equal(100m, Public.Get_Decimal(vl.ListDataViews[2][0]["tien_cp"]));
+            NewRow(2);
             Command(0);
             Assert.Equal(new[] { 25m, 75m }, new[] { Line(0, "cp"), Line(1, "cp") });
             Assert.Equal(975m, Line(1, "tien"));

@@ -239,10 +239,8 @@ namespace voucher
                 decimal tien_cp_nt = Public.Get_Decimal(drDmCP["tien_cp_nt"]);
 
                 FA.Business.BusinessTier bus = new DmCp(); bus.Where = string.Format("ma_loai = '{0}'", (ma_cp ?? "").Replace("'", "''")); bus.First = 1;
-                // A charge code with no DmCp record stops the whole run and clears the notice.
-                // Lines keep the zeroed columns and whatever earlier codes already added, and no
-                // audit or recalculation follows.
-                DataSet dsDmCp = bus.ReadData(); if (dsDmCp.Tables["dmcp"].Rows.Count <= 0) { voucherlib.voucherlib.SetNotify(Options.Str("")); return; }
+                // A charge row whose code has no DmCp record (a blank row, say) is left out.
+                DataSet dsDmCp = bus.ReadData(); if (dsDmCp.Tables["dmcp"].Rows.Count <= 0) continue;
 
                 DataRow drdmCP = dsDmCp.Tables["dmcp"].Rows[0];
                 string loaicp = Public.Get_String(drdmCP["loai_cp"]);
@@ -384,9 +382,8 @@ namespace voucher
                 decimal tien_cp = Public.Get_Decimal(drDmCP["tien_cp"]);
                 decimal tien_cp_nt = Public.Get_Decimal(drDmCP["tien_cp_nt"]);
                 FA.Business.BusinessTier bus = new DmCp(); bus.Where = string.Format("ma_loai = '{0}'", (ma_cp ?? "").Replace("'", "''")); bus.First = 1;
-                // A missing DmCp record returns before any auditing and before cp/cp_nt are
-                // rebuilt.
-                DataSet dsDmCp = bus.ReadData(); if (dsDmCp.Tables["dmcp"].Rows.Count <= 0) return;
+                // A charge row with no DmCp record is left out, as in the allocation.
+                DataSet dsDmCp = bus.ReadData(); if (dsDmCp.Tables["dmcp"].Rows.Count <= 0) continue;
 
                 DataRow drdmCP = dsDmCp.Tables["dmcp"].Rows[0];
                 string loaicp = Public.Get_String(drdmCP["loai_cp"]);
