@@ -192,7 +192,8 @@ namespace tests
                 .Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
         }
 
-        // Fills the search dialog and presses OK.
+        // Fills the search dialog (dates up to yesterday: before the vouchers other tests add) and
+        // presses OK.
         static Action<Form> Filter(string so_ct, string ma_kh)
         {
             return f =>
@@ -200,6 +201,7 @@ namespace tests
                 Find<FATextBox>(f, "txtSo_ct").Value = so_ct;
                 Find<FATextBox>(f, "txtMa_Kh").Value = ma_kh;
                 Find<FADateTime>(f, "txtNgay_Ct1").Value = DateTime.Today.AddDays(-60);
+                Find<FADateTime>(f, "txtNgay_ct2").Value = DateTime.Today.AddDays(-1);
                 Find<FAButton>(f, "cmdOk").PerformClick();
             };
         }
@@ -304,17 +306,16 @@ namespace tests
         }
 
         [Fact]
-        public void ANewRateChangesTheLocalAmounts()
+        public void AForeignCurrencyShowsTheLocalColumnsAndANewRateReconvertsThem()
         {
-            while (vl.curVoucherID != "PR10000000002")
-            {
-                vl.cmPh.Position++;
-            }
-            vl.M_MODE = 'E';
-            vl.txtTy_Gia.Value = 25000m;
+            NewVoucher();
+            vl.drvPh["ma_nt"] = "USD";
+            Assert.True(vl.txtTy_Gia.Enabled);
+            Assert.True(vl.ListGridDetails[0].Cols["tien0"].Visible);
+            vl.txtTy_Gia.Value = 24000m;
             typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vl.txtTy_Gia, new object[] { EventArgs.Empty });
-            Assert.Equal(5250000m, Line(0, "tien_mua"));
-            Assert.Equal(7000000m, Header("t_tien0"));
+            Assert.Equal(new[] { 2400000m, 21600000m }, new[] { Line(0, "tien_mua"), Line(1, "tien_mua") });
+            Assert.Equal(24000000m, Header("t_tien0"));
         }
 
         [Fact]
