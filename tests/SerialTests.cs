@@ -110,10 +110,20 @@ namespace tests
             DataTable dt = new DataTable();
             using (Npgsql.NpgsqlCommand cmd = new Npgsql.NpgsqlCommand(sql, Public.cn))
             {
-                cmd.Parameters.AddWithValue("stt_rec", stt_rec);
+                cmd.Parameters.AddWithValue("stt_rec", (object)stt_rec ?? DBNull.Value);
                 new Npgsql.NpgsqlDataAdapter(cmd).Fill(dt);
             }
             return dt.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray).ToArray();
+        }
+
+        // Takes back a voucher a test saved, so the shared database stays as seeded for the other tests.
+        static void Forget(string stt_rec)
+        {
+            foreach (string table in new string[] { "ph77", "ct77", "ctserial", "ctlo", "ct70" })
+            {
+                Rows("DELETE FROM " + table + " WHERE stt_rec = @stt_rec", stt_rec);
+            }
+            Rows("UPDATE dmct SET so_ct = (SELECT max(trim(so_ct)::int) FROM ph77 WHERE ma_ct = 'PR1') WHERE ma_ct = 'PR1'", null);
         }
 
         static string Tools()
@@ -150,6 +160,7 @@ namespace tests
                 Call(frm, "ShowDetailSerial");
                 Assert.Equal(new[] { "SN-T1", "SN-T2" }, shown);
             }
+            Forget(stt_rec);
         }
 
         [Fact]
@@ -186,6 +197,7 @@ namespace tests
                 Assert.True(Save(frm));
                 Assert.Equal(new object[] { "L-A", 6m, "K01", "L-B", 4m, "K01" },
                     Rows("SELECT ma_lo, so_luong, ma_kho FROM ctlo WHERE stt_rec = @stt_rec ORDER BY ln", V.curVoucherID));
+                Forget(V.curVoucherID);
             }
         }
 
