@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using FA.Business;
 using FA.Form;
 using FA.Global;
 using Processlib;
@@ -14,55 +13,25 @@ namespace tests
     // The imports of lines from earlier vouchers, on a new receipt of supplier NCC01 in the receipt
     // form as MainApp opens it; the picker is answered as a user does: all lines ticked, then OK.
     [Collection("db")]
-    public class ImportTests : IDisposable
+    public class ImportTests : VoucherForm
     {
-        readonly global::voucher.voucher form = new global::voucher.voucher();
+        readonly global::voucher.voucher form;
 
         public ImportTests()
         {
-            FA.Global.Message.InitMessage("PRTran");
-            Poctpr1 bo = new Poctpr1 { PhOrder = vl.PhOrderDefault, CtOrder = vl.CtOrderDefault };
-            vl.Ma_Ct = "PR1";
-            vl.boDmct = new DmCt("PR1");
-            vl.boVoucher = bo;
-            vl.M_MODE = 'U';
-            bo.PhWhere = vl.GetPhWhere("status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'");
-            bo.First = vl.boDmct.M_Sl_Ct0;
-            vl.dsVoucher = bo.ReadData();
-            vl.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
-            vl.frmVoucher = form;
-            vl.frmVoucherFirstControl = form.txtMa_Kh;
-            vl.vlib = new voucherlib.voucherlib();
-            vl.VoucherInit(true);
-            vl.vlib.frmVoucher_Init(form);
-            form.Show();
-            ((MenuItem[])vl.vlib.MenuItems)[0].PerformClick();
+            form = Open();
+            Run(0);
             vl.drvPh["ma_kh"] = "NCC01";
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            ((MenuItem[])vl.vlib.MenuItems)[4].PerformClick();
+            Run(4);
             form.Dispose();
+            base.Dispose();
         }
 
-        // Runs answer on the next modal form the program shows.
-        static void When(Action<Form> answer)
-        {
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms[Application.OpenForms.Count - 1];
-                if (f.Modal)
-                {
-                    t.Dispose();
-                    answer(f);
-                }
-            };
-            t.Start();
-        }
-
-        static DataRow[] Import(int ma_gd, Action retrieve)
+        DataRow[] Import(int ma_gd, Action retrieve)
         {
             vl.drvPh["ma_gd"] = ma_gd;
             When(f =>

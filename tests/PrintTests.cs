@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using FA.Business;
 using FA.Form;
 using FA.Global;
 using Xunit;
@@ -12,49 +11,8 @@ using vl = voucherlib.voucherlib;
 namespace tests
 {
     [Collection("db")]
-    public class PrintTests
+    public class PrintTests : VoucherForm
     {
-        // The voucher form on the first receipt of unit CTY (PR10000000001), joined as MainApp joins it.
-        static voucher.voucher OpenVoucher()
-        {
-            Public.SysID = "PRTran";
-            FA.Global.Message.InitMessage(Public.SysID);
-            BusinessTier bo = new Poctpr1();
-            bo.PhOrder = vl.PhOrderDefault;
-            bo.CtOrder = vl.CtOrderDefault;
-            voucher.voucher frm = new voucher.voucher();
-            vl.Ma_Ct = "PR1";
-            vl.boDmct = new DmCt("PR1");
-            vl.boVoucher = bo;
-            bo.PhWhere = vl.GetPhWhere("status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'");
-            bo.First = vl.boDmct.M_Sl_Ct0;
-            vl.dsVoucher = bo.ReadData();
-            vl.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
-            vl.frmVoucher = frm;
-            vl.frmVoucherFirstControl = frm.txtMa_Kh;
-            vl.vlib = new voucherlib.voucherlib();
-            vl.VoucherInit(true);
-            vl.vlib.frmVoucher_Init(frm);
-            vl.M_MODE = 'U';
-            return frm;
-        }
-
-        // Acts on the dialog of type T once it shows (the caller then opens it modally).
-        static void OnDialog<T>(Action<T> act) where T : Form
-        {
-            Timer t = new Timer { Interval = 50 };
-            t.Tick += delegate
-            {
-                T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-                if (f != null)
-                {
-                    t.Stop();
-                    act(f);
-                }
-            };
-            t.Start();
-        }
-
         [Fact]
         public void Num2Words_reads_amounts_in_Vietnamese_and_English()
         {
@@ -83,10 +41,10 @@ namespace tests
         [Fact]
         public void Print_with_preview_shows_the_voucher_and_its_total_in_words()
         {
-            using (voucher.voucher frm = OpenVoucher())
+            using (voucher.voucher frm = Open())
             {
                 DateTime ngay = (DateTime)vl.drvPh["ngay_ct"];
-                OnDialog<print>(p => p.DialogResult = DialogResult.Yes);
+                When(p => ((print)p).DialogResult = DialogResult.Yes);
                 frm.Print();
                 Form preview = Application.OpenForms["TextReportPreview"];
                 string text = preview.Controls[0].Text;
@@ -105,13 +63,13 @@ namespace tests
         [Fact]
         public void Print_with_two_copies_writes_two_copies()
         {
-            using (voucher.voucher frm = OpenVoucher())
+            using (voucher.voucher frm = Open())
             {
                 string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "print");
                 int before = Directory.Exists(dir) ? Directory.GetFiles(dir).Length : 0;
-                OnDialog<print>(p =>
+                When(p =>
                 {
-                    p.txtSo_Lien.Value = 2;
+                    ((print)p).txtSo_Lien.Value = 2;
                     p.DialogResult = DialogResult.OK;
                 });
                 frm.Print();
@@ -126,9 +84,9 @@ namespace tests
         [Fact]
         public void Price_comparison_lists_each_line_with_its_prices_and_closes()
         {
-            using (voucher.voucher frm = OpenVoucher())
+            using (voucher.voucher frm = Open())
             {
-                OnDialog<voucher.frmDataFilter2>(f => ((Button)f.Controls["btnOk"]).PerformClick());
+                When(f => ((Button)((voucher.frmDataFilter2)f).Controls["btnOk"]).PerformClick());
                 frm.SoPriceCompare();
                 DataRowView[] rows = frmList.dv.Cast<DataRowView>().ToArray();
                 Assert.Equal(new[] { "VT01", "VT02" }, rows.Select(r => (string)r["ma_vt"]));

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
-using FA.Business;
 using FA.Form.Control;
 using FA.Global;
 using Xunit;
@@ -14,77 +12,19 @@ namespace tests
     // The search dialog, charges, discounts, rate and the line-entry rules, through the receipt form
     // as MainApp opens it: its menu, toolbar, grids and check boxes.
     [Collection("db")]
-    public class SearchTests : IDisposable
+    public class SearchTests : VoucherForm
     {
-        readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
-        readonly List<string> unasked = new List<string>();
-        readonly HashSet<Form> shown = new HashSet<Form>();
-        readonly Timer timer = new Timer { Interval = 100 };
         readonly global::voucher.voucher form;
 
-        // Each dialog the form shows gets the next answer given; one not looked for is closed and noted.
         public SearchTests()
         {
-            timer.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms[Application.OpenForms.Count - 1];
-                if (!f.Modal || !shown.Add(f))
-                {
-                    return;
-                }
-                f.VisibleChanged += (s2, e2) => shown.Remove(f);
-                Action<Form> answer = answers.Count > 0 ? answers.Dequeue() : null;
-                f.BeginInvoke((Action)(() =>
-                {
-                    try
-                    {
-                        answer(f);
-                    }
-                    catch (Exception)
-                    {
-                        unasked.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
-                        f.Close();
-                    }
-                }));
-            };
-            timer.Start();
             form = Open();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            timer.Dispose();
             form.Dispose();
-            Assert.Empty(unasked);
-            Assert.Empty(answers);
-        }
-
-        static global::voucher.voucher Open()
-        {
-            FA.Global.Message.InitMessage("PRTran");
-            Poctpr1 bo = new Poctpr1();
-            bo.PhOrder = vl.PhOrderDefault;
-            bo.CtOrder = vl.CtOrderDefault;
-            global::voucher.voucher form = new global::voucher.voucher();
-            vl.Ma_Ct = "PR1";
-            vl.boDmct = new DmCt("PR1");
-            vl.boVoucher = bo;
-            vl.M_MODE = 'U';
-            vl.frmSearch = null;
-            bo.PhWhere = vl.GetPhWhere("status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'");
-            bo.First = vl.boDmct.M_Sl_Ct0;
-            vl.dsVoucher = bo.ReadData();
-            vl.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
-            vl.frmVoucher = form;
-            vl.frmVoucherFirstControl = form.txtMa_Kh;
-            vl.vlib = new voucherlib.voucherlib();
-            vl.VoucherInit(true);
-            vl.vlib.frmVoucher_Init(form);
-            vl.ListDataViews[0].RowFilter = "status <> '*'";
-            vl.ListDataViews[1].Sort = "stt_rec, ln";
-            vl.ListDataViews[2].Sort = "stt_rec, ln";
-            form.Show();
-            return form;
+            base.Dispose();
         }
 
         static T Find<T>(Control parent, string name) where T : Control
@@ -124,11 +64,6 @@ namespace tests
             vl.ListDataTables[table].Rows.Add(vl.ListDataTables[table].NewRow());
         }
 
-        static void Toolbar(int button)
-        {
-            ((MenuItem[])vl.vlib.MenuItems)[button].PerformClick();
-        }
-
         // The form's own commands on the second menu: 0 allocate charges, 1 edit allocated charges.
         static void Command(int item)
         {
@@ -148,7 +83,7 @@ namespace tests
         // A new voucher of NCC01 (the supplier typed and left, as a user does) with an empty line.
         void New()
         {
-            Toolbar(0);
+            Run(0);
             form.txtMa_Kh.Value = "NCC01";
             vl.ListGridDetails[0].Focus();
             NewRow(1);
@@ -209,17 +144,17 @@ namespace tests
         [Fact]
         public void SearchFindsByNumberAndBySupplierAndSaysSoWhenNothingMatches()
         {
-            answers.Enqueue(Filter("1", ""));
-            Toolbar(6);
+            When(Filter("1", ""));
+            Run(6);
             Assert.Equal("PR10000000001", vl.curVoucherID);
             Assert.Equal(1, vl.cmPh.Count);
-            answers.Enqueue(Filter("", "NCC02"));
-            Toolbar(6);
+            When(Filter("", "NCC02"));
+            Run(6);
             Assert.Equal("PR10000000002", vl.curVoucherID);
             string phWhere = vl.boVoucher.PhWhere, said = null;
-            answers.Enqueue(Filter("2", "NCC01"));
-            answers.Enqueue(box => { said = box.Text; box.Close(); });
-            Toolbar(6);
+            When(Filter("2", "NCC01"));
+            When(box => { said = box.Text; box.Close(); });
+            Run(6);
             Assert.Equal(SysMessage.Str("122"), said);
             Assert.Equal(phWhere, vl.boVoucher.PhWhere);
             Assert.Equal("*", Find<FACombo>(vl.frmSearch, "txtMa_gd").SelectedValue);
@@ -259,7 +194,7 @@ namespace tests
             NewVoucher();
             Charge("VC", "100");
             Command(0);
-            answers.Enqueue(f =>
+            When(f =>
             {
                 Type((FAGrid)f.Controls[0], 0, "cp_vc_nt", "40");
                 Type((FAGrid)f.Controls[0], 1, "cp_vc_nt", "60");
@@ -268,7 +203,7 @@ namespace tests
             Command(1);
             Assert.Equal(new[] { 40m, 60m }, new[] { Line(0, "cp"), Line(1, "cp") });
             Assert.Equal(100m, Header("t_cp"));
-            answers.Enqueue(f =>
+            When(f =>
             {
                 Type((FAGrid)f.Controls[0], 0, "cp_vc_nt", "99");
                 ((Button)f.Controls[2]).PerformClick();
@@ -340,7 +275,7 @@ namespace tests
             Assert.Equal("VT01", line["ma_vt"]);
             Type(vl.ListGridDetails[0], 0, "so_luong", "400");
             string said = null;
-            answers.Enqueue(box => { said = box.Text; box.Close(); });
+            When(box => { said = box.Text; box.Close(); });
             Type(vl.ListGridDetails[0], 0, "so_luong", "600");
             Assert.NotNull(said);
         }

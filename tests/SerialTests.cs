@@ -4,45 +4,21 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using FA.Business;
 using FA.Form.Control;
 using FA.Global;
 using Xunit;
-using Message = FA.Global.Message;
 using V = voucherlib.voucherlib;
 
 namespace tests
 {
     // Serial numbers, lots and the suite's other programs, through the receipt form set up as MainApp does.
     [Collection("db")]
-    public class SerialTests
+    public class SerialTests : VoucherForm
     {
-        static voucher.voucher Open()
-        {
-            Message.InitMessage("PRTran");
-            V.M_MODE = 'U';
-            voucher.voucher frm = new voucher.voucher();
-            BusinessTier bo = new Poctpr1 { PhOrder = V.PhOrderDefault, CtOrder = V.CtOrderDefault };
-            V.boDmct = new DmCt("PR1");
-            V.boVoucher = bo;
-            bo.PhWhere = "status <> '*' AND ma_ct = 'PR1' AND ma_dvcs = 'CTY'";
-            bo.First = V.boDmct.M_Sl_Ct0;
-            V.dsVoucher = bo.ReadData();
-            V.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
-            V.frmVoucher = frm;
-            V.frmVoucherFirstControl = frm.txtMa_Kh;
-            V.vlib = new V();
-            V.VoucherInit(true);
-            V.vlib.frmVoucher_Init(frm);
-            V.ListDataViews[1].Sort = "stt_rec, ln";
-            frm.Show();
-            return frm;
-        }
-
         // A new voucher of supplier NCC01 with one line typed into the lines grid.
         static void NewVoucher(string ma_vt, string ma_kho, string so_luong)
         {
-            ((MenuItem[])V.vlib.MenuItems)[0].PerformClick();
+            Run(0);
             voucher.voucher frm = (voucher.voucher)V.frmVoucher;
             frm.txtMa_Kh.Focus();
             frm.txtMa_Kh.Value = "NCC01";
@@ -73,17 +49,9 @@ namespace tests
         }
 
         // Runs answer on the serial or lot dialog once it is shown (modally) by what follows.
-        static void OnDialog(Action<MgSerial.DetailForm, DataView> answer)
+        void OnDialog(Action<MgSerial.DetailForm, DataView> answer)
         {
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                MgSerial.DetailForm f = Application.OpenForms.OfType<MgSerial.DetailForm>().FirstOrDefault();
-                if (f == null) return;
-                t.Stop();
-                answer(f, f is MgBatch.frmDetail ? MgBatch.frmDetail.dvCt : MgSerial.frmDetail.dvCt);
-            };
-            t.Start();
+            When(f => answer((MgSerial.DetailForm)f, f is MgBatch.frmDetail ? MgBatch.frmDetail.dvCt : MgSerial.frmDetail.dvCt));
         }
 
         // Button 0 is OK, 1 Cancel.

@@ -2,74 +2,16 @@ using System;
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
-using FA.Business;
 using FA.Form.Control;
 using FA.Global;
 using Xunit;
-using Message = FA.Global.Message;
 using V = voucherlib.voucherlib;
 
 namespace tests
 {
     [Collection("db")]
-    public class VoucherTests
+    public class VoucherTests : VoucherForm
     {
-        static string dialog;
-
-        // The voucher form of PR1 as MainApp.Main builds it after the login.
-        static voucher.voucher Open()
-        {
-            Message.InitMessage(Public.SysID);
-            BusinessTier bo = new Poctpr1 { PhOrder = V.PhOrderDefault, CtOrder = V.CtOrderDefault };
-            voucher.voucher frm = new voucher.voucher();
-            DmCt dmct = new DmCt("PR1");
-            V.Ma_Ct = "PR1";
-            V.boDmct = dmct;
-            V.boVoucher = bo;
-            bo.PhWhere = V.GetPhWhere("status <> '*'  AND ma_ct = 'PR1' AND ma_dvcs = '" + Session.DfUnit + "'");
-            bo.First = dmct.M_Sl_Ct0;
-            V.dsVoucher = bo.ReadData();
-            V.ListTableNames = new string[] { "ph77", "ct77", "ctcp30", "ctck30", "ctlo" };
-            V.frmVoucher = frm;
-            V.frmVoucherFirstControl = frm.txtMa_Kh;
-            V.vlib = new voucherlib.voucherlib();
-            V.M_MODE = 'U';
-            V.VoucherInit(true);
-            V.vlib.frmVoucher_Init(frm);
-            V.ListDataViews[0].RowFilter = "status <> '*'";
-            V.ListDataViews[1].Sort = "stt_rec, ln";
-            V.ListDataViews[2].Sort = "stt_rec, ln";
-            frm.Show();
-            return frm;
-        }
-
-        // A command of the voucher menu: 0 New, 2 Edit, 3 Save, 4 Cancel, 5 Delete, 11 Previous, 12 Next.
-        static void Run(int command)
-        {
-            ((MenuItem[])V.vlib.MenuItems)[command].PerformClick();
-        }
-
-        // Closes the next modal dialog with the result, keeping its caption.
-        static void Answer(DialogResult result)
-        {
-            dialog = null;
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.Modal)
-                    {
-                        t.Dispose();
-                        dialog = f.Text;
-                        f.DialogResult = result;
-                        return;
-                    }
-                }
-            };
-            t.Start();
-        }
-
         // Types into a header field and leaves it, as a user does.
         static void Enter(voucher.voucher frm, FATextBox box, string text)
         {
