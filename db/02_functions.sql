@@ -383,38 +383,28 @@ LANGUAGE sql STABLE AS $$
            bg.ma_bang_gia, bg.gia, d.gia_mua_nt - bg.gia,
            lp.so_ct, lp.ngay_ct, lp.ma_kh,
            lp.gia, d.gia_mua_nt - lp.gia,
-           mm.gia_min, mm.gia_max
+           lp.gia_min, lp.gia_max
       FROM ct77 d
       JOIN ph77 h ON h.stt_rec = d.stt_rec
       LEFT JOIN dmvt v ON v.ma_vt = d.ma_vt
       LEFT JOIN LATERAL giamua_bang_gia(p_ma_dvcs, d.ma_vt, d.dvt, d.so_luong, h.ma_kh, h.ma_nt) bg
              ON true
       LEFT JOIN LATERAL (
-            SELECT ph.so_ct, ph.ngay_ct, ph.ma_kh,
-                   trim_scale(round(c.gia_mua_nt * he_so_dvt(d.ma_vt, d.dvt) / he_so_dvt(c.ma_vt, c.dvt), 6)) AS gia
-              FROM ct77 c
-              JOIN ph77 ph ON ph.stt_rec = c.stt_rec
-             WHERE ph.ma_dvcs = p_ma_dvcs
-               AND ph.stt_rec <> d.stt_rec
-               AND ph.status NOT IN ('0', '*')
-               AND ph.ma_nt = h.ma_nt
-               AND ph.ngay_ct <= coalesce(h.ngay_ct, date 'infinity')
-               AND c.ma_vt = d.ma_vt
-               AND c.gia_mua_nt > 0
-             ORDER BY ph.ngay_ct DESC, ph.so_ct DESC, c.ln DESC
+            SELECT p.so_ct, p.ngay_ct, p.ma_kh, p.gia,
+                   min(p.gia) OVER () AS gia_min, max(p.gia) OVER () AS gia_max
+              FROM (SELECT ph.so_ct, ph.ngay_ct, ph.ma_kh, c.ln,
+                           trim_scale(round(c.gia_mua_nt * he_so_dvt(d.ma_vt, d.dvt) / he_so_dvt(c.ma_vt, c.dvt), 6)) AS gia
+                      FROM ct77 c
+                      JOIN ph77 ph ON ph.stt_rec = c.stt_rec
+                     WHERE ph.ma_dvcs = p_ma_dvcs
+                       AND ph.stt_rec <> d.stt_rec
+                       AND ph.status NOT IN ('0', '*')
+                       AND ph.ma_nt = h.ma_nt
+                       AND ph.ngay_ct <= coalesce(h.ngay_ct, date 'infinity')
+                       AND c.ma_vt = d.ma_vt
+                       AND c.gia_mua_nt > 0) p
+             ORDER BY p.ngay_ct DESC, p.so_ct DESC, p.ln DESC
              LIMIT 1) lp ON true
-      LEFT JOIN LATERAL (
-            SELECT min(trim_scale(round(c.gia_mua_nt * he_so_dvt(d.ma_vt, d.dvt) / he_so_dvt(c.ma_vt, c.dvt), 6))) AS gia_min,
-                   max(trim_scale(round(c.gia_mua_nt * he_so_dvt(d.ma_vt, d.dvt) / he_so_dvt(c.ma_vt, c.dvt), 6))) AS gia_max
-              FROM ct77 c
-              JOIN ph77 ph ON ph.stt_rec = c.stt_rec
-             WHERE ph.ma_dvcs = p_ma_dvcs
-               AND ph.stt_rec <> d.stt_rec
-               AND ph.status NOT IN ('0', '*')
-               AND ph.ma_nt = h.ma_nt
-               AND ph.ngay_ct <= coalesce(h.ngay_ct, date 'infinity')
-               AND c.ma_vt = d.ma_vt
-               AND c.gia_mua_nt > 0) mm ON true
      WHERE d.stt_rec = p_stt_rec;
 $$;
 
