@@ -62,7 +62,7 @@ namespace tests
         static DataRow Stored(string stt_rec)
         {
             DataSet ds = null;
-            Public.cn.SQLRetrieve("SELECT h.t_so_luong, h.t_tien_mua_nt, h.t_tt_nt, sum(d.tien_mua_nt) AS lines, count(d.ln) AS n" +
+            Public.cn.SQLRetrieve("SELECT h.ma_kh, h.t_so_luong, h.t_tien_mua_nt, h.t_tien_mua, h.t_tt_nt, h.t_tt, sum(d.tien_mua_nt) AS lines, count(d.ln) AS n" +
                 " FROM ph77 h LEFT JOIN ct77 d ON d.stt_rec = h.stt_rec WHERE h.stt_rec = '" + stt_rec + "' GROUP BY h.stt_rec", "ph", ref ds);
             return ds.Tables["ph"].Rows.Count == 0 ? null : ds.Tables["ph"].Rows[0];
         }
@@ -147,6 +147,40 @@ namespace tests
                 Enter(frm, frm.txtMa_Kh, "NCC02");
                 Assert.Equal("Công ty TNHH Bao bì Sài Gòn", V.drvPh["ten_kh"]);
                 Run(4);
+            }
+        }
+
+        [Fact]
+        public void SupplierRefusedOnAVoucherWithLinesIsNotSaved()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                Run(0);
+                Enter(frm, frm.txtMa_Kh, "NCC01");
+                Line("VT01", "10");
+                Answer(DialogResult.OK);
+                Enter(frm, frm.txtMa_Kh, "NCC02");
+                Assert.Equal("NCC01", frm.txtMa_Kh.Value);
+                Run(3);
+                Assert.Equal("NCC01", Stored(V.curVoucherID)["ma_kh"]);
+                Drop(V.curVoucherID);
+            }
+        }
+
+        [Fact]
+        public void TypedAmountOnAPricedLineGivesTheLocalAmountAndTotals()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                Run(0);
+                Enter(frm, frm.txtMa_Kh, "NCC01");
+                Line("VT01", "10");
+                Cell(1, "tien_mua_nt", "260000");
+                Run(3);
+                DataRow ph = Stored(V.curVoucherID);
+                Assert.Equal(260000m, ph["t_tien_mua"]);
+                Assert.Equal(286000m, ph["t_tt"]);
+                Drop(V.curVoucherID);
             }
         }
 

@@ -430,8 +430,8 @@ namespace voucher
                             }
                             dr["gia_mua_nt"] = e_gia_mua_nt;
                             dr["gia_mua"] = e_gia_mua;
-                            dr["tien_mua"] = e_tien_mua;
                         }
+                        dr["tien_mua"] = e_tien_mua;
                         AllocateDiscount();
                         ReCalAllOnRow(voucherlib.voucherlib.curVoucherID, Public.Get_Int(dr["ln"]));
                         UpdateTotal();
@@ -443,6 +443,7 @@ namespace voucher
                         LookUpLib m_lookUpLib = new LookUpLib(e_ma_ck, true, true, "dmmack");
                         if (m_lookUpLib.drvReturn != null)
                         {
+                            dr["ma_ck"] = e_ma_ck = Public.Get_String(m_lookUpLib.drvReturn["ma_ck"]);
                             dr["pt_ck"] = e_pt_ck = Public.Get_Decimal(m_lookUpLib.drvReturn["pt_ck"]);
                             // The discount is a percentage of the purchase amount, taken
                             // separately on the foreign and the local amount. Example: 5% of 2000
@@ -611,6 +612,7 @@ namespace voucher
                         LookUpLib m_lookUpLib = new LookUpLib(e_ma_thue, true, true, "dmthue");
                         if (m_lookUpLib.drvReturn != null)
                         {
+                            dr["ma_thue"] = e_ma_thue = Public.Get_String(m_lookUpLib.drvReturn["ma_thue"]);
                             // The input-tax account comes from the tax code's tk_thue_co field.
                             dr["tk_thue"] = m_lookUpLib.drvReturn["tk_thue_co"];
                             dr["thue_suat"] = e_thue_suat = Public.Get_Decimal(m_lookUpLib.drvReturn["thue_suat"]);
@@ -625,6 +627,7 @@ namespace voucher
                         LookUpLib m_lookUpLib = new LookUpLib(e_ma_thue_nk, true, true, "dmthuenk");
                         if (m_lookUpLib.drvReturn != null)
                         {
+                            dr["ma_thue_nk"] = e_ma_thue_nk = Public.Get_String(m_lookUpLib.drvReturn["ma_thue_nk"]);
                             dr["tk_thue_nk"] = m_lookUpLib.drvReturn["tk_thue_nk"];
                             dr["thue_suat_nk"] = e_thue_suat_nk = Public.Get_Decimal(m_lookUpLib.drvReturn["thue_suat_nk"]);
                         }

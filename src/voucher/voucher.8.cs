@@ -371,12 +371,12 @@ namespace voucher
                                                                 "stt_rec = '" + voucherlib.voucherlib.curVoucherID +
                                                                 "'");
             // bổ sung thêm thuế nhập khẩu vào 
+            ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Nk.Value =
             voucherlib.voucherlib.drvPh["t_nk"] =
      voucherlib.voucherlib.ListDataTables[1].Compute("SUM(nk)",
                                                      "stt_rec = '" + voucherlib.voucherlib.curVoucherID +
                                                      "'");
-            // Import duty totals are stored in the header row only, with no form control to show
-            // them.
+            ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Nk_Nt.Value =
             voucherlib.voucherlib.drvPh["t_nk_nt"] =
                 voucherlib.voucherlib.ListDataTables[1].Compute("SUM(nk_nt)",
                                                                 "stt_rec = '" + voucherlib.voucherlib.curVoucherID +

@@ -34,6 +34,18 @@ namespace FA.Form
                 }
                 c.DataBindings.Clear();
                 c.DataBindings.Add(property, view, col.ColumnName, true);
+                c.Validated -= WriteBack;
+                c.Validated += WriteBack;
+            }
+        }
+
+        // The binding writes the box to the row as the box is validated; a value the form's own Validated
+        // handler then puts back into the box (a refused code) is written to the row as well.
+        private static void WriteBack(object sender, EventArgs e)
+        {
+            foreach (System.Windows.Forms.Binding b in ((System.Windows.Forms.Control)sender).DataBindings)
+            {
+                b.WriteValue();
             }
         }
     }

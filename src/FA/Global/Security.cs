@@ -48,8 +48,8 @@ namespace FA.Global
                 form.MaximizeBox = form.MinimizeBox = false;
                 form.AcceptButton = ok;
                 form.CancelButton = cancel;
-                form.Controls.AddRange(new Control[] { new Label { Text = "User name", Location = new Point(12, 15) }, user,
-                                                       new Label { Text = "Password", Location = new Point(12, 43) }, password, ok, cancel });
+                form.Controls.AddRange(new Control[] { new Label { Text = "User name", Location = new Point(12, 15), AutoSize = true }, user,
+                                                       new Label { Text = "Password", Location = new Point(12, 43), AutoSize = true }, password, ok, cancel });
                 return form.ShowDialog() == DialogResult.OK;
             }
         }
