@@ -1,6 +1,6 @@
 -- Schema of the goods-receipt voucher (PR1, SysID PRTran).
 -- Conventions: names in lower case; varchar NOT NULL DEFAULT ''; numeric and int DEFAULT 0;
--- dates nullable; status char(1); ma_gd integer; date2/time2 timestamp.
+-- dates nullable; status char(1); ma_gd integer; date2 timestamp; time2 the time of day, hh:mm:ss.
 -- Lookup columns that the program joins in (ten_kh, ten_vt, ...) are plain nullable columns.
 
 -------------------------------------------------------------------------------
@@ -414,7 +414,7 @@ CREATE TABLE ph77 (
     time0           timestamp,
     user_id2        integer DEFAULT 0,
     date2           timestamp,
-    time2           timestamp,
+    time2           varchar(8),
     -- joined from dmkh, dmkh (ma_kh2), dmnvbh, dmnx, dmmagd, dmhttt, dmtt
     ten_kh          varchar DEFAULT '',
     ten_kh2         varchar DEFAULT '',

@@ -250,7 +250,8 @@ INSERT INTO dmloaick (ma_loai, ten_loai, ten_loai2, loai_ck, loai_ck2, loai_ck3,
 
 INSERT INTO dmcp (ma_loai, ten_cp, ten_cp2, loai_cp, loai_pb) VALUES
     ('VC', 'Chi phí vận chuyển', 'Freight', 1, 1),
-    ('BH', 'Chi phí bảo hiểm', 'Insurance', 2, 4);
+    ('BH', 'Chi phí bảo hiểm', 'Insurance', 2, 4),
+    ('VCTL', 'Chi phí vận chuyển theo trọng lượng', 'Freight by weight', 1, 2);
 
 INSERT INTO dmtt (ma_tt, ten_tt, ten_tt2, han_tt, pt_gg, han_tt_gg) VALUES
     ('TT00', 'Thanh toán ngay', 'Cash on delivery', 0, 0, 0),
@@ -505,7 +506,7 @@ VALUES
      'CK', 'TT30', current_date + 10, 'K01', '01',
      150, 3100000, 3100000, 3100000, 3100000,
      310000, 310000, 3100000, 3100000, 3410000, 3410000,
-     1, current_date - 20, current_date - 20, 1, current_date - 20, current_date - 20,
+     1, current_date - 20, current_date - 20, 1, current_date - 20, '09:15:00',
      'Công ty CP Thép Việt', 'Phải trả cho người bán', 'Nhập mua theo đơn hàng', 'Nguyễn Văn An',
      'Chuyển khoản', 'Thanh toán trong 30 ngày, giảm 2% nếu trả trong 10 ngày'),
     ('PR10000000002', 'PR1', 'CTY', '2', lpad('2', 12), current_date - 10, current_date - 10, 1,
@@ -514,7 +515,7 @@ VALUES
      'CK', 'TT00', current_date - 10, 'K01', '01',
      220, 280, 6720000, 280, 6720000,
      28, 672000, 280, 6720000, 308, 7392000,
-     1, current_date - 10, current_date - 10, 1, current_date - 10, current_date - 10,
+     1, current_date - 10, current_date - 10, 1, current_date - 10, '16:40:00',
      'Công ty TNHH Bao bì Sài Gòn', 'Phải trả cho người bán', 'Nhập mua theo đơn hàng', 'Nguyễn Văn An',
      'Chuyển khoản', 'Thanh toán ngay');
 

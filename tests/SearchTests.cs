@@ -189,6 +189,20 @@ namespace tests
         }
 
         [Fact]
+        public void AChargeByWeightIsSpreadByTheWeightsOfTheTypedItemsAndTheVoucherSaves()
+        {
+            NewVoucher();
+            Type(vl.ListGridDetails[0], 1, "so_luong", "1");
+            Charge("VCTL", "20000");
+            Command(0);
+            Assert.Equal(new[] { 13793m, 6207m }, new[] { Line(0, "cp"), Line(1, "cp") });
+            Run(3);
+            Assert.Equal('U', vl.M_MODE);
+            Answer(DialogResult.Yes);
+            Run(5);
+        }
+
+        [Fact]
         public void EditedChargesAreKeptOnOkAndPutBackOnCancel()
         {
             NewVoucher();

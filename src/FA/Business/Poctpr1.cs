@@ -188,6 +188,13 @@ namespace FA.Business
                 this.Exception = null;
                 if ((dsDataSet != null) && dsDataSet.HasChanges())
                 {
+                    // A saved header is stamped with the date and the time of day of its last change.
+                    DateTime now = DateTime.Now;
+                    foreach (DataRow dr in dsDataSet.Tables["Ph77"].Select("", "", DataViewRowState.Added | DataViewRowState.ModifiedCurrent))
+                    {
+                        dr["date2"] = now;
+                        dr["time2"] = now.ToString("HH:mm:ss");
+                    }
                     DataTable ctqt77 = dsDataSet.Tables["Ph77"].GetChanges();
                     DataTable gctqt77 = dsDataSet.Tables["Ct77"].GetChanges();
                     DataTable cp30 = dsDataSet.Tables["ctcp30"].GetChanges();

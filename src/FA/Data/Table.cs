@@ -13,6 +13,8 @@ namespace FA.Data
         string joins = "";
         string joinColumns = "";
         List<string> joinNames = new List<string>();
+        // Each relation's foreign keys, its aliases, and the query of their values for given keys.
+        List<Tuple<string[], string[], string>> relations = new List<Tuple<string[], string[], string>>();
 
         public Table(string tableName)
             : base(tableName)
@@ -42,6 +44,7 @@ namespace FA.Data
             {
                 dt.Columns[name].ExtendedProperties[Joined] = true;
             }
+            dt.ColumnChanged += Follow;
             AffectedRecords = dt.Rows.Count;
             return dt;
         }
@@ -160,19 +163,44 @@ namespace FA.Data
             string[] f = Split(fields), a = Split(aliases), k = Split(keys), fk = Split(foreignKeys);
             string select = "";
             string on = "";
+            string match = "";
+            string values = "";
             for (int i = 0; i < k.Length; i++)
             {
                 select += ", " + k[i] + " AS k" + i;
                 on += (i == 0 ? " ON " : " AND ") + alias + ".k" + i + " = " + parentTable.ToLowerInvariant() + "." + fk[i];
+                match += (i == 0 ? " WHERE " : " AND ") + alias + ".k" + i + " = @p" + i;
             }
             for (int i = 0; i < f.Length; i++)
             {
                 select += ", " + f[i] + " AS f" + i;
                 joinColumns += ", " + alias + ".f" + i + " AS \"" + a[i] + "\"";
+                values += ", " + alias + ".f" + i;
                 joinNames.Add(a[i]);
             }
-            joins += " LEFT JOIN (SELECT " + (distinct ? "DISTINCT " : "") + select.Substring(2) + " FROM " + table
-                     + Sql.Clause(" WHERE ", where) + Sql.Clause(" ORDER BY ", order) + ") " + alias + on;
+            string from = "(SELECT " + (distinct ? "DISTINCT " : "") + select.Substring(2) + " FROM " + table
+                          + Sql.Clause(" WHERE ", where) + Sql.Clause(" ORDER BY ", order) + ") " + alias;
+            joins += " LEFT JOIN " + from + on;
+            relations.Add(Tuple.Create(fk, a, "SELECT " + values.Substring(2) + " FROM " + from + match + " LIMIT 1"));
+        }
+
+        // A row's joined columns follow its foreign keys: setting one to keys that are found reads
+        // the joined columns again as the join does.
+        void Follow(object sender, DataColumnChangeEventArgs e)
+        {
+            foreach (Tuple<string[], string[], string> relation in relations)
+            {
+                if (Array.IndexOf(relation.Item1, e.Column.ColumnName.ToLowerInvariant()) >= 0)
+                {
+                    foreach (DataRow found in Public.cn.Query(relation.Item3, Array.ConvertAll(relation.Item1, key => e.Row[key])).Rows)
+                    {
+                        for (int i = 0; i < relation.Item2.Length; i++)
+                        {
+                            e.Row[relation.Item2[i]] = found[i];
+                        }
+                    }
+                }
+            }
         }
 
         static string[] Split(string list)
