@@ -116,5 +116,19 @@ namespace tests
                 frmList.FormList.Close();
             }
         }
+
+        // "Thoát ra" on the order list closes the list; the receipt stays with its lines.
+        [Fact]
+        public void Purchase_order_list_exit_closes_the_list_only()
+        {
+            DataRow[] rows = Import(3, form.RetrieveItemsFromHDA);
+            vl.drvPh["ma_gd"] = 1;
+            Answer(DialogResult.OK);
+            form.RetrieveItemsFromPO1();
+            frmList.FormList.Menu.MenuItems[0].MenuItems[2].PerformClick();
+            Assert.False(frmList.FormList.Visible);
+            Assert.True(form.Visible);
+            Assert.Equal(rows, vl.ListDataTables[1].Select("stt_rec = '" + vl.curVoucherID + "'", "ln"));
+        }
     }
 }

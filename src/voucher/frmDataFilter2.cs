@@ -45,7 +45,7 @@ namespace voucher
             else
             {
                 voucher.ma_dvcs_loc = Public.Get_String(this.txtMa_dvcs.Value);
-                this.Close();
+                this.DialogResult = DialogResult.OK;
             }
         }
 
@@ -116,7 +116,6 @@ namespace voucher
             // btnOk
             // 
             this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(14, 71);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(88, 24);

@@ -408,7 +408,7 @@ namespace voucher
                     break;
 
                 case 2:
-                    System.Windows.Forms.Form.ActiveForm.Close();
+                    frmList.FormList.Close();
                     break;
             }
         }
@@ -429,7 +429,7 @@ namespace voucher
                     break;
 
                 case 2:
-                    System.Windows.Forms.Form.ActiveForm.Close();
+                    frmList.FormList.Close();
                     break;
             }
         }
