@@ -143,7 +143,7 @@ namespace tests
                 Answer(DialogResult.Cancel);
                 Enter(frm, frm.txtMa_Kh, "ZZZ");
                 Assert.Equal("dmkh", dialog);
-                Assert.Equal("", V.drvPh["ten_kh"]);
+                Assert.Equal(DBNull.Value, V.drvPh["ten_kh"]);
                 Enter(frm, frm.txtMa_Kh, "NCC02");
                 Assert.Equal("Công ty TNHH Bao bì Sài Gòn", V.drvPh["ten_kh"]);
                 Run(4);
@@ -180,6 +180,28 @@ namespace tests
                 DataRow ph = Stored(V.curVoucherID);
                 Assert.Equal(260000m, ph["t_tien_mua"]);
                 Assert.Equal(286000m, ph["t_tt"]);
+                Drop(V.curVoucherID);
+            }
+        }
+
+        [Fact]
+        public void VoucherOnlyViewedIsLeftAsItWasBySavingAnother()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                string viewed = V.curVoucherID, sql = "SELECT (SELECT row_to_json(h)::text FROM ph77 h WHERE stt_rec = '" + viewed +
+                    "') || (SELECT json_agg(d ORDER BY ln)::text FROM ct77 d WHERE stt_rec = '" + viewed + "')";
+                object before = Public.cn.SQLExecuteScalar(sql);
+                foreach (Control box in new Control[] { frm.Controls.Find("txtSo_Ct", true)[0], frm.txtMa_Kh })
+                {
+                    box.Focus();
+                    frm.SelectNextControl(box, true, true, true, true);
+                }
+                Run(0);
+                Enter(frm, frm.txtMa_Kh, "NCC01");
+                Line("VT01", "10");
+                Run(3);
+                Assert.Equal(before, Public.cn.SQLExecuteScalar(sql));
                 Drop(V.curVoucherID);
             }
         }

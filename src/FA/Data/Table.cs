@@ -184,20 +184,18 @@ namespace FA.Data
             relations.Add(Tuple.Create(fk, a, "SELECT " + values.Substring(2) + " FROM " + from + match + " LIMIT 1"));
         }
 
-        // A row's joined columns follow its foreign keys: setting one to keys that are found reads
-        // the joined columns again as the join does.
+        // A row's joined columns follow its foreign keys: setting one reads the joined columns again as
+        // the join does, empty for keys that are not found.
         void Follow(object sender, DataColumnChangeEventArgs e)
         {
             foreach (Tuple<string[], string[], string> relation in relations)
             {
                 if (Array.IndexOf(relation.Item1, e.Column.ColumnName.ToLowerInvariant()) >= 0)
                 {
-                    foreach (DataRow found in Public.cn.Query(relation.Item3, Array.ConvertAll(relation.Item1, key => e.Row[key])).Rows)
+                    DataRowCollection found = Public.cn.Query(relation.Item3, Array.ConvertAll(relation.Item1, key => e.Row[key])).Rows;
+                    for (int i = 0; i < relation.Item2.Length; i++)
                     {
-                        for (int i = 0; i < relation.Item2.Length; i++)
-                        {
-                            e.Row[relation.Item2[i]] = found[i];
-                        }
+                        e.Row[relation.Item2[i]] = found.Count > 0 ? found[0][i] : DBNull.Value;
                     }
                 }
             }

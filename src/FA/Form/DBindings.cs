@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using FA.Form.Control;
+using FA.Global;
 
 namespace FA.Form
 {
@@ -33,20 +34,47 @@ namespace FA.Form
                     continue;
                 }
                 c.DataBindings.Clear();
-                c.DataBindings.Add(property, view, col.ColumnName, true);
+                System.Windows.Forms.Binding binding = c.DataBindings.Add(property, view, col.ColumnName, true, DataSourceUpdateMode.Never);
+                if (c is FATextBoxPadL)
+                {
+                    binding.Parse += PadLeft;
+                }
+                c.Validating -= WriteBack;
+                c.Validating += WriteBack;
                 c.Validated -= WriteBack;
                 c.Validated += WriteBack;
             }
         }
 
-        // The binding writes the box to the row as the box is validated; a value the form's own Validated
-        // handler then puts back into the box (a refused code) is written to the row as well.
+        // A box is written to its row as it is validated, and again after the form's own Validated handler,
+        // which may put a refused code back; only a value that differs from the row's is written, so a
+        // voucher that is only viewed stays unchanged.
         private static void WriteBack(object sender, EventArgs e)
         {
             foreach (System.Windows.Forms.Binding b in ((System.Windows.Forms.Control)sender).DataBindings)
             {
-                b.WriteValue();
+                if (b.BindingManagerBase.Position < 0)
+                {
+                    continue;
+                }
+                ConvertEventArgs box = new ConvertEventArgs(b.Control.GetType().GetProperty(b.PropertyName).GetValue(b.Control, null), null);
+                if (b.Control is FATextBoxPadL)
+                {
+                    PadLeft(b, box);
+                }
+                object value = box.Value, stored = ((DataRowView)b.BindingManagerBase.Current)[b.BindingMemberInfo.BindingField];
+                if (value != null && value.GetType() == stored.GetType() ? !Equals(value, stored) : Public.Get_String(value) != Public.Get_String(stored))
+                {
+                    b.WriteValue();
+                }
             }
+        }
+
+        // A voucher number is stored padded left to the width of its column, as a new voucher's number is.
+        private static void PadLeft(object sender, ConvertEventArgs e)
+        {
+            string field = ((System.Windows.Forms.Binding)sender).BindingMemberInfo.BindingField;
+            e.Value = Public.Get_String(e.Value).PadLeft(Public.Get_Int(Public.cn.Query("SELECT length FROM columns WHERE column_name = @p0", field).Rows[0][0]));
         }
     }
 }
