@@ -74,6 +74,19 @@ namespace tests
             Save(ds, stt_rec);
             Assert.Equal(15, Count("SELECT sum(so_luong) FROM ct70" + where));
 
+            // A header that cannot be saved (a number longer than its column) stops the save before
+            // its lines, the log and the posting.
+            long logs = Count("SELECT count(*) FROM logdata");
+            ph.Rows[0]["so_ct"] = "1234567890123";
+            ct.Rows[1]["so_luong"] = 1m;
+            Poctpr1 bo = new Poctpr1();
+            bo.SaveData(ds);
+            Assert.NotNull(bo.Exception);
+            Assert.Equal(15, Count("SELECT sum(so_luong) FROM ct77" + where));
+            Assert.Equal(15, Count("SELECT sum(so_luong) FROM ct70" + where));
+            Assert.Equal(logs, Count("SELECT count(*) FROM logdata"));
+            ds.RejectChanges();
+
             ph.Rows[0].Delete();
             Save(ds, stt_rec);
             Assert.Equal(0, Count("SELECT count(*) FROM ph77" + where) + Count("SELECT count(*) FROM ct77" + where)

@@ -160,6 +160,28 @@ namespace tests
             Assert.Equal("*", Find<FACombo>(vl.frmSearch, "txtMa_gd").SelectedValue);
         }
 
+        // A unit typed in the search keeps to the user's units: a unit whose code holds it, that the
+        // user has no rights to, is left out.
+        [Fact]
+        public void SearchByUnitKeepsToTheUnitsOfTheUser()
+        {
+            Public.cn.SQLExecuteNonQuery("INSERT INTO dmdvcs (ma_dvcs, ten_dvcs) VALUES ('CTY2', 'Chi nhánh');" +
+                "INSERT INTO ph77 (stt_rec, ma_ct, ma_dvcs, status, so_ct, ngay_ct, ma_kh) VALUES ('PR1CTY2000001', 'PR1', 'CTY2', '2', lpad('1', 12), current_date - 5, 'NCC01')");
+            try
+            {
+                Security.Login("viewer", "viewer");
+                When(Filter("1", ""));
+                Run(6);
+                Assert.Equal("PR10000000001", vl.curVoucherID);
+                Assert.Equal(1, vl.cmPh.Count);
+            }
+            finally
+            {
+                Security.Login("admin", "admin");
+                Public.cn.SQLExecuteNonQuery("DELETE FROM ph77 WHERE stt_rec = 'PR1CTY2000001'; DELETE FROM dmdvcs WHERE ma_dvcs = 'CTY2'");
+            }
+        }
+
         [Fact]
         public void FreightIsAllocatedByQuantityAndInsuranceByAmountPastABlankChargeRow()
         {
@@ -261,10 +283,47 @@ namespace tests
             vl.drvPh["ma_nt"] = "USD";
             Assert.True(vl.txtTy_Gia.Enabled);
             Assert.True(vl.ListGridDetails[0].Cols["tien0"].Visible);
+            Assert.True(vl.ListGridDetails[2].Cols["tien_ck"].Visible);
             vl.txtTy_Gia.Value = 24000m;
             typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vl.txtTy_Gia, new object[] { EventArgs.Empty });
             Assert.Equal(new[] { 2400000m, 21600000m }, new[] { Line(0, "tien_mua"), Line(1, "tien_mua") });
             Assert.Equal(24000000m, Header("t_tien0"));
+        }
+
+        // A chosen item takes the tax code of its price, and a unit with no conversion entry counts
+        // as 1 in the base quantity.
+        [Fact]
+        public void AChosenItemTakesTheTaxOfItsPriceAndItsBaseQuantity()
+        {
+            Public.cn.SQLExecuteNonQuery("UPDATE dmgiabanct SET ma_thue = '05' WHERE ma_vt = 'VT02' AND ma_nt = 'VND' AND ma_kh = '';" +
+                "DELETE FROM dmqddvt WHERE ma_vt = 'VT01' AND dvt = 'KG'");
+            try
+            {
+                NewVoucher();
+                Type(vl.ListGridDetails[0], 0, "ma_vt", "VT02");
+                Type(vl.ListGridDetails[0], 1, "ma_vt", "VT01");
+                Assert.Equal("05", vl.ListDataViews[1][0]["ma_thue"]);
+                Assert.Equal(5m, Line(0, "thue_suat"));
+                Assert.Equal(3m, Line(1, "so_luong1"));
+            }
+            finally
+            {
+                Public.cn.SQLExecuteNonQuery("UPDATE dmgiabanct SET ma_thue = '10' WHERE ma_vt = 'VT02' AND ma_nt = 'VND' AND ma_kh = '';" +
+                    "INSERT INTO dmqddvt (ma_vt, dvt, he_so) VALUES ('VT01', 'KG', 1)");
+            }
+        }
+
+        // A rate typed for the second discount is taken on the amount after the first, the base the
+        // line is then marked with.
+        [Fact]
+        public void ASecondDiscountRateIsTakenAfterTheFirstDiscount()
+        {
+            NewVoucher();
+            Type(vl.ListGridDetails[0], 1, "ma_ck", "CK05");
+            Type(vl.ListGridDetails[0], 1, "pt_ck4", "20");
+            Assert.Equal(45m, Line(1, "ck_nt"));
+            Assert.Equal(171m, Line(1, "ck_nt4"));
+            Assert.Equal("2", vl.ListDataViews[1][1]["dvt_ck4"]);
         }
 
         [Fact]

@@ -116,6 +116,42 @@ namespace tests
             }
         }
 
+        // Stock is kept in the base unit: 1 TAN of VT01 is 1,000 KG. With 400 KG of the item left in
+        // its warehouse (the rest issued elsewhere) the unchanged voucher is saved again, but it
+        // cannot be deleted.
+        [Fact]
+        public void StockCheckCountsTheBaseUnitOnSaveAndGuardsADelete()
+        {
+            using (voucher.voucher frm = Open())
+            {
+                Run(0);
+                Enter(frm, frm.txtMa_Kh, "NCC01");
+                Line("VT01", "2");
+                Cell(1, "ma_kho", "K01");
+                Cell(1, "dvt", "TAN");
+                Cell(1, "so_luong", "1");
+                Run(3);
+                string stt_rec = V.curVoucherID;
+                Public.cn.SQLExecuteNonQuery("INSERT INTO ct70 (stt_rec, ln, ngay_ct, ma_kho, ma_vt, nxt, so_luong) SELECT 'XK1', 1, current_date, d.ma_kho, d.ma_vt, 2," +
+                    " (SELECT sum(CASE WHEN s.nxt = 1 THEN s.so_luong ELSE -s.so_luong END) FROM ct70 s WHERE s.ma_vt = d.ma_vt AND s.ma_kho = d.ma_kho) - 400" +
+                    " FROM ct77 d WHERE d.stt_rec = '" + stt_rec + "'");
+                try
+                {
+                    Run(2);
+                    Run(3);
+                    Assert.Equal('U', V.M_MODE);
+                    Answer(DialogResult.Yes);
+                    Run(5);
+                    Assert.NotNull(Stored(stt_rec));
+                }
+                finally
+                {
+                    Public.cn.SQLExecuteNonQuery("DELETE FROM ct70 WHERE stt_rec = 'XK1'");
+                    Drop(stt_rec);
+                }
+            }
+        }
+
         [Fact]
         public void NextAndPreviousMoveBetweenVouchersAndTheLinesFollow()
         {

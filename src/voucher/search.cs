@@ -142,12 +142,9 @@ namespace voucher
                 // range) standing for the entered value.
                 text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_dvcs.Tag), 2, '#'), SqlText(txtMa_dvcs.Value));
             }
-            else
-            {
-                // With no unit entered the search is limited to the units the user has rights to,
-                // never to every unit.
-                text2 += string.Format(" AND inlist(ma_dvcs,'{0}')", text);
-            }
+            // With or without a unit entered, the search is limited to the units the user has
+            // rights to, never to every unit.
+            text2 += string.Format(" AND inlist(ma_dvcs,'{0}')", text);
             if (Public.Get_String(txtLoc_NSD.Value) == "1")
             {
                 // Filtering by user compares user_id0 to the session's user id, which goes in

@@ -55,7 +55,7 @@ namespace voucher
                 string ma_vt = dr_old["ma_vt"].Get_String();
                 string ma_kho = dr_old["ma_kho"].Get_String();
                 DateTime ngay_ct = ((C1TextBox)(voucherlib.voucherlib.frmVoucher as voucher).txtNgay_Lct).Value.Get_DateTime();
-                decimal sl77 = voucherlib.voucherlib.ListDataTables[1].Compute("sum(so_luong)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ma_vt = '" + ma_vt + "' AND ma_kho = '" + ma_kho + "'").Get_Decimal();
+                decimal sl77 = voucherlib.voucherlib.ListDataTables[1].Compute("sum(so_luong1)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ma_vt = '" + ma_vt + "' AND ma_kho = '" + ma_kho + "'").Get_Decimal();
 
                 bool is_ctlo = Public.cn.SQLExecuteScalar("select 1 from ctlo where stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ma_vt = '" + ma_vt + "'").Get_Bool();
                 String _SQLStringlo1 = String.Empty;
@@ -72,7 +72,7 @@ namespace voucher
                         DataView dve = new DataView(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"]);
                         dve.RowFilter = "ma_vt = '" + dr_Ct["ma_vt"] + "' and ma_lo = '" + ma_lo + "' and stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
                         DataTable dt = dve.ToTable();
-                        var sl_nhap_new = dt.Compute("sum(so_luong)", "1=1").Get_Int();
+                        var sl_nhap_new = dt.Compute("sum(so_luong)", "1=1").Get_Decimal();
                         var sl_nhap_old = Public.cn.SQLExecuteScalar("select sum(so_luong) from ctlo where ma_vt = '" + dr_Ct["ma_vt"] + "'" + "and ma_lo = '" + ma_lo + "' and stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' ").Get_Decimal();
 
                         _SQLStringlo1 = "SELECT sum(ton_cuoi) FROM incdlo ('" + Public.Convert_to_en_US(ngay_ct) + "', '" + Public.Convert_to_en_US(ngay_ct) + "', 'ma_vt in (select ma_vt from dmvt where ma_vt = ' || CHR(39) || '" + dr_Ct["ma_vt"] + "' || CHR(39) || ' )', '1=1', 'ma_kho in (select ma_kho from dmkho where ma_kho = ' || CHR(39) || '" + ma_kho + "' || CHR(39) ||')', '1=1', '3', '0')  where ma_lo = '" + ma_lo + "'";
@@ -199,7 +199,7 @@ namespace voucher
                     string ma_vt = drv["ma_vt"].Get_String();
                     string ma_kho = drv["ma_kho"].Get_String();
                     DateTime ngay_ct = ((C1TextBox)(voucherlib.voucherlib.frmVoucher as voucher).txtNgay_Lct).Value.Get_DateTime();
-                    decimal sl77 = voucherlib.voucherlib.ListDataTables[1].Compute("sum(so_luong)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ma_vt = '" + ma_vt + "' AND ma_kho = '" + ma_kho + "'").Get_Decimal();
+                    decimal sl77 = voucherlib.voucherlib.ListDataTables[1].Compute("sum(so_luong1)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ma_vt = '" + ma_vt + "' AND ma_kho = '" + ma_kho + "'").Get_Decimal();
 
                     bool is_ctlo = Public.cn.SQLExecuteScalar("select 1 from ctlo where stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ma_vt = '" + ma_vt + "'").Get_Bool();
                     String _SQLStringlo1 = String.Empty;
@@ -234,7 +234,9 @@ namespace voucher
                     String _SQLString2 = "SELECT sum(ton_cuoi) FROM INCD1 ('" + Public.Convert_to_en_US(DateTime.Now) + "', '" + Public.Convert_to_en_US(DateTime.Now) + "', 'ma_vt in (select ma_vt from dmvt where ma_vt = ' || CHR(39) || '" + ma_vt + "' || CHR(39) || ' )', '1=1', 'ma_kho in (select ma_kho from dmkho where ma_kho = ' || CHR(39) || '" + ma_kho + "' || CHR(39) ||')', '1=1', '')";
                     var _sl_ton_new = Public.cn.SQLExecuteScalar(_SQLString2).Get_Decimal();
                     var _sl_ton_old = Public.cn.SQLExecuteScalar(_SQLString1).Get_Decimal();
-                    if (voucherlib.voucherlib.M_MODE == 'E')
+                    // A line with no warehouse has no stock that the query above can find, so it is
+                    // not checked.
+                    if (voucherlib.voucherlib.M_MODE != 'A' && ma_kho != string.Empty)
                     {
                         if (((sl77 > _sl_ton_old) || ((sl77 > _sl_ton_new))))
                         {
@@ -249,8 +251,8 @@ namespace voucher
                 foreach (DataRowView drv in voucherlib.voucherlib.ListDataViews[4])
                 {
                     string _SQLString = "SELECT ton_cuoi FROM incdlo ('" + Public.Convert_to_en_US(DateTime.Now) + "', '" + Public.Convert_to_en_US(DateTime.Now) + "', 'ma_vt in (select ma_vt from dmvt where ma_vt = ' || CHR(39) || '" + drv["ma_vt"] + "' || CHR(39) || ' )', '1=1', 'ma_kho in (select ma_kho from dmkho where ma_kho = ' || CHR(39) || '" + drv["ma_kho"] + "' || CHR(39) ||')', '1=1', '3', '0') where ma_lo = '" + drv["ma_lo"] + "'";
-                    var result = Public.cn.SQLExecuteScalar(_SQLString).Get_Int();
-                    if (drv["so_luong"].Get_Int() > result)
+                    var result = Public.cn.SQLExecuteScalar(_SQLString).Get_Decimal();
+                    if (drv["so_luong"].Get_Decimal() > result)
                     {
                         string str1 = "Tồn lô " + drv["ma_lo"] + " của vật tư " + drv["ma_vt"] + " nhỏ hơn số lượng muốn xóa. Xin kiểm tra lại!";
                         string str2 = "This command: Have aready assembler.\n Please check again!";

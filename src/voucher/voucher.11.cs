@@ -398,6 +398,8 @@ namespace voucher
                 voucherlib.ListGridDetails[0].Cols["tien_nt"].Visible = true;
                 voucherlib.ListGridDetails[0].Cols["ma_vv"].Visible = true;
                 voucherlib.ListGridDetails[0].Cols["so_ct_po1"].Visible = true;
+                voucherlib.ListGridDetails[0].Cols["so_ct_hda"].Visible = true;
+                voucherlib.ListGridDetails[0].Cols["so_ct_qc1"].Visible = true;
                 voucherlib.ListGridDetails[0].Cols["so_ct_pxc"].Visible = true;
 
                 voucherlib.ListGridDetails[2].Cols["tk_no"].Visible = true;
@@ -411,6 +413,8 @@ namespace voucher
             {
                 voucherlib.ListGridDetails[0].Cols["gia_nt0"].Visible = false;
                 voucherlib.ListGridDetails[0].Cols["tien_nt0"].Visible = false;
+                voucherlib.ListGridDetails[0].Cols["gia_nt"].Visible = false;
+                voucherlib.ListGridDetails[0].Cols["tien_nt"].Visible = false;
                 voucherlib.ListGridDetails[0].Cols["ma_vv"].Visible = false;
                 voucherlib.ListGridDetails[0].Cols["so_ct_po1"].Visible = false;
                 voucherlib.ListGridDetails[0].Cols["so_ct_hda"].Visible = false;

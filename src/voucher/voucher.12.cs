@@ -667,7 +667,7 @@ namespace voucher
                     }
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                     {
-                        gia0 = gia_nt0 = FA.Global.Math.Round(gia_nt0, Options.Int("M_ROUND_GIA_NT"));
+                        gia0 = gia_nt0 = FA.Global.Math.Round(gia_nt0, Options.Int("M_ROUND_GIA"));
                         tien0 = tien_nt0 = FA.Global.Math.Round(tien_nt0, Options.Int("M_ROUND_TIEN"));
                     }
                     dr["gia_nt0"] = gia_nt0;

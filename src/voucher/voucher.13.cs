@@ -109,7 +109,7 @@ namespace voucher
 
                 if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                 {
-                    gia0 = giaNT0 = Math.Round(giaNT0, Options.Int("M_ROUND_GIA_NT"));
+                    gia0 = giaNT0 = Math.Round(giaNT0, Options.Int("M_ROUND_GIA"));
                     tien0 = tienNT0 = Math.Round(tienNT0, Options.Int("M_ROUND_TIEN"));
                 }
 

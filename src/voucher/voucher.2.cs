@@ -109,7 +109,7 @@ namespace voucher
                             // dmqddvt. A missing entry reads as 0 and is stored as 1, so quantity
                             // times he_so never collapses to 0.
                             dr["he_so"] = e_he_so = Public.Get_Decimal(Sql.GetValue(Public.cn, "dmqddvt", "he_so", "ma_vt ='" + SqlText(e_ma_vt) + "'" + " and dvt = '" + SqlText(e_dvt) + "'"));
-                            dr["he_so"] = ((e_he_so == 0) ? 1 : e_he_so);
+                            dr["he_so"] = e_he_so = ((e_he_so == 0) ? 1 : e_he_so);
                             dr["tk_vt"] = m_lookUpLib.drvReturn["tk_vt"];
                             // Defaults are only applied to blank codes, so a discount or tax code
                             // already typed on the line survives a change of item.
@@ -141,8 +141,8 @@ namespace voucher
                                 {
                                     e_gia_mua_nt = Public.Get_Decimal(dr1["gia0"]);
                                     e_gia_mua = Math.Round(e_gia_mua_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_GIA"));
-                                    e_ma_thue = Public.Get_String(dr1["ma_thue"]);
-                                    e_thue_suat = Public.Get_Decimal(dr1["thue_suat"]);
+                                    dr["ma_thue"] = e_ma_thue = Public.Get_String(dr1["ma_thue"]);
+                                    dr["thue_suat"] = e_thue_suat = Public.Get_Decimal(dr1["thue_suat"]);
                                 }
                                 e_tien_mua_nt = Math.Round( e_gia_mua_nt * e_so_luong,Options.Int("M_ROUND_TIEN_NT"));
                                     e_tien_mua = Math.Round(e_gia_mua * e_so_luong, Options.Int("M_ROUND_TIEN"));
@@ -264,7 +264,7 @@ namespace voucher
                                             dr["ten_vt"] = dr_dmvt["ten_vt"];
                                             dr["dvt"] = e_dvt = Public.Get_String(dr_dmvt["dvt"]);
                                             dr["he_so"] = e_he_so = Public.Get_Decimal(Sql.GetValue(Public.cn, "dmqddvt", "he_so", "ma_vt ='" + SqlText(e_ma_vt) + "'" + " and dvt = '" + SqlText(e_dvt) + "'"));
-                                            dr["he_so"] = ((e_he_so == 0) ? 1 : e_he_so);
+                                            dr["he_so"] = e_he_so = ((e_he_so == 0) ? 1 : e_he_so);
                                             dr["tk_vt"] = dr_dmvt["tk_vt"];
                                         }
                                         voucherlib.voucherlib.SetNotify("Ma vach dang ky hop le, hay kiem tra ma tiep theo..>>>");
@@ -411,7 +411,7 @@ namespace voucher
                 case "tien_mua_nt":
                     if (e_tien_mua_nt != Public.Get_Decimal(grid.Tag))
                     {
-                        e_tien_mua = Math.Round(e_tien_mua_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_GIA"));
+                        e_tien_mua = Math.Round(e_tien_mua_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_TIEN"));
                         if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                         {
                             e_tien_mua = e_tien_mua_nt;
@@ -507,6 +507,9 @@ namespace voucher
                 case "pt_ck4":
                     if (e_pt_ck4 != Public.Get_Decimal(grid.Tag))
                     {
+                        // The rate is taken on the amount after the first discount, the base "2"
+                        // that the row is marked with below.
+                        e_tien_mua_nt4 = e_tien_mua_nt4 - e_ck_nt;
                         e_ck_nt4 = Math.Round(e_pt_ck4 * e_tien_mua_nt4 / 100, Options.Int("M_ROUND_TIEN_NT"));
                         e_ck4 = Math.Round(e_ck_nt4 * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_TIEN"));
                         if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))

@@ -288,6 +288,7 @@ namespace voucher
             // position, since the table's columns changed while the dialog was open.
             voucherlib.voucherlib.SetGridDefine(voucherlib.voucherlib.Ma_Ct, "ct77", voucherlib.voucherlib.ListGridDetails[0]);
             voucherlib.voucherlib.cmPh_PositionChanged(null, null);
+            frmCharge.Dispose();
         }
 
         private void GridCp_AfterDeleteRow(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
@@ -534,6 +535,7 @@ namespace voucher
                     proc.Start();
                     // Blocks the UI thread until the external price editor exits.
                     proc.WaitForExit();
+                    proc.Dispose();
                 }
             }
         }

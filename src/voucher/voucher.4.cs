@@ -226,7 +226,7 @@ namespace voucher
           // inside the SQL literal.
           decimal he_so = Public.Get_Decimal(Sql.GetValue(Public.cn, "dmqddvt", "he_so", "ma_vt ='" + Public.Get_String(ImportDetailView[j]["ma_vt"]).Replace("'", "''") + "' and dvt = '" + Public.Get_String(ImportDetailView[j]["dvt"]).Replace("'", "''") + "'"));
           // A missing or zero conversion factor is stored as 1.
-          newRow["he_so"] = (he_so == 0 ? 1 : he_so);
+          newRow["he_so"] = he_so = (he_so == 0 ? 1 : he_so);
           newRow["ma_kho"] = ImportWarehouseCode;
           newRow["ma_ck"] = Defaults.ma_ck;
           newRow["ma_thue"] = Defaults.ma_thue;

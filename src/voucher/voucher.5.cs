@@ -170,7 +170,7 @@ namespace voucher
                     decimal he_so = Public.Get_Decimal(Sql.GetValue(Public.cn, "dmqddvt", "he_so", "ma_vt ='" + QuoteSql(ImportDetailView[i]["ma_vt"]) + "' and dvt = '" + QuoteSql(ImportDetailView[i]["dvt"]) + "'"));
                     // The stored conversion factor falls back to 1 when dmqddvt has no row for
                     // this item and unit.
-                    newRow["he_so"] = (he_so == 0 ? 1 : he_so);
+                    newRow["he_so"] = he_so = (he_so == 0 ? 1 : he_so);
 
                     string ma_kho = Public.Get_String(ImportDetailView[i]["ma_kho"]);
                     newRow["ma_lo"] = "";
@@ -286,10 +286,9 @@ namespace voucher
                     }
                     #endregion
                 }
-                // The total covers every line of the current voucher, including lines imported
-                // from earlier orders in this same run. Percentage discounts below are taken on
-                // this total.
-                decimal tien_mua_nt_new = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("SUM(tien_mua_nt)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'"));
+                // The total covers the lines of the current voucher taken from this order.
+                // Percentage discounts below are taken on this total.
+                decimal tien_mua_nt_new = Public.Get_Decimal(voucherlib.voucherlib.ListDataTables[1].Compute("SUM(tien_mua_nt)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND stt_rec_po1 = '" + QuoteSql(stt_rec) + "'"));
                 // Discount lines continue their own numbering, 8 above the highest ln already in
                 // that table.
                 if (voucherlib.voucherlib.ListDataViews[3].Count != 0)

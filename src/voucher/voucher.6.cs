@@ -98,6 +98,8 @@ namespace voucher
                 // detail lines, so lines from a later source document never collide with earlier
                 // ones; with no detail lines the first line number is -32768.
                 if (voucherlib.voucherlib.ListDataViews[1].Count != 0) ln = Public.Get_Int(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(ln)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) + 256;
+                // The detail view is narrowed to the lines of the document being imported.
+                ImportDetailView.RowFilter = "stt_rec = '" + QuoteSql(ma_kh) + "'";
                 for (int k = 0; k < ImportDetailView.Count; k++)
                 {
                     if (Public.Get_Int(ImportDetailView[k]["tag"]) == 0) continue;
@@ -114,9 +116,9 @@ namespace voucher
                     row["po_khsx"] = ImportDetailView[k]["po_khsx"];
                     row["dau_tuan"] = ImportDetailView[k]["dau_tuan"];
                     decimal he_so = Public.Get_Decimal(Sql.GetValue(Public.cn, "dmqddvt", "he_so", "ma_vt ='" + Public.Get_String(ImportDetailView[k]["ma_vt"]).Replace("'", "''") + "' and dvt = '" + Public.Get_String(ImportDetailView[k]["dvt"]).Replace("'", "''") + "'"));
-                    // A missing conversion entry reads as 0 and is stored as 1, but so_luong1
-                    // below still multiplies by the raw value, so it comes out 0 for such items.
-                    row["he_so"] =  he_so == 0 ? 1 : he_so;
+                    // A missing conversion entry reads as 0 and is taken as 1, for so_luong1 below
+                    // too.
+                    row["he_so"] = he_so = he_so == 0 ? 1 : he_so;
                     string ma_kho = Public.Get_String(ImportDetailView[k]["ma_kho"]);
                     // A line without its own warehouse takes ImportWarehouseCode.
                     row["ma_kho"] = ma_kho == string.Empty ? ImportWarehouseCode : ma_kho;
@@ -158,9 +160,8 @@ namespace voucher
                     // ck_nt 10; a zero amount or rate leaves it 0.
                     if (tien_nt * pt_ck != 0) ck_nt = Math.Round(tien_nt * pt_ck / 100, Options.Int("M_ROUND_TIEN_NT"));
                     if (tien * pt_ck != 0) ck = Math.Round(tien * pt_ck / 100, Options.Int("M_ROUND_TIEN"));
-                    // Unlike the first branch, row ck_nt and ck are written only here; in a
-                    // foreign currency the values computed above are kept only in the local
-                    // variables.
+                    row["ck_nt"] = ck_nt;
+                    row["ck"] = ck;
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                     {
                         row["ck_nt"] = ck_nt = Math.Round(tien_nt * pt_ck / 100, Options.Int("M_ROUND_TIEN"));

@@ -164,7 +164,7 @@ namespace voucher
                         FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmqddvt", "he_so",
                         "ma_vt ='" + QuoteSql(ImportDetailView[k]["ma_vt"]) + "' and dvt = '" + QuoteSql(ImportDetailView[k]["dvt"]) + "'"));
                     // A missing or zero conversion factor is stored as 1.
-                    dr["he_so"] = he_so == 0 ? 1 : he_so;
+                    dr["he_so"] = he_so = he_so == 0 ? 1 : he_so;
                     string ma_kho = FA.Global.Public.Get_String(ImportDetailView[k]["ma_kho"]);
                     // An empty warehouse on the source line falls back to ImportWarehouseCode.
                     dr["ma_kho"] = ma_kho == string.Empty ? ImportWarehouseCode : ma_kho;

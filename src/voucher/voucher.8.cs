@@ -113,7 +113,7 @@ namespace voucher
                                                                     "'"));
                     // A missing conversion entry reads as 0, and the stored factor then falls back
                     // to 1.
-                    dr["he_so"] = (he_so == 0) ? 1 : he_so;
+                    dr["he_so"] = he_so = (he_so == 0) ? 1 : he_so;
                     string ma_kho = Public.Get_String(ImportDetailView[jj]["ma_kho"]);
                     // A blank warehouse falls back to ImportWarehouseCode. The next line reads the
                     // value back, so ma_kho holds the warehouse actually stored.

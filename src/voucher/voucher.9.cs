@@ -36,7 +36,7 @@ namespace voucher
                     ListGridDetails[0].Cols["tien_mua_nt"].Caption = Message.Str("018");
                     ListGridDetails[0].Cols["gia_nt0"].Style = ListGridDetails[0].Styles["GIA"];
                     ListGridDetails[0].Cols["gia_nt0"].Caption = Message.Str("032");
-                    ListGridDetails[0].Cols["tien_nt0"].Style = ListGridDetails[0].Styles["GIA"];
+                    ListGridDetails[0].Cols["tien_nt0"].Style = ListGridDetails[0].Styles["TIEN"];
                     ListGridDetails[0].Cols["tien_nt0"].Caption = Message.Str("018");
                     ListGridDetails[0].Cols["nk_nt"].Style = ListGridDetails[0].Styles["TIEN"];
                     ListGridDetails[0].Cols["nk_nt"].Caption = Message.Str("052");
@@ -61,8 +61,6 @@ namespace voucher
                     ListGridDetails[1].Cols["tien_cp_nt"].Caption = Message.Str("037");
                     ListGridDetails[1].Cols["tien_cp"].Visible = false;
 
-                    // Unlike grid 1, grid 2's tien_ck column is not made visible again in the
-                    // foreign-currency branch.
                     ListGridDetails[2].Cols["tien_ck_nt"].Style = ListGridDetails[0].Styles["TIEN"];
                     ListGridDetails[2].Cols["tien_ck_nt"].Caption = Message.Str("039");
                     ListGridDetails[2].Cols["tien_ck"].Visible = false;
@@ -111,6 +109,7 @@ namespace voucher
                     ListGridDetails[0].Cols["cp_nt"].Caption = Message.Str("036").Replace("{0}", Ma_Nt);
                     ListGridDetails[0].Cols["ck_nt"].Style = ListGridDetails[0].Styles["TIEN_NT"];
                     ListGridDetails[0].Cols["ck_nt"].Caption = Message.Str("038").Replace("{0}", Ma_Nt);
+                    ListGridDetails[0].Cols["ck_nt2"].Style = ListGridDetails[0].Styles["TIEN_NT"];
                     ListGridDetails[0].Cols["thue_nt"].Style = ListGridDetails[0].Styles["TIEN_NT"];
                     ListGridDetails[0].Cols["thue_nt"].Caption = Message.Str("040").Replace("{0}", Ma_Nt);
 
@@ -131,6 +130,11 @@ namespace voucher
                     ListGridDetails[1].Cols["tien_cp_nt"].Caption = Message.Str("036").Replace("{0}", Ma_Nt);
                     ListGridDetails[1].Cols["tien_cp"].Visible = true;
                     ListGridDetails[1].Cols["tien_cp"].Caption = Message.Str("037");
+
+                    ListGridDetails[2].Cols["tien_ck_nt"].Style = ListGridDetails[0].Styles["TIEN_NT"];
+                    ListGridDetails[2].Cols["tien_ck_nt"].Caption = Message.Str("038").Replace("{0}", Ma_Nt);
+                    ListGridDetails[2].Cols["tien_ck"].Visible = true;
+                    ListGridDetails[2].Cols["tien_ck"].Caption = Message.Str("039");
 
                     (frmVoucher as voucher).txtT_tien_mua_nt.CustomFormat = Options.Str("FORMAT_TIEN_NT");
                     (frmVoucher as voucher).txtT_tien_mua.Visible = true;

@@ -218,10 +218,22 @@ namespace FA.Business
                             dataChange = true;
                         }
 
+                        // A header that could not be saved stops the save before its lines, the
+                        // log and the posting; so do lines that could not be saved.
+                        if (tableCtqt77.Exception != null)
+                        {
+                            this.AffectedRecords = 0;
+                            throw tableCtqt77.Exception;
+                        }
                         if (gctqt77 != null)
                         {
                             gTableCtqt77.SaveData(gctqt77);
                             dataChange = true;
+                        }
+                        if (gTableCtqt77.Exception != null)
+                        {
+                            this.AffectedRecords = 0;
+                            throw gTableCtqt77.Exception;
                         }
                         if (cp30 != null)
                             tableCp30.SaveData(cp30);
