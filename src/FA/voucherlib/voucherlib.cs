@@ -293,33 +293,12 @@ namespace voucherlib
 
         /// <summary>
         /// Lays a grid out by the rows of griddef for the voucher type (or, when it has none, the
-        /// common ones), as FAGrid.SetGridDefine does: in stt order, caption in the user's
-        /// language, width, visibility, editing and format; columns griddef does not list are hidden.
+        /// common ones), as FAGrid.SetGridDefine does with the common ones.
         /// </summary>
         public static void SetGridDefine(string ma_ct, string gridId, FAGrid grid)
         {
-            DataTable dt = Public.cn.Query("SELECT * FROM griddef WHERE gridid = @p0 AND ma_ct = " +
-                "(SELECT max(ma_ct) FROM griddef WHERE gridid = @p0 AND ma_ct IN (@p1, '')) ORDER BY stt", gridId, ma_ct ?? "");
-            for (int i = 1; i < grid.Cols.Count; i++)
-            {
-                grid.Cols[i].Visible = false;
-            }
-            int pos = 1;
-            foreach (DataRow r in dt.Rows)
-            {
-                C1.Win.C1FlexGrid.Column col = grid.Cols[Public.Get_String(r["field"])];
-                int i = col == null ? -1 : Enumerable.Range(pos, grid.Cols.Count - pos).FirstOrDefault(k => grid.Cols[k] == col);
-                if (i < pos)
-                {
-                    continue;
-                }
-                grid.Cols.Move(i, pos++);
-                col.Caption = Public.Get_String(r[Public.M_LAN == "E" ? "caption_e" : "caption_v"]);
-                col.Width = Public.Get_Int(r["width"]);
-                col.Visible = Public.Get_Int(r["visible"]) == 1;
-                col.AllowEditing = Public.Get_Int(r["editable"]) == 1;
-                col.Format = Public.Get_String(r["format"]);
-            }
+            grid.SetGridDefine(Public.cn.Query("SELECT * FROM griddef WHERE gridid = @p0 AND ma_ct = " +
+                "(SELECT max(ma_ct) FROM griddef WHERE gridid = @p0 AND ma_ct IN (@p1, '')) ORDER BY stt", gridId, ma_ct ?? ""));
         }
 
         /// <summary>

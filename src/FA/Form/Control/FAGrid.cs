@@ -38,7 +38,14 @@ namespace FA.Form.Control
         /// </summary>
         public void SetGridDefine(string gridId)
         {
-            DataTable dt = Public.cn.Query("SELECT field, caption_v, caption_e, width, visible, editable, format FROM griddef WHERE gridid = @p0 AND ma_ct = '' ORDER BY stt", gridId);
+            SetGridDefine(Public.cn.Query("SELECT field, caption_v, caption_e, width, visible, editable, format FROM griddef WHERE gridid = @p0 AND ma_ct = '' ORDER BY stt", gridId));
+        }
+
+        /// <summary>
+        /// Lays the columns out by the griddef rows given, as above.
+        /// </summary>
+        internal void SetGridDefine(DataTable dt)
+        {
             for (int i = 1; i < Cols.Count; i++)
             {
                 Cols[i].Visible = false;
@@ -48,15 +55,15 @@ namespace FA.Form.Control
             {
                 for (int i = pos; i < Cols.Count; i++)
                 {
-                    if (string.Equals(Cols[i].Name, (string)dr["field"], StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(Cols[i].Name, Public.Get_String(dr["field"]), StringComparison.OrdinalIgnoreCase))
                     {
                         Cols.Move(i, pos);
                         Column c = Cols[pos++];
-                        c.Caption = (string)dr[Public.M_LAN == "E" ? "caption_e" : "caption_v"];
-                        c.Width = Convert.ToInt32(dr["width"]);
-                        c.Visible = Convert.ToInt32(dr["visible"]) == 1;
-                        c.AllowEditing = Convert.ToInt32(dr["editable"]) == 1;
-                        c.Format = (string)dr["format"];
+                        c.Caption = Public.Get_String(dr[Public.M_LAN == "E" ? "caption_e" : "caption_v"]);
+                        c.Width = Public.Get_Int(dr["width"]);
+                        c.Visible = Public.Get_Int(dr["visible"]) == 1;
+                        c.AllowEditing = Public.Get_Int(dr["editable"]) == 1;
+                        c.Format = Public.Get_String(dr["format"]);
                         break;
                     }
                 }
