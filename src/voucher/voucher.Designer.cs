@@ -1,307 +1,1914 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
-using System.ComponentModel;
-using C1.Win.C1Input;
-using System.Data;
-using FA.Global;
 using FA.Form.Control;
-using C1.Win.C1List;
-using C1.Win.C1FlexGrid;
-using Math = FA.Global.Math;
-using static FA.Global.Public;
 
 namespace voucher
 {
     public partial class voucher : FAForm
     {
-
-        public void vFCRate()
+        /// <summary>
+        /// Builds the voucher layout; event handlers are wired here, not in Load.
+        /// </summary>
+        private void InitializeComponent()
         {
-            if (voucherlib.voucherlib.txtTy_Gia.Value != voucherlib.voucherlib.txtTy_Gia.OldValue)
-            {
-                decimal m_ty_gia = Get_Decimal(voucherlib.voucherlib.txtTy_Gia.Value);
-                int i = 0;
-                DataRowView dr;
-                decimal gia_nt, tien_nt, tien_nt0, gia_nt0, nk_nt, cp_vc_nt, cp_bh_nt, cp_khac_nt, cp_nt, ck_nt, thue_nt, gia_mua_nt, tien_mua_nt;
-                for (i = 0; i < voucherlib.voucherlib.ListDataViews[1].Count; i++)
-                {
-                    dr = voucherlib.voucherlib.ListDataViews[1][i];
+            C1.Win.C1List.Style style1 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style2 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style3 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style4 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style5 = new C1.Win.C1List.Style();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(voucher));
+            FAList li1 = new FAList();
+            C1.Win.C1List.Style style6 = new C1.Win.C1List.Style();
+            FAList li2 = new FAList();
+            C1.Win.C1List.Style style7 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style8 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style9 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style10 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style11 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style12 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style13 = new C1.Win.C1List.Style();
+            FAList li3 = new FAList();
+            C1.Win.C1List.Style style14 = new C1.Win.C1List.Style();
+            FAList li4 = new FAList();
+            C1.Win.C1List.Style style15 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style16 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style17 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style18 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style19 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style20 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style21 = new C1.Win.C1List.Style();
+            FAList li5 = new FAList();
+            C1.Win.C1List.Style style22 = new C1.Win.C1List.Style();
+            FAList li6 = new FAList();
+            C1.Win.C1List.Style style23 = new C1.Win.C1List.Style();
+            C1.Win.C1List.Style style24 = new C1.Win.C1List.Style();
+            this.cboAction = new FA.Form.Control.FACombo();
+            this.txtStatus = new FA.Form.Control.FACombo();
+            this.txtTy_Gia = new FA.Form.Control.FANumericTyGia();
+            this.txtMa_Nt = new FA.Form.Control.FATextBox();
+            this.txtNgay_Ct = new FA.Form.Control.FADateTime();
+            this.txtNgay_Lct = new FA.Form.Control.FADateTime();
+            this.txtSo_Ct = new FA.Form.Control.FATextBoxPadL();
+            this.tabCt = new FA.Form.Control.FATabControl();
+            this.tabPageCt = new System.Windows.Forms.TabPage();
+            this.grpGrid = new FA.Form.Control.FAGroupBox();
+            this.tabPageCp = new System.Windows.Forms.TabPage();
+            this.tabPageCk = new System.Windows.Forms.TabPage();
+            this.txtMa_Kh = new FA.Form.Control.FATextBox();
+            this.txtOng_Ba = new FA.Form.Control.FATextBox();
+            this.txtDien_Giai = new FA.Form.Control.FATextBox();
+            this.txtMa_Nx = new FA.Form.Control.FATextBox();
+            this.txtTen_Nx = new FA.Form.Control.FALabel();
+            this.txtT_Tien0 = new FA.Form.Control.FANumericTien();
+            this.txtT_Tien_Nt0 = new FA.Form.Control.FANumericTienNt();
+            this.txtT_Cp = new FA.Form.Control.FANumericTien();
+            this.txtT_Cp_Nt = new FA.Form.Control.FANumericTienNt();
+            this.txtT_Tt = new FA.Form.Control.FANumericTien();
+            this.txtT_Tt_Nt = new FA.Form.Control.FANumericTienNt();
+            this.txtT_So_Luong = new FA.Form.Control.FANumericSoLuong();
+            this.faLabel12 = new FA.Form.Control.FALabel();
+            this.faLabel14 = new FA.Form.Control.FALabel();
+            this.faLabel16 = new FA.Form.Control.FALabel();
+            this.tabPh = new FA.Form.Control.FATabControl();
+            this.tabpagePh_page0 = new System.Windows.Forms.TabPage();
+            this.txtMa_dvcs = new FA.Form.Control.FATextBox();
+            this.faLabel15 = new FA.Form.Control.FALabel();
+            this.faLabel4 = new FA.Form.Control.FALabel();
+            this.txtDien_Giai2 = new FA.Form.Control.FATextBox();
+            this.txtTen_gd = new FA.Form.Control.FALabel();
+            this.txtMa_Gd = new FA.Form.Control.FANumeric();
+            this.faLabel3 = new FA.Form.Control.FALabel();
+            this.faLabel24 = new FA.Form.Control.FALabel();
+            this.txtTen_nvbh = new FA.Form.Control.FALabel();
+            this.txtMa_nvbh = new FA.Form.Control.FATextBox();
+            this.faLabel19 = new FA.Form.Control.FALabel();
+            this.txtDia_chi = new FA.Form.Control.FATextBox();
+            this.txtTen_Kh = new FA.Form.Control.FALabel();
+            this.faLabel20 = new FA.Form.Control.FALabel();
+            this.faLabel21 = new FA.Form.Control.FALabel();
+            this.faLabel22 = new FA.Form.Control.FALabel();
+            this.faLabel23 = new FA.Form.Control.FALabel();
+            this.faLabel25 = new FA.Form.Control.FALabel();
+            this.faLabel26 = new FA.Form.Control.FALabel();
+            this.faLabel27 = new FA.Form.Control.FALabel();
+            this.faLabel28 = new FA.Form.Control.FALabel();
+            this.faLabel29 = new FA.Form.Control.FALabel();
+            this.faLabel30 = new FA.Form.Control.FALabel();
+            this.tabpagePh_page1 = new System.Windows.Forms.TabPage();
+            this.txtTen_httt = new FA.Form.Control.FALabel();
+            this.txtTen_tt = new FA.Form.Control.FALabel();
+            this.txtMa_kh2 = new FA.Form.Control.FATextBox();
+            this.txtDia_chi2 = new FA.Form.Control.FATextBox();
+            this.faLabel31 = new FA.Form.Control.FALabel();
+            this.txtMa_httt = new FA.Form.Control.FATextBox();
+            this.faLabel32 = new FA.Form.Control.FALabel();
+            this.faLabel33 = new FA.Form.Control.FALabel();
+            this.faLabel34 = new FA.Form.Control.FALabel();
+            this.faLabel35 = new FA.Form.Control.FALabel();
+            this.txtNgay_tt_ck = new FA.Form.Control.FADateTime();
+            this.faLabel36 = new FA.Form.Control.FALabel();
+            this.txtTen_kh2 = new FA.Form.Control.FALabel();
+            this.txtPt_tt_ck = new FA.Form.Control.FANumericHeSo();
+            this.txtOng_ba2 = new FA.Form.Control.FATextBox();
+            this.faLabel37 = new FA.Form.Control.FALabel();
+            this.faLabel38 = new FA.Form.Control.FALabel();
+            this.txtNgay_tt = new FA.Form.Control.FADateTime();
+            this.faLabel39 = new FA.Form.Control.FALabel();
+            this.txtMa_tt = new FA.Form.Control.FATextBox();
+            this.txtMa_So_Thue2 = new FA.Form.Control.FATextBox();
+            this.tabpagePh_page2 = new System.Windows.Forms.TabPage();
+            this.faLabel40 = new FA.Form.Control.FALabel();
+            this.txtNgay_Nh = new FA.Form.Control.FADateTime();
+            this.txtThoi_gian_ch = new FA.Form.Control.FADateTimeFormula();
+            this.faLabel41 = new FA.Form.Control.FALabel();
+            this.faLabel42 = new FA.Form.Control.FALabel();
+            this.txtNgay_de_nghi_nh = new FA.Form.Control.FADateTime();
+            this.txtMa_kho = new FA.Form.Control.FATextBox();
+            this.faLabel43 = new FA.Form.Control.FALabel();
+            this.faLabel44 = new FA.Form.Control.FALabel();
+            this.txtNgay_hua_nh = new FA.Form.Control.FADateTime();
+            this.txtMa_htvc = new FA.Form.Control.FATextBox();
+            this.faLabel45 = new FA.Form.Control.FALabel();
+            this.txtOng_ba3 = new FA.Form.Control.FATextBox();
+            this.faLabel46 = new FA.Form.Control.FALabel();
+            this.faLabel47 = new FA.Form.Control.FALabel();
+            this.txtDia_chi3 = new FA.Form.Control.FATextBox();
+            this.tabpagePh_page3 = new System.Windows.Forms.TabPage();
+            this.faLabel1 = new FA.Form.Control.FALabel();
+            this.txtghi_chu_ncc = new FA.Form.Control.FATextBox();
+            this.faLabel7 = new FA.Form.Control.FALabel();
+            this.txtT_tien_mua_nt = new FA.Form.Control.FANumericTienNt();
+            this.txtT_tien_mua = new FA.Form.Control.FANumericTien();
+            this.faLabel6 = new FA.Form.Control.FALabel();
+            this.txtT_ck = new FA.Form.Control.FANumericTien();
+            this.txtT_ck_nt = new FA.Form.Control.FANumericTienNt();
+            this.txtT_thue = new FA.Form.Control.FANumericTien();
+            this.txtT_thue_nt = new FA.Form.Control.FANumericTienNt();
+            this.faLabel5 = new FA.Form.Control.FALabel();
+            this.lblT_Tien = new FA.Form.Control.FALabel();
+            this.txtT_Tien = new FA.Form.Control.FANumericTien();
+            this.txtT_Tien_Nt = new FA.Form.Control.FANumericTienNt();
+            this.txbHide_col_yn = new FA.Form.Control.FACheckBox();
+            this.txtCach_tinh_thue = new FA.Form.Control.FACheckBox();
+            this.txtCach_tinh_ck = new FA.Form.Control.FACheckBox();
+            this.txtMa_bang_gia = new FA.Form.Control.FACombo();
+            this.faLabel8 = new FA.Form.Control.FALabel();
+            this.txtCach_tinh_gv = new FA.Form.Control.FACheckBox();
+            this.faLabel9 = new FA.Form.Control.FALabel();
+            this.txtT_Nk = new FA.Form.Control.FANumericTien();
+            this.txtT_Nk_Nt = new FA.Form.Control.FANumericTienNt();
+            this.txtLoai_gia = new FA.Form.Control.FACheckBox();
+            ((System.ComponentModel.ISupportInitialize)(this.cboAction)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtStatus)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTy_Gia)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_Ct)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_Lct)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtSo_Ct)).BeginInit();
+            this.tabCt.SuspendLayout();
+            this.tabPageCt.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Kh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtOng_Ba)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDien_Giai)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Nx)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_Nx)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien0)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien_Nt0)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Cp)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Cp_Nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tt_Nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_So_Luong)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel12)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel14)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel16)).BeginInit();
+            this.tabPh.SuspendLayout();
+            this.tabpagePh_page0.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_dvcs)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel15)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel4)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDien_Giai2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_gd)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Gd)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel24)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_nvbh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_nvbh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel19)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDia_chi)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_Kh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel20)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel21)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel22)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel23)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel25)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel26)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel27)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel28)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel29)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel30)).BeginInit();
+            this.tabpagePh_page1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_httt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_tt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_kh2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDia_chi2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel31)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_httt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel32)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel33)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel34)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel35)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_tt_ck)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel36)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_kh2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPt_tt_ck)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtOng_ba2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel37)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel38)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_tt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel39)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_tt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_So_Thue2)).BeginInit();
+            this.tabpagePh_page2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel40)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_Nh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtThoi_gian_ch)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel41)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel42)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_de_nghi_nh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_kho)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel43)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel44)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_hua_nh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_htvc)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel45)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtOng_ba3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel46)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel47)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDia_chi3)).BeginInit();
+            this.tabpagePh_page3.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtghi_chu_ncc)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel7)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_tien_mua_nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_tien_mua)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel6)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_ck)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_ck_nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_thue)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_thue_nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel5)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblT_Tien)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien_Nt)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_bang_gia)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel8)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel9)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Nk)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Nk_Nt)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // cboAction
+            // 
+            this.cboAction.AddItemSeparator = ';';
+            this.cboAction.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.cboAction.Caption = "";
+            this.cboAction.CaptionHeight = 17;
+            this.cboAction.CaptionStyle = style1;
+            this.cboAction.CharacterCasing = System.Windows.Forms.CharacterCasing.Normal;
+            this.cboAction.ColumnCaptionHeight = 17;
+            this.cboAction.ColumnFooterHeight = 17;
+            this.cboAction.ContentHeight = 15;
+            this.cboAction.DeadAreaBackColor = System.Drawing.Color.Empty;
+            this.cboAction.EditorBackColor = System.Drawing.SystemColors.Window;
+            this.cboAction.EditorFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cboAction.EditorForeColor = System.Drawing.SystemColors.WindowText;
+            this.cboAction.EditorHeight = 15;
+            this.cboAction.EvenRowStyle = style2;
+            this.cboAction.FooterStyle = style3;
+            this.cboAction.HeadingStyle = style4;
+            this.cboAction.HighLightRowStyle = style5;
+            this.cboAction.Images.Add(((System.Drawing.Image)(resources.GetObject("cboAction.Images"))));
+            this.cboAction.ItemHeight = 15;
+            this.cboAction.ItemsString = null;
+            li1.Display = "Sử dụng";
+            li1.Value = "1";
+            this.cboAction.List = new FAList[] {
+        li1};
+            this.cboAction.Location = new System.Drawing.Point(649, 152);
+            this.cboAction.MatchEntryTimeout = ((long)(2000));
+            this.cboAction.MaxDropDownItems = ((short)(5));
+            this.cboAction.MaxLength = 32767;
+            this.cboAction.MouseCursor = System.Windows.Forms.Cursors.Default;
+            this.cboAction.Name = "cboAction";
+            this.cboAction.OddRowStyle = style6;
+            this.cboAction.OldValue = null;
+            this.cboAction.RowDivider.Color = System.Drawing.Color.DarkGray;
+            this.cboAction.RowDivider.Style = C1.Win.C1List.LineStyleEnum.None;
+            this.cboAction.RowSubDividerColor = System.Drawing.Color.DarkGray;
+            li2.Display = "Sử dụng";
+            li2.Value = "1";
+            this.cboAction.select = li2;
+            this.cboAction.SelectedStyle = style7;
+            this.cboAction.Size = new System.Drawing.Size(138, 21);
+            this.cboAction.Style = style8;
+            this.cboAction.TabIndex = 15;
+            this.cboAction.TabStop = false;
+            this.cboAction.Text = "faCombo2";
+            this.cboAction.PropBag = resources.GetString("cboAction.PropBag");
+            // 
+            // txtStatus
+            // 
+            this.txtStatus.AddItemSeparator = ';';
+            this.txtStatus.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtStatus.Caption = "";
+            this.txtStatus.CaptionHeight = 17;
+            this.txtStatus.CaptionStyle = style9;
+            this.txtStatus.CharacterCasing = System.Windows.Forms.CharacterCasing.Normal;
+            this.txtStatus.ColumnCaptionHeight = 17;
+            this.txtStatus.ColumnFooterHeight = 17;
+            this.txtStatus.ContentHeight = 15;
+            this.txtStatus.DeadAreaBackColor = System.Drawing.Color.Empty;
+            this.txtStatus.EditorBackColor = System.Drawing.SystemColors.Window;
+            this.txtStatus.EditorFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txtStatus.EditorForeColor = System.Drawing.SystemColors.WindowText;
+            this.txtStatus.EditorHeight = 15;
+            this.txtStatus.Enabled = false;
+            this.txtStatus.EvenRowStyle = style10;
+            this.txtStatus.FooterStyle = style11;
+            this.txtStatus.HeadingStyle = style12;
+            this.txtStatus.HighLightRowStyle = style13;
+            this.txtStatus.Images.Add(((System.Drawing.Image)(resources.GetObject("txtStatus.Images"))));
+            this.txtStatus.ItemHeight = 15;
+            this.txtStatus.ItemsString = null;
+            li3.Display = "Sử dụng";
+            li3.Value = "1";
+            this.txtStatus.List = new FAList[] {
+        li3};
+            this.txtStatus.Location = new System.Drawing.Point(649, 127);
+            this.txtStatus.MatchEntryTimeout = ((long)(2000));
+            this.txtStatus.MaxDropDownItems = ((short)(5));
+            this.txtStatus.MaxLength = 32767;
+            this.txtStatus.MouseCursor = System.Windows.Forms.Cursors.Default;
+            this.txtStatus.Name = "txtStatus";
+            this.txtStatus.OddRowStyle = style14;
+            this.txtStatus.OldValue = null;
+            this.txtStatus.RowDivider.Color = System.Drawing.Color.DarkGray;
+            this.txtStatus.RowDivider.Style = C1.Win.C1List.LineStyleEnum.None;
+            this.txtStatus.RowSubDividerColor = System.Drawing.Color.DarkGray;
+            li4.Display = "Sử dụng";
+            li4.Value = "1";
+            this.txtStatus.select = li4;
+            this.txtStatus.SelectedStyle = style15;
+            this.txtStatus.Size = new System.Drawing.Size(138, 21);
+            this.txtStatus.Style = style16;
+            this.txtStatus.TabIndex = 14;
+            this.txtStatus.Text = "faCombo1";
+            this.txtStatus.PropBag = resources.GetString("txtStatus.PropBag");
+            // 
+            // txtTy_Gia
+            // 
+            this.txtTy_Gia.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtTy_Gia.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtTy_Gia.Location = new System.Drawing.Point(703, 103);
+            this.txtTy_Gia.Name = "txtTy_Gia";
+            this.txtTy_Gia.OldValue = null;
+            this.txtTy_Gia.Size = new System.Drawing.Size(84, 20);
+            this.txtTy_Gia.TabIndex = 13;
+            this.txtTy_Gia.Tag = "#NB#";
+            this.txtTy_Gia.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtTy_Gia.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtMa_Nt
+            // 
+            this.txtMa_Nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtMa_Nt.AttachInGrid = false;
+            this.txtMa_Nt.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_Nt.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_Nt.Items = null;
+            this.txtMa_Nt.Location = new System.Drawing.Point(667, 103);
+            this.txtMa_Nt.MaxLength = 0;
+            this.txtMa_Nt.Name = "txtMa_Nt";
+            this.txtMa_Nt.OldValue = null;
+            this.txtMa_Nt.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_Nt.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_Nt.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_Nt.Size = new System.Drawing.Size(32, 20);
+            this.txtMa_Nt.TabIndex = 12;
+            this.txtMa_Nt.Tag = "#NB#";
 
-                    gia_mua_nt = Get_Decimal(dr["gia_mua_nt"]);
-                    tien_mua_nt = Get_Decimal(dr["tien_mua_nt"]);
-                    gia_nt0 = Get_Decimal(dr["gia_nt0"]);
-                    tien_nt0 = Get_Decimal(dr["tien_nt0"]);
-                    nk_nt = Get_Decimal(dr["nk_nt"]);
-                    cp_vc_nt = Get_Decimal(dr["cp_vc_nt"]);  
-                    cp_bh_nt = Get_Decimal(dr["cp_bh_nt"]);  
-                    cp_khac_nt = Get_Decimal(dr["cp_khac_nt"]);  
-                    cp_nt = Get_Decimal(dr["cp_nt"]);
-                    ck_nt = Get_Decimal(dr["ck_nt"]);
-                    thue_nt = Get_Decimal(dr["thue_nt"]);
-                    gia_nt = Get_Decimal(dr["gia_nt"]);
-                    tien_nt = Get_Decimal(dr["tien_nt"]);
-                    
-                    dr["gia_mua"] = Math.Round(gia_mua_nt * m_ty_gia, Options.Int("M_ROUND_GIA"));
-                    dr["tien_mua"] = Math.Round(tien_mua_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
+            // 
+            // txtNgay_Ct
+            // 
+            this.txtNgay_Ct.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_Ct.AttachInGrid = false;
+            this.txtNgay_Ct.EmptyAsNull = true;
+            this.txtNgay_Ct.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_Ct.Location = new System.Drawing.Point(703, 79);
+            this.txtNgay_Ct.Name = "txtNgay_Ct";
+            this.txtNgay_Ct.OldValue = null;
+            this.txtNgay_Ct.Size = new System.Drawing.Size(84, 20);
+            this.txtNgay_Ct.TabIndex = 11;
+            this.txtNgay_Ct.Tag = "#NB#";
+            this.txtNgay_Ct.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            this.txtNgay_Ct.Validated += new System.EventHandler(this.txtNgay_Ct_Validated);
+            // 
+            // txtNgay_Lct
+            // 
+            this.txtNgay_Lct.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_Lct.AttachInGrid = false;
+            this.txtNgay_Lct.EmptyAsNull = true;
+            this.txtNgay_Lct.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_Lct.Location = new System.Drawing.Point(703, 55);
+            this.txtNgay_Lct.Name = "txtNgay_Lct";
+            this.txtNgay_Lct.OldValue = null;
+            this.txtNgay_Lct.Size = new System.Drawing.Size(84, 20);
+            this.txtNgay_Lct.TabIndex = 10;
+            this.txtNgay_Lct.Tag = "#NB#";
+            this.txtNgay_Lct.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            // 
+            // txtSo_Ct
+            // 
+            this.txtSo_Ct.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtSo_Ct.AttachInGrid = false;
+            this.txtSo_Ct.BorderColor = System.Drawing.Color.Gray;
+            this.txtSo_Ct.Items = null;
+            this.txtSo_Ct.Location = new System.Drawing.Point(651, 31);
+            this.txtSo_Ct.MaxLength = 0;
+            this.txtSo_Ct.Name = "txtSo_Ct";
+            this.txtSo_Ct.OldValue = null;
+            this.txtSo_Ct.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtSo_Ct.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtSo_Ct.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtSo_Ct.Size = new System.Drawing.Size(136, 20);
+            this.txtSo_Ct.TabIndex = 9;
+            this.txtSo_Ct.Tag = "#NB#";
+            this.txtSo_Ct.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtSo_Ct.TrimStart = true;
+            // 
+            // tabCt
+            // 
+            this.tabCt.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.tabCt.Controls.Add(this.tabPageCt);
+            this.tabCt.Controls.Add(this.tabPageCp);
+            this.tabCt.Controls.Add(this.tabPageCk);
+            this.tabCt.Location = new System.Drawing.Point(2, 288);
+            this.tabCt.Name = "tabCt";
+            this.tabCt.SelectedIndex = 0;
+            this.tabCt.Size = new System.Drawing.Size(803, 199);
+            this.tabCt.TabIndex = 7;
+            // 
+            // tabPageCt
+            // 
+            this.tabPageCt.Controls.Add(this.grpGrid);
+            this.tabPageCt.Location = new System.Drawing.Point(4, 22);
+            this.tabPageCt.Name = "tabPageCt";
+            this.tabPageCt.Padding = new System.Windows.Forms.Padding(3);
+            this.tabPageCt.Size = new System.Drawing.Size(795, 173);
+            this.tabPageCt.TabIndex = 0;
+            this.tabPageCt.Tag = "#L=016#";
+            this.tabPageCt.Text = "Chi tiet";
+            this.tabPageCt.UseVisualStyleBackColor = true;
+            // 
+            // grpGrid
+            // 
+            this.grpGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.grpGrid.Location = new System.Drawing.Point(3, 3);
+            this.grpGrid.Name = "grpGrid";
+            this.grpGrid.Size = new System.Drawing.Size(789, 167);
+            this.grpGrid.TabIndex = 0;
+            this.grpGrid.TabStop = false;
+            this.grpGrid.Tag = "";
+            // 
+            // tabPageCp
+            // 
+            this.tabPageCp.Location = new System.Drawing.Point(4, 22);
+            this.tabPageCp.Name = "tabPageCp";
+            this.tabPageCp.Size = new System.Drawing.Size(795, 173);
+            this.tabPageCp.TabIndex = 2;
+            this.tabPageCp.Tag = "#L=034#";
+            this.tabPageCp.Text = "Chi phi";
+            this.tabPageCp.UseVisualStyleBackColor = true;
+            // 
+            // tabPageCk
+            // 
+            this.tabPageCk.Location = new System.Drawing.Point(4, 22);
+            this.tabPageCk.Name = "tabPageCk";
+            this.tabPageCk.Size = new System.Drawing.Size(795, 173);
+            this.tabPageCk.TabIndex = 4;
+            this.tabPageCk.Tag = "#L=935#";
+            this.tabPageCk.Text = "Chiết khấu";
+            this.tabPageCk.UseVisualStyleBackColor = true;
+            // 
+            // txtMa_Kh
+            // 
+            this.txtMa_Kh.AttachInGrid = false;
+            this.txtMa_Kh.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_Kh.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_Kh.Items = null;
+            this.txtMa_Kh.Location = new System.Drawing.Point(97, 30);
+            this.txtMa_Kh.MaxLength = 0;
+            this.txtMa_Kh.Name = "txtMa_Kh";
+            this.txtMa_Kh.OldValue = null;
+            this.txtMa_Kh.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_Kh.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_Kh.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_Kh.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_Kh.TabIndex = 1;
+            this.txtMa_Kh.Tag = "#NB#";
+            this.txtMa_Kh.Validated += new System.EventHandler(this.txtMa_Kh_Validated);
+            // 
+            // txtOng_Ba
+            // 
+            this.txtOng_Ba.AttachInGrid = false;
+            this.txtOng_Ba.BorderColor = System.Drawing.Color.Gray;
+            this.txtOng_Ba.Items = null;
+            this.txtOng_Ba.Location = new System.Drawing.Point(97, 54);
+            this.txtOng_Ba.MaxLength = 0;
+            this.txtOng_Ba.Name = "txtOng_Ba";
+            this.txtOng_Ba.OldValue = null;
+            this.txtOng_Ba.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtOng_Ba.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtOng_Ba.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtOng_Ba.Size = new System.Drawing.Size(156, 20);
+            this.txtOng_Ba.TabIndex = 2;
+            this.txtOng_Ba.Tag = null;
+            // 
+            // txtDien_Giai
+            // 
+            this.txtDien_Giai.AttachInGrid = false;
+            this.txtDien_Giai.BorderColor = System.Drawing.Color.Gray;
+            this.txtDien_Giai.Items = null;
+            this.txtDien_Giai.Location = new System.Drawing.Point(97, 102);
+            this.txtDien_Giai.MaxLength = 0;
+            this.txtDien_Giai.Name = "txtDien_Giai";
+            this.txtDien_Giai.OldValue = null;
+            this.txtDien_Giai.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtDien_Giai.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtDien_Giai.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtDien_Giai.Size = new System.Drawing.Size(384, 20);
+            this.txtDien_Giai.TabIndex = 4;
+            this.txtDien_Giai.Tag = null;
+            // 
+            // txtMa_Nx
+            // 
+            this.txtMa_Nx.AttachInGrid = false;
+            this.txtMa_Nx.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_Nx.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_Nx.Items = null;
+            this.txtMa_Nx.Location = new System.Drawing.Point(97, 174);
+            this.txtMa_Nx.MaxLength = 0;
+            this.txtMa_Nx.Name = "txtMa_Nx";
+            this.txtMa_Nx.OldValue = null;
+            this.txtMa_Nx.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_Nx.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_Nx.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_Nx.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_Nx.TabIndex = 6;
+            this.txtMa_Nx.Tag = "#NB#";
+            this.txtMa_Nx.Validated += new System.EventHandler(this.txtMa_Nx_Validated);
+            // 
+            // txtTen_Nx
+            // 
+            this.txtTen_Nx.AutoSize = true;
+            this.txtTen_Nx.Location = new System.Drawing.Point(196, 178);
+            this.txtTen_Nx.Name = "txtTen_Nx";
+            this.txtTen_Nx.Size = new System.Drawing.Size(56, 13);
+            this.txtTen_Nx.TabIndex = 23;
+            this.txtTen_Nx.Tag = null;
+            this.txtTen_Nx.Value = "";
+            // 
+            // txtT_Tien0
+            // 
+            this.txtT_Tien0.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Tien0.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Tien0.Location = new System.Drawing.Point(173, 539);
+            this.txtT_Tien0.Name = "txtT_Tien0";
+            this.txtT_Tien0.OldValue = null;
+            this.txtT_Tien0.ReadOnly = true;
+            this.txtT_Tien0.Size = new System.Drawing.Size(80, 20);
+            this.txtT_Tien0.TabIndex = 20;
+            this.txtT_Tien0.Tag = null;
+            this.txtT_Tien0.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Tien0.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtT_Tien_Nt0
+            // 
+            this.txtT_Tien_Nt0.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Tien_Nt0.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Tien_Nt0.Location = new System.Drawing.Point(90, 539);
+            this.txtT_Tien_Nt0.Name = "txtT_Tien_Nt0";
+            this.txtT_Tien_Nt0.OldValue = null;
+            this.txtT_Tien_Nt0.ReadOnly = true;
+            this.txtT_Tien_Nt0.Size = new System.Drawing.Size(80, 20);
+            this.txtT_Tien_Nt0.TabIndex = 19;
+            this.txtT_Tien_Nt0.Tag = null;
+            this.txtT_Tien_Nt0.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Tien_Nt0.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtT_Cp
+            // 
+            this.txtT_Cp.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Cp.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Cp.Location = new System.Drawing.Point(429, 491);
+            this.txtT_Cp.Name = "txtT_Cp";
+            this.txtT_Cp.OldValue = null;
+            this.txtT_Cp.ReadOnly = true;
+            this.txtT_Cp.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Cp.TabIndex = 10;
+            this.txtT_Cp.Tag = null;
+            this.txtT_Cp.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Cp.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtT_Cp_Nt
+            // 
+            this.txtT_Cp_Nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Cp_Nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Cp_Nt.Location = new System.Drawing.Point(339, 491);
+            this.txtT_Cp_Nt.Name = "txtT_Cp_Nt";
+            this.txtT_Cp_Nt.OldValue = null;
+            this.txtT_Cp_Nt.ReadOnly = true;
+            this.txtT_Cp_Nt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Cp_Nt.TabIndex = 9;
+            this.txtT_Cp_Nt.Tag = null;
+            this.txtT_Cp_Nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Cp_Nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtT_Tt
+            // 
+            this.txtT_Tt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Tt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Tt.Location = new System.Drawing.Point(715, 539);
+            this.txtT_Tt.Name = "txtT_Tt";
+            this.txtT_Tt.OldValue = null;
+            this.txtT_Tt.ReadOnly = true;
+            this.txtT_Tt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Tt.TabIndex = 24;
+            this.txtT_Tt.Tag = null;
+            this.txtT_Tt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Tt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtT_Tt_Nt
+            // 
+            this.txtT_Tt_Nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Tt_Nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Tt_Nt.Location = new System.Drawing.Point(625, 539);
+            this.txtT_Tt_Nt.Name = "txtT_Tt_Nt";
+            this.txtT_Tt_Nt.OldValue = null;
+            this.txtT_Tt_Nt.ReadOnly = true;
+            this.txtT_Tt_Nt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Tt_Nt.TabIndex = 23;
+            this.txtT_Tt_Nt.Tag = null;
+            this.txtT_Tt_Nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Tt_Nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // txtT_So_Luong
+            // 
+            this.txtT_So_Luong.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_So_Luong.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_So_Luong.Location = new System.Drawing.Point(90, 491);
+            this.txtT_So_Luong.Name = "txtT_So_Luong";
+            this.txtT_So_Luong.OldValue = null;
+            this.txtT_So_Luong.ReadOnly = true;
+            this.txtT_So_Luong.Size = new System.Drawing.Size(80, 20);
+            this.txtT_So_Luong.TabIndex = 8;
+            this.txtT_So_Luong.Tag = null;
+            this.txtT_So_Luong.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_So_Luong.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            // 
+            // faLabel12
+            // 
+            this.faLabel12.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel12.AutoSize = true;
+            this.faLabel12.Location = new System.Drawing.Point(8, 495);
+            this.faLabel12.Name = "faLabel12";
+            this.faLabel12.Size = new System.Drawing.Size(54, 13);
+            this.faLabel12.TabIndex = 33;
+            this.faLabel12.Tag = "#L=013#";
+            this.faLabel12.Value = "Tong cong";
+            // 
+            // faLabel14
+            // 
+            this.faLabel14.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel14.AutoSize = true;
+            this.faLabel14.Location = new System.Drawing.Point(268, 495);
+            this.faLabel14.Name = "faLabel14";
+            this.faLabel14.Size = new System.Drawing.Size(54, 13);
+            this.faLabel14.TabIndex = 35;
+            this.faLabel14.Tag = "#L=030#";
+            this.faLabel14.Value = "Chi phi";
+            // 
+            // faLabel16
+            // 
+            this.faLabel16.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel16.AutoSize = true;
+            this.faLabel16.Location = new System.Drawing.Point(527, 543);
+            this.faLabel16.Name = "faLabel16";
+            this.faLabel16.Size = new System.Drawing.Size(54, 13);
+            this.faLabel16.TabIndex = 37;
+            this.faLabel16.Tag = "#L=015#";
+            this.faLabel16.Value = "Tong TT";
+            // 
+            // tabPh
+            // 
+            this.tabPh.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.tabPh.Controls.Add(this.tabpagePh_page0);
+            this.tabPh.Controls.Add(this.tabpagePh_page1);
+            this.tabPh.Controls.Add(this.tabpagePh_page2);
+            this.tabPh.Controls.Add(this.tabpagePh_page3);
+            this.tabPh.Location = new System.Drawing.Point(2, 28);
+            this.tabPh.Name = "tabPh";
+            this.tabPh.SelectedIndex = 0;
+            this.tabPh.Size = new System.Drawing.Size(802, 228);
+            this.tabPh.TabIndex = 0;
+            // 
+            // tabpagePh_page0
+            // 
+            this.tabpagePh_page0.Controls.Add(this.txtMa_dvcs);
+            this.tabpagePh_page0.Controls.Add(this.faLabel15);
+            this.tabpagePh_page0.Controls.Add(this.faLabel4);
+            this.tabpagePh_page0.Controls.Add(this.txtDien_Giai2);
+            this.tabpagePh_page0.Controls.Add(this.txtTen_gd);
+            this.tabpagePh_page0.Controls.Add(this.txtMa_Gd);
+            this.tabpagePh_page0.Controls.Add(this.faLabel3);
+            this.tabpagePh_page0.Controls.Add(this.faLabel24);
+            this.tabpagePh_page0.Controls.Add(this.txtTen_nvbh);
+            this.tabpagePh_page0.Controls.Add(this.txtMa_nvbh);
+            this.tabpagePh_page0.Controls.Add(this.faLabel19);
+            this.tabpagePh_page0.Controls.Add(this.txtDia_chi);
+            this.tabpagePh_page0.Controls.Add(this.txtTen_Kh);
+            this.tabpagePh_page0.Controls.Add(this.faLabel20);
+            this.tabpagePh_page0.Controls.Add(this.faLabel21);
+            this.tabpagePh_page0.Controls.Add(this.faLabel22);
+            this.tabpagePh_page0.Controls.Add(this.faLabel23);
+            this.tabpagePh_page0.Controls.Add(this.faLabel25);
+            this.tabpagePh_page0.Controls.Add(this.faLabel26);
+            this.tabpagePh_page0.Controls.Add(this.faLabel27);
+            this.tabpagePh_page0.Controls.Add(this.faLabel28);
+            this.tabpagePh_page0.Controls.Add(this.faLabel29);
+            this.tabpagePh_page0.Controls.Add(this.faLabel30);
+            this.tabpagePh_page0.Controls.Add(this.txtTen_Nx);
+            this.tabpagePh_page0.Controls.Add(this.txtMa_Nx);
+            this.tabpagePh_page0.Controls.Add(this.txtDien_Giai);
+            this.tabpagePh_page0.Controls.Add(this.txtOng_Ba);
+            this.tabpagePh_page0.Controls.Add(this.txtMa_Kh);
+            this.tabpagePh_page0.Controls.Add(this.txtSo_Ct);
+            this.tabpagePh_page0.Controls.Add(this.txtNgay_Lct);
+            this.tabpagePh_page0.Controls.Add(this.txtNgay_Ct);
+            this.tabpagePh_page0.Controls.Add(this.txtTy_Gia);
+            this.tabpagePh_page0.Controls.Add(this.txtMa_Nt);
+            this.tabpagePh_page0.Controls.Add(this.txtStatus);
+            this.tabpagePh_page0.Controls.Add(this.cboAction);
+            this.tabpagePh_page0.Location = new System.Drawing.Point(4, 22);
+            this.tabpagePh_page0.Name = "tabpagePh_page0";
+            this.tabpagePh_page0.Padding = new System.Windows.Forms.Padding(3);
+            this.tabpagePh_page0.Size = new System.Drawing.Size(794, 202);
+            this.tabpagePh_page0.TabIndex = 0;
+            this.tabpagePh_page0.Tag = "#L=600#";
+            this.tabpagePh_page0.Text = "Chi tiet";
+            this.tabpagePh_page0.UseVisualStyleBackColor = true;
 
-                    dr["ck"] = Math.Round(ck_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    dr["thue"] = Math.Round(thue_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    
-                    dr["gia0"] = Math.Round(gia_nt0 * m_ty_gia, Options.Int("M_ROUND_GIA"));
-                    dr["tien0"] = Math.Round(tien_nt0 * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    
-                    dr["nk"] = Math.Round(nk_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    dr["cp_vc"] = Math.Round(cp_vc_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    dr["cp_bh"] = Math.Round(cp_bh_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    dr["cp_khac"] = Math.Round(cp_khac_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                    dr["cp"] = Math.Round(cp_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
+            this.txtMa_dvcs.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtMa_dvcs.AttachInGrid = false;
+            this.txtMa_dvcs.BackColor = System.Drawing.Color.LightGray;
+            this.txtMa_dvcs.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_dvcs.Items = null;
+            this.txtMa_dvcs.Location = new System.Drawing.Point(703, 7);
+            this.txtMa_dvcs.MaxLength = 0;
+            this.txtMa_dvcs.Name = "txtMa_dvcs";
+            this.txtMa_dvcs.OldValue = null;
+            this.txtMa_dvcs.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_dvcs.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_dvcs.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_dvcs.ReadOnly = true;
+            this.txtMa_dvcs.Size = new System.Drawing.Size(84, 20);
+            this.txtMa_dvcs.TabIndex = 8;
+            this.txtMa_dvcs.TabStop = false;
+            this.txtMa_dvcs.Tag = null;
 
-                    dr["gia"] = Math.Round(gia_nt * m_ty_gia, Options.Int("M_ROUND_GIA"));
-                    dr["tien"] = Math.Round(tien_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                }
-                for (i = 0; i < voucherlib.voucherlib.ListDataViews[2].Count; i++)
-                {
-                    dr = voucherlib.voucherlib.ListDataViews[2][i];
-                    decimal tien_cp_nt;
-                    tien_cp_nt = Get_Decimal(dr["tien_cp_nt"]);
-                    dr["tien_cp"] = Math.Round(tien_cp_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                }
-                decimal t_tien_mua_nt = Get_Decimal(voucherlib.voucherlib.drvPh["t_tien_mua_nt"]);
-                decimal t_tien_nt0  = Get_Decimal(voucherlib.voucherlib.drvPh["t_tien_nt0"]);
-                decimal t_cp_nt     = Get_Decimal(voucherlib.voucherlib.drvPh["t_cp_nt"]);
-                decimal t_nk_nt     = Get_Decimal(voucherlib.voucherlib.drvPh["t_nk_nt"]);
-                decimal t_thue_nt   = Get_Decimal(voucherlib.voucherlib.drvPh["t_thue_nt"]);
-                decimal t_ck_nt     = Get_Decimal(voucherlib.voucherlib.drvPh["t_ck_nt"]);
-                decimal t_tt_nt     = Get_Decimal(voucherlib.voucherlib.drvPh["t_tt_nt"]);
-                decimal t_tien_nt   = Get_Decimal(voucherlib.voucherlib.drvPh["t_tien_nt"]);
+            this.faLabel15.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel15.AutoSize = true;
+            this.faLabel15.Location = new System.Drawing.Point(560, 11);
+            this.faLabel15.Name = "faLabel15";
+            this.faLabel15.Size = new System.Drawing.Size(54, 13);
+            this.faLabel15.TabIndex = 205;
+            this.faLabel15.Tag = "#L=917#";
+            this.faLabel15.Value = "Mã đvcs";
 
-                voucherlib.voucherlib.drvPh["t_tien_mua"]  = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_tien_mua.Value  = Math.Round(t_tien_mua_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["t_tien0"] = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien0.Value = Math.Round(t_tien_nt0 * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["t_cp"]    = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Cp.Value    = Math.Round(t_cp_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["t_nk"]    = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Nk.Value    = Math.Round(t_nk_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["t_ck"]    = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_ck.Value    = Math.Round(t_ck_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["t_thue"]  = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_thue.Value  = Math.Round(t_thue_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["t_tt"]    = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tt.Value    = Math.Round(t_tt_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-                voucherlib.voucherlib.drvPh["T_Tien"]  = ((voucher)voucherlib.voucherlib.frmVoucher).txtT_Tien.Value  = Math.Round(t_tien_nt * m_ty_gia, Options.Int("M_ROUND_TIEN"));
-            }
-        }
+            this.faLabel4.AutoSize = true;
+            this.faLabel4.Location = new System.Drawing.Point(9, 130);
+            this.faLabel4.Name = "faLabel4";
+            this.faLabel4.Size = new System.Drawing.Size(48, 13);
+            this.faLabel4.TabIndex = 203;
+            this.faLabel4.Tag = "#L=900#";
+            this.faLabel4.Value = "Ghi chú";
+            this.txtDien_Giai2.AttachInGrid = false;
+            this.txtDien_Giai2.BorderColor = System.Drawing.Color.Gray;
+            this.txtDien_Giai2.Items = null;
+            this.txtDien_Giai2.Location = new System.Drawing.Point(97, 126);
+            this.txtDien_Giai2.MaxLength = 0;
+            this.txtDien_Giai2.Name = "txtDien_Giai2";
+            this.txtDien_Giai2.OldValue = null;
+            this.txtDien_Giai2.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtDien_Giai2.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtDien_Giai2.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtDien_Giai2.Size = new System.Drawing.Size(384, 20);
+            this.txtDien_Giai2.TabIndex = 5;
+            this.txtDien_Giai2.Tag = null;
+            this.txtTen_gd.AutoSize = true;
+            this.txtTen_gd.ForeColor = System.Drawing.SystemColors.ControlText;
+            this.txtTen_gd.Location = new System.Drawing.Point(142, 11);
+            this.txtTen_gd.Name = "txtTen_gd";
+            this.txtTen_gd.Size = new System.Drawing.Size(55, 13);
+            this.txtTen_gd.TabIndex = 201;
+            this.txtTen_gd.Tag = null;
+            this.txtTen_gd.Value = "";
+            // 
+            // txtMa_Gd
+            // 
+            this.txtMa_Gd.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_Gd.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtMa_Gd.Location = new System.Drawing.Point(97, 7);
+            this.txtMa_Gd.MaxLength = 0;
+            this.txtMa_Gd.Name = "txtMa_Gd";
+            this.txtMa_Gd.OldValue = null;
+            this.txtMa_Gd.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_Gd.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_Gd.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_Gd.Size = new System.Drawing.Size(42, 20);
+            this.txtMa_Gd.TabIndex = 0;
+            this.txtMa_Gd.Tag = "#NB#";
+            this.txtMa_Gd.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtMa_Gd.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtMa_Gd.Validated += new System.EventHandler(this.txtMa_Gd_Validated);
+            // 
+            // faLabel3
+            // 
+            this.faLabel3.AutoSize = true;
+            this.faLabel3.Location = new System.Drawing.Point(9, 11);
+            this.faLabel3.Name = "faLabel3";
+            this.faLabel3.Size = new System.Drawing.Size(48, 13);
+            this.faLabel3.TabIndex = 200;
+            this.faLabel3.Tag = "#L=932#";
+            this.faLabel3.Value = "Mã giao dịch";
+            // 
+            // faLabel24
+            // 
+            this.faLabel24.AutoSize = true;
+            this.faLabel24.Location = new System.Drawing.Point(9, 154);
+            this.faLabel24.Name = "faLabel24";
+            this.faLabel24.Size = new System.Drawing.Size(54, 13);
+            this.faLabel24.TabIndex = 85;
+            this.faLabel24.Tag = "#L=607#";
+            this.faLabel24.Value = "Người yêu cầu";
+            this.txtTen_nvbh.AutoSize = true;
+            this.txtTen_nvbh.Location = new System.Drawing.Point(196, 154);
+            this.txtTen_nvbh.Name = "txtTen_nvbh";
+            this.txtTen_nvbh.Size = new System.Drawing.Size(67, 13);
+            this.txtTen_nvbh.TabIndex = 84;
+            this.txtTen_nvbh.Tag = null;
+            this.txtTen_nvbh.Value = "";
+            this.txtMa_nvbh.AttachInGrid = false;
+            this.txtMa_nvbh.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_nvbh.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_nvbh.Items = null;
+            this.txtMa_nvbh.Location = new System.Drawing.Point(97, 150);
+            this.txtMa_nvbh.MaxLength = 0;
+            this.txtMa_nvbh.Name = "txtMa_nvbh";
+            this.txtMa_nvbh.OldValue = null;
+            this.txtMa_nvbh.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_nvbh.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_nvbh.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_nvbh.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_nvbh.TabIndex = 7;
+            this.txtMa_nvbh.Tag = null;
+            this.txtMa_nvbh.Validated += new System.EventHandler(this.txtMa_nvbh_Validated);
+            this.faLabel19.AutoSize = true;
+            this.faLabel19.Location = new System.Drawing.Point(9, 82);
+            this.faLabel19.Name = "faLabel19";
+            this.faLabel19.Size = new System.Drawing.Size(54, 13);
+            this.faLabel19.TabIndex = 82;
+            this.faLabel19.Tag = "#L=604#";
+            this.faLabel19.Value = "Dien giai";
+            this.txtDia_chi.AttachInGrid = false;
+            this.txtDia_chi.BorderColor = System.Drawing.Color.Gray;
+            this.txtDia_chi.Items = null;
+            this.txtDia_chi.Location = new System.Drawing.Point(97, 78);
+            this.txtDia_chi.MaxLength = 0;
+            this.txtDia_chi.Name = "txtDia_chi";
+            this.txtDia_chi.OldValue = null;
+            this.txtDia_chi.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtDia_chi.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtDia_chi.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtDia_chi.Size = new System.Drawing.Size(384, 20);
+            this.txtDia_chi.TabIndex = 3;
+            this.txtDia_chi.Tag = null;
+            this.txtTen_Kh.AutoSize = true;
+            this.txtTen_Kh.Location = new System.Drawing.Point(196, 31);
+            this.txtTen_Kh.Name = "txtTen_Kh";
+            this.txtTen_Kh.Size = new System.Drawing.Size(56, 13);
+            this.txtTen_Kh.TabIndex = 83;
+            this.txtTen_Kh.Tag = null;
+            this.txtTen_Kh.Value = "";
+            this.faLabel20.AutoSize = true;
+            this.faLabel20.Location = new System.Drawing.Point(9, 34);
+            this.faLabel20.Name = "faLabel20";
+            this.faLabel20.Size = new System.Drawing.Size(54, 13);
+            this.faLabel20.TabIndex = 11;
+            this.faLabel20.Tag = "#L=602#";
+            this.faLabel20.Value = "Ma NCC";
+            this.faLabel21.AutoSize = true;
+            this.faLabel21.Location = new System.Drawing.Point(9, 178);
+            this.faLabel21.Name = "faLabel21";
+            this.faLabel21.Size = new System.Drawing.Size(54, 13);
+            this.faLabel21.TabIndex = 14;
+            this.faLabel21.Tag = "#L=606#";
+            this.faLabel21.Value = "Tai khoan co";
+            this.faLabel22.AutoSize = true;
+            this.faLabel22.Location = new System.Drawing.Point(9, 58);
+            this.faLabel22.Name = "faLabel22";
+            this.faLabel22.Size = new System.Drawing.Size(54, 13);
+            this.faLabel22.TabIndex = 12;
+            this.faLabel22.Tag = "#L=603#";
+            this.faLabel22.Value = "Nguoi giao hang";
+            this.faLabel23.AutoSize = true;
+            this.faLabel23.Location = new System.Drawing.Point(9, 106);
+            this.faLabel23.Name = "faLabel23";
+            this.faLabel23.Size = new System.Drawing.Size(54, 13);
+            this.faLabel23.TabIndex = 13;
+            this.faLabel23.Tag = "#L=605#";
+            this.faLabel23.Value = "Dien giai";
+            this.faLabel25.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel25.AutoSize = true;
+            this.faLabel25.Location = new System.Drawing.Point(560, 35);
+            this.faLabel25.Name = "faLabel25";
+            this.faLabel25.Size = new System.Drawing.Size(54, 13);
+            this.faLabel25.TabIndex = 1;
+            this.faLabel25.Tag = "#L=609#";
+            this.faLabel25.Value = "So chung tu";
+            this.faLabel26.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel26.AutoSize = true;
+            this.faLabel26.Location = new System.Drawing.Point(560, 59);
+            this.faLabel26.Name = "faLabel26";
+            this.faLabel26.Size = new System.Drawing.Size(54, 13);
+            this.faLabel26.TabIndex = 3;
+            this.faLabel26.Tag = "#L=610#";
+            this.faLabel26.Value = "Ngay lap chung tu";
+            this.faLabel27.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel27.AutoSize = true;
+            this.faLabel27.Location = new System.Drawing.Point(560, 83);
+            this.faLabel27.Name = "faLabel27";
+            this.faLabel27.Size = new System.Drawing.Size(54, 13);
+            this.faLabel27.TabIndex = 5;
+            this.faLabel27.Tag = "#L=611#";
+            this.faLabel27.Value = "Ngay hach toan";
+            this.faLabel28.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel28.AutoSize = true;
+            this.faLabel28.Location = new System.Drawing.Point(560, 155);
+            this.faLabel28.Name = "faLabel28";
+            this.faLabel28.Size = new System.Drawing.Size(54, 13);
+            this.faLabel28.TabIndex = 10;
+            this.faLabel28.Tag = "#LS033#";
+            this.faLabel28.Value = "Xu ly";
+            this.faLabel29.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel29.AutoSize = true;
+            this.faLabel29.Location = new System.Drawing.Point(560, 107);
+            this.faLabel29.Name = "faLabel29";
+            this.faLabel29.Size = new System.Drawing.Size(54, 13);
+            this.faLabel29.TabIndex = 7;
+            this.faLabel29.Tag = "#L=612#";
+            this.faLabel29.Value = "Ty gia";
+            this.faLabel30.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel30.AutoSize = true;
+            this.faLabel30.Location = new System.Drawing.Point(560, 131);
+            this.faLabel30.Name = "faLabel30";
+            this.faLabel30.Size = new System.Drawing.Size(54, 13);
+            this.faLabel30.TabIndex = 8;
+            this.faLabel30.Tag = "#LS011#";
+            this.faLabel30.Value = "Trang thai";
+            // 
+            // tabpagePh_page1
+            // 
+            this.tabpagePh_page1.Controls.Add(this.txtTen_httt);
+            this.tabpagePh_page1.Controls.Add(this.txtTen_tt);
+            this.tabpagePh_page1.Controls.Add(this.txtMa_kh2);
+            this.tabpagePh_page1.Controls.Add(this.txtDia_chi2);
+            this.tabpagePh_page1.Controls.Add(this.faLabel31);
+            this.tabpagePh_page1.Controls.Add(this.txtMa_httt);
+            this.tabpagePh_page1.Controls.Add(this.faLabel32);
+            this.tabpagePh_page1.Controls.Add(this.faLabel33);
+            this.tabpagePh_page1.Controls.Add(this.faLabel34);
+            this.tabpagePh_page1.Controls.Add(this.faLabel35);
+            this.tabpagePh_page1.Controls.Add(this.txtNgay_tt_ck);
+            this.tabpagePh_page1.Controls.Add(this.faLabel36);
+            this.tabpagePh_page1.Controls.Add(this.txtTen_kh2);
+            this.tabpagePh_page1.Controls.Add(this.txtPt_tt_ck);
+            this.tabpagePh_page1.Controls.Add(this.txtOng_ba2);
+            this.tabpagePh_page1.Controls.Add(this.faLabel37);
+            this.tabpagePh_page1.Controls.Add(this.faLabel38);
+            this.tabpagePh_page1.Controls.Add(this.txtNgay_tt);
+            this.tabpagePh_page1.Controls.Add(this.faLabel39);
+            this.tabpagePh_page1.Controls.Add(this.txtMa_tt);
+            this.tabpagePh_page1.Controls.Add(this.txtMa_So_Thue2);
+            this.tabpagePh_page1.Location = new System.Drawing.Point(4, 22);
+            this.tabpagePh_page1.Name = "tabpagePh_page1";
+            this.tabpagePh_page1.Padding = new System.Windows.Forms.Padding(3);
+            this.tabpagePh_page1.Size = new System.Drawing.Size(794, 202);
+            this.tabpagePh_page1.TabIndex = 4;
+            this.tabpagePh_page1.Tag = "#L=700#";
+            this.tabpagePh_page1.Text = "Hoa don";
+            this.tabpagePh_page1.UseVisualStyleBackColor = true;
+            this.txtTen_httt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtTen_httt.AutoSize = true;
+            this.txtTen_httt.Location = new System.Drawing.Point(221, 131);
+            this.txtTen_httt.Name = "txtTen_httt";
+            this.txtTen_httt.Size = new System.Drawing.Size(58, 13);
+            this.txtTen_httt.TabIndex = 170;
+            this.txtTen_httt.Tag = null;
+            this.txtTen_httt.Value = "";
+            this.txtTen_tt.AutoSize = true;
+            this.txtTen_tt.Location = new System.Drawing.Point(221, 107);
+            this.txtTen_tt.Name = "txtTen_tt";
+            this.txtTen_tt.Size = new System.Drawing.Size(49, 13);
+            this.txtTen_tt.TabIndex = 169;
+            this.txtTen_tt.Tag = null;
+            this.txtTen_tt.Value = "";
+            this.txtMa_kh2.AttachInGrid = false;
+            this.txtMa_kh2.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_kh2.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_kh2.Items = null;
+            this.txtMa_kh2.Location = new System.Drawing.Point(119, 7);
+            this.txtMa_kh2.MaxLength = 0;
+            this.txtMa_kh2.Name = "txtMa_kh2";
+            this.txtMa_kh2.OldValue = null;
+            this.txtMa_kh2.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_kh2.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_kh2.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_kh2.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_kh2.TabIndex = 0;
+            this.txtMa_kh2.Tag = null;
+            this.txtMa_kh2.Validated += new System.EventHandler(this.txtMa_kh2_Validated);
+            this.txtDia_chi2.AttachInGrid = false;
+            this.txtDia_chi2.BackColor = System.Drawing.Color.White;
+            this.txtDia_chi2.BorderColor = System.Drawing.Color.Gray;
+            this.txtDia_chi2.Items = null;
+            this.txtDia_chi2.Location = new System.Drawing.Point(119, 55);
+            this.txtDia_chi2.MaxLength = 0;
+            this.txtDia_chi2.Name = "txtDia_chi2";
+            this.txtDia_chi2.OldValue = null;
+            this.txtDia_chi2.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtDia_chi2.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtDia_chi2.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtDia_chi2.Size = new System.Drawing.Size(260, 20);
+            this.txtDia_chi2.TabIndex = 2;
+            this.txtDia_chi2.Tag = null;
+            this.faLabel31.AutoSize = true;
+            this.faLabel31.Location = new System.Drawing.Point(9, 107);
+            this.faLabel31.Name = "faLabel31";
+            this.faLabel31.Size = new System.Drawing.Size(54, 13);
+            this.faLabel31.TabIndex = 38;
+            this.faLabel31.Tag = "#L=708#";
+            this.faLabel31.Value = "Han TT";
+            this.txtMa_httt.AttachInGrid = false;
+            this.txtMa_httt.BackColor = System.Drawing.Color.White;
+            this.txtMa_httt.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_httt.Items = null;
+            this.txtMa_httt.Location = new System.Drawing.Point(119, 127);
+            this.txtMa_httt.MaxLength = 0;
+            this.txtMa_httt.Name = "txtMa_httt";
+            this.txtMa_httt.OldValue = null;
+            this.txtMa_httt.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_httt.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_httt.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_httt.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_httt.TabIndex = 5;
+            this.txtMa_httt.Tag = null;
+            this.txtMa_httt.Validated += new System.EventHandler(this.txtMa_httt_Validated);
+            this.faLabel32.AutoSize = true;
+            this.faLabel32.Location = new System.Drawing.Point(9, 35);
+            this.faLabel32.Name = "faLabel32";
+            this.faLabel32.Size = new System.Drawing.Size(54, 13);
+            this.faLabel32.TabIndex = 74;
+            this.faLabel32.Tag = "#L=703#";
+            this.faLabel32.Value = "Nguoi giao hang";
+            this.faLabel33.AutoSize = true;
+            this.faLabel33.Location = new System.Drawing.Point(9, 131);
+            this.faLabel33.Name = "faLabel33";
+            this.faLabel33.Size = new System.Drawing.Size(54, 13);
+            this.faLabel33.TabIndex = 83;
+            this.faLabel33.Tag = "#L=712#";
+            this.faLabel33.Value = "MST";
+            this.faLabel34.AutoSize = true;
+            this.faLabel34.Location = new System.Drawing.Point(9, 59);
+            this.faLabel34.Name = "faLabel34";
+            this.faLabel34.Size = new System.Drawing.Size(54, 13);
+            this.faLabel34.TabIndex = 75;
+            this.faLabel34.Tag = "#L=704#";
+            this.faLabel34.Value = "Dien giai";
+            this.faLabel35.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel35.AutoSize = true;
+            this.faLabel35.Location = new System.Drawing.Point(559, 59);
+            this.faLabel35.Name = "faLabel35";
+            this.faLabel35.Size = new System.Drawing.Size(54, 13);
+            this.faLabel35.TabIndex = 82;
+            this.faLabel35.Tag = "#L=711#";
+            this.faLabel35.Value = "Ma thue";
+            this.txtNgay_tt_ck.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_tt_ck.AttachInGrid = false;
+            this.txtNgay_tt_ck.BackColor = System.Drawing.Color.White;
+            this.txtNgay_tt_ck.EmptyAsNull = true;
+            this.txtNgay_tt_ck.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_tt_ck.Location = new System.Drawing.Point(690, 55);
+            this.txtNgay_tt_ck.Name = "txtNgay_tt_ck";
+            this.txtNgay_tt_ck.OldValue = null;
+            this.txtNgay_tt_ck.Size = new System.Drawing.Size(96, 20);
+            this.txtNgay_tt_ck.TabIndex = 8;
+            this.txtNgay_tt_ck.Tag = null;
+            this.txtNgay_tt_ck.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            this.faLabel36.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel36.AutoSize = true;
+            this.faLabel36.Location = new System.Drawing.Point(559, 35);
+            this.faLabel36.Name = "faLabel36";
+            this.faLabel36.Size = new System.Drawing.Size(54, 13);
+            this.faLabel36.TabIndex = 81;
+            this.faLabel36.Tag = "#L=710#";
+            this.faLabel36.Value = "Ma thue";
+            this.txtTen_kh2.AutoSize = true;
+            this.txtTen_kh2.Location = new System.Drawing.Point(219, 11);
+            this.txtTen_kh2.Name = "txtTen_kh2";
+            this.txtTen_kh2.Size = new System.Drawing.Size(61, 13);
+            this.txtTen_kh2.TabIndex = 76;
+            this.txtTen_kh2.Tag = null;
+            this.txtTen_kh2.Value = "";
+            this.txtPt_tt_ck.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtPt_tt_ck.BackColor = System.Drawing.Color.White;
+            this.txtPt_tt_ck.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtPt_tt_ck.Location = new System.Drawing.Point(690, 31);
+            this.txtPt_tt_ck.Name = "txtPt_tt_ck";
+            this.txtPt_tt_ck.OldValue = null;
+            this.txtPt_tt_ck.Size = new System.Drawing.Size(96, 20);
+            this.txtPt_tt_ck.TabIndex = 7;
+            this.txtPt_tt_ck.Tag = null;
+            this.txtPt_tt_ck.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtPt_tt_ck.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtOng_ba2.AttachInGrid = false;
+            this.txtOng_ba2.BackColor = System.Drawing.Color.White;
+            this.txtOng_ba2.BorderColor = System.Drawing.Color.Gray;
+            this.txtOng_ba2.Items = null;
+            this.txtOng_ba2.Location = new System.Drawing.Point(119, 31);
+            this.txtOng_ba2.MaxLength = 0;
+            this.txtOng_ba2.Name = "txtOng_ba2";
+            this.txtOng_ba2.OldValue = null;
+            this.txtOng_ba2.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtOng_ba2.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtOng_ba2.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtOng_ba2.Size = new System.Drawing.Size(260, 20);
+            this.txtOng_ba2.TabIndex = 1;
+            this.txtOng_ba2.Tag = null;
+            this.faLabel37.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel37.AutoSize = true;
+            this.faLabel37.Location = new System.Drawing.Point(559, 11);
+            this.faLabel37.Name = "faLabel37";
+            this.faLabel37.Size = new System.Drawing.Size(54, 13);
+            this.faLabel37.TabIndex = 80;
+            this.faLabel37.Tag = "#L=709#";
+            this.faLabel37.Value = "Ma thue";
+            this.faLabel38.AutoSize = true;
+            this.faLabel38.Location = new System.Drawing.Point(9, 11);
+            this.faLabel38.Name = "faLabel38";
+            this.faLabel38.Size = new System.Drawing.Size(54, 13);
+            this.faLabel38.TabIndex = 73;
+            this.faLabel38.Tag = "#L=602#";
+            this.faLabel38.Value = "Ma Kh";
+            this.txtNgay_tt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_tt.AttachInGrid = false;
+            this.txtNgay_tt.BackColor = System.Drawing.Color.White;
+            this.txtNgay_tt.EmptyAsNull = true;
+            this.txtNgay_tt.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_tt.Location = new System.Drawing.Point(690, 7);
+            this.txtNgay_tt.Name = "txtNgay_tt";
+            this.txtNgay_tt.OldValue = null;
+            this.txtNgay_tt.Size = new System.Drawing.Size(96, 20);
+            this.txtNgay_tt.TabIndex = 6;
+            this.txtNgay_tt.Tag = null;
+            this.txtNgay_tt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            this.faLabel39.AutoSize = true;
+            this.faLabel39.Location = new System.Drawing.Point(9, 83);
+            this.faLabel39.Name = "faLabel39";
+            this.faLabel39.Size = new System.Drawing.Size(54, 13);
+            this.faLabel39.TabIndex = 78;
+            this.faLabel39.Tag = "#L=706#";
+            this.faLabel39.Value = "MST";
+            this.txtMa_tt.AttachInGrid = false;
+            this.txtMa_tt.BackColor = System.Drawing.Color.White;
+            this.txtMa_tt.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_tt.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_tt.Items = null;
+            this.txtMa_tt.Location = new System.Drawing.Point(119, 103);
+            this.txtMa_tt.MaxLength = 0;
+            this.txtMa_tt.Name = "txtMa_tt";
+            this.txtMa_tt.OldValue = null;
+            this.txtMa_tt.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_tt.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_tt.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_tt.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_tt.TabIndex = 4;
+            this.txtMa_tt.Tag = null;
+            this.txtMa_tt.Validated += new System.EventHandler(this.txtMa_tt_Validated);
+            this.txtMa_So_Thue2.AttachInGrid = false;
+            this.txtMa_So_Thue2.BackColor = System.Drawing.Color.White;
+            this.txtMa_So_Thue2.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_So_Thue2.Items = null;
+            this.txtMa_So_Thue2.Location = new System.Drawing.Point(119, 79);
+            this.txtMa_So_Thue2.MaxLength = 0;
+            this.txtMa_So_Thue2.Name = "txtMa_So_Thue2";
+            this.txtMa_So_Thue2.OldValue = null;
+            this.txtMa_So_Thue2.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_So_Thue2.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_So_Thue2.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_So_Thue2.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_So_Thue2.TabIndex = 3;
+            this.txtMa_So_Thue2.Tag = null;
+            this.tabpagePh_page2.Controls.Add(this.faLabel40);
+            this.tabpagePh_page2.Controls.Add(this.txtNgay_Nh);
+            this.tabpagePh_page2.Controls.Add(this.txtThoi_gian_ch);
+            this.tabpagePh_page2.Controls.Add(this.faLabel41);
+            this.tabpagePh_page2.Controls.Add(this.faLabel42);
+            this.tabpagePh_page2.Controls.Add(this.txtNgay_de_nghi_nh);
+            this.tabpagePh_page2.Controls.Add(this.txtMa_kho);
+            this.tabpagePh_page2.Controls.Add(this.faLabel43);
+            this.tabpagePh_page2.Controls.Add(this.faLabel44);
+            this.tabpagePh_page2.Controls.Add(this.txtNgay_hua_nh);
+            this.tabpagePh_page2.Controls.Add(this.txtMa_htvc);
+            this.tabpagePh_page2.Controls.Add(this.faLabel45);
+            this.tabpagePh_page2.Controls.Add(this.txtOng_ba3);
+            this.tabpagePh_page2.Controls.Add(this.faLabel46);
+            this.tabpagePh_page2.Controls.Add(this.faLabel47);
+            this.tabpagePh_page2.Controls.Add(this.txtDia_chi3);
+            this.tabpagePh_page2.Location = new System.Drawing.Point(4, 22);
+            this.tabpagePh_page2.Name = "tabpagePh_page2";
+            this.tabpagePh_page2.Padding = new System.Windows.Forms.Padding(3);
+            this.tabpagePh_page2.Size = new System.Drawing.Size(794, 202);
+            this.tabpagePh_page2.TabIndex = 3;
+            this.tabpagePh_page2.Tag = "#L=937#";
+            this.tabpagePh_page2.Text = "Nhập hàng";
+            this.tabpagePh_page2.UseVisualStyleBackColor = true;
+            this.faLabel40.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel40.AutoSize = true;
+            this.faLabel40.Location = new System.Drawing.Point(559, 107);
+            this.faLabel40.Name = "faLabel40";
+            this.faLabel40.Size = new System.Drawing.Size(54, 13);
+            this.faLabel40.TabIndex = 92;
+            this.faLabel40.Tag = "#L=808#";
+            this.faLabel40.Value = "Ngay nhan hang";
+            this.faLabel40.Visible = false;
+            this.txtNgay_Nh.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_Nh.AttachInGrid = false;
+            this.txtNgay_Nh.BackColor = System.Drawing.Color.White;
+            this.txtNgay_Nh.EmptyAsNull = true;
+            this.txtNgay_Nh.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_Nh.Location = new System.Drawing.Point(690, 103);
+            this.txtNgay_Nh.Name = "txtNgay_Nh";
+            this.txtNgay_Nh.OldValue = null;
+            this.txtNgay_Nh.Size = new System.Drawing.Size(94, 20);
+            this.txtNgay_Nh.TabIndex = 7;
+            this.txtNgay_Nh.Tag = null;
+            this.txtNgay_Nh.Visible = false;
+            this.txtNgay_Nh.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            this.txtThoi_gian_ch.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtThoi_gian_ch.AttachInGrid = false;
+            this.txtThoi_gian_ch.BackColor = System.Drawing.Color.White;
+            this.txtThoi_gian_ch.Location = new System.Drawing.Point(690, 31);
+            this.txtThoi_gian_ch.MaxLength = 0;
+            this.txtThoi_gian_ch.Name = "txtThoi_gian_ch";
+            this.txtThoi_gian_ch.OldValue = null;
+            this.txtThoi_gian_ch.Size = new System.Drawing.Size(94, 20);
+            this.txtThoi_gian_ch.TabIndex = 4;
+            this.txtThoi_gian_ch.Tag = null;
+            this.txtThoi_gian_ch.Visible = false;
+            this.faLabel41.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel41.AutoSize = true;
+            this.faLabel41.Location = new System.Drawing.Point(559, 35);
+            this.faLabel41.Name = "faLabel41";
+            this.faLabel41.Size = new System.Drawing.Size(54, 13);
+            this.faLabel41.TabIndex = 89;
+            this.faLabel41.Tag = "#L=805#";
+            this.faLabel41.Value = "Thoi gian van chuyen";
+            this.faLabel41.Visible = false;
+            this.faLabel42.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel42.AutoSize = true;
+            this.faLabel42.Location = new System.Drawing.Point(559, 59);
+            this.faLabel42.Name = "faLabel42";
+            this.faLabel42.Size = new System.Drawing.Size(54, 13);
+            this.faLabel42.TabIndex = 88;
+            this.faLabel42.Tag = "#L=806#";
+            this.faLabel42.Value = "Ngay de nghi nhan hang";
+            this.faLabel42.Visible = false;
+            this.txtNgay_de_nghi_nh.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_de_nghi_nh.AttachInGrid = false;
+            this.txtNgay_de_nghi_nh.BackColor = System.Drawing.Color.White;
+            this.txtNgay_de_nghi_nh.EmptyAsNull = true;
+            this.txtNgay_de_nghi_nh.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_de_nghi_nh.Location = new System.Drawing.Point(690, 55);
+            this.txtNgay_de_nghi_nh.Name = "txtNgay_de_nghi_nh";
+            this.txtNgay_de_nghi_nh.OldValue = null;
+            this.txtNgay_de_nghi_nh.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtNgay_de_nghi_nh.Size = new System.Drawing.Size(94, 20);
+            this.txtNgay_de_nghi_nh.TabIndex = 5;
+            this.txtNgay_de_nghi_nh.Tag = null;
+            this.txtNgay_de_nghi_nh.Visible = false;
+            this.txtNgay_de_nghi_nh.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            this.txtMa_kho.AttachInGrid = false;
+            this.txtMa_kho.BackColor = System.Drawing.Color.White;
+            this.txtMa_kho.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_kho.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_kho.Items = null;
+            this.txtMa_kho.Location = new System.Drawing.Point(119, 55);
+            this.txtMa_kho.MaxLength = 0;
+            this.txtMa_kho.Name = "txtMa_kho";
+            this.txtMa_kho.OldValue = null;
+            this.txtMa_kho.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_kho.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_kho.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_kho.Size = new System.Drawing.Size(96, 20);
+            this.txtMa_kho.TabIndex = 2;
+            this.txtMa_kho.Tag = null;
+            this.txtMa_kho.Visible = false;
+            this.txtMa_kho.Validated += new System.EventHandler(this.txtMa_kho_Validated);
+            this.faLabel43.AutoSize = true;
+            this.faLabel43.Location = new System.Drawing.Point(9, 59);
+            this.faLabel43.Name = "faLabel43";
+            this.faLabel43.Size = new System.Drawing.Size(54, 13);
+            this.faLabel43.TabIndex = 70;
+            this.faLabel43.Tag = "#L=803#";
+            this.faLabel43.Value = "Ma thue";
+            this.faLabel43.Visible = false;
+            this.faLabel44.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel44.AutoSize = true;
+            this.faLabel44.Location = new System.Drawing.Point(559, 83);
+            this.faLabel44.Name = "faLabel44";
+            this.faLabel44.Size = new System.Drawing.Size(54, 13);
+            this.faLabel44.TabIndex = 69;
+            this.faLabel44.Tag = "#L=807#";
+            this.faLabel44.Value = "Ngay hua nhan hang";
+            this.faLabel44.Visible = false;
+            this.txtNgay_hua_nh.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtNgay_hua_nh.AttachInGrid = false;
+            this.txtNgay_hua_nh.BackColor = System.Drawing.Color.White;
+            this.txtNgay_hua_nh.EmptyAsNull = true;
+            this.txtNgay_hua_nh.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
+            this.txtNgay_hua_nh.Location = new System.Drawing.Point(690, 79);
+            this.txtNgay_hua_nh.Name = "txtNgay_hua_nh";
+            this.txtNgay_hua_nh.OldValue = null;
+            this.txtNgay_hua_nh.Size = new System.Drawing.Size(94, 20);
+            this.txtNgay_hua_nh.TabIndex = 6;
+            this.txtNgay_hua_nh.Tag = null;
+            this.txtNgay_hua_nh.Visible = false;
+            this.txtNgay_hua_nh.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.DropDown;
+            this.txtMa_htvc.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtMa_htvc.AttachInGrid = false;
+            this.txtMa_htvc.BackColor = System.Drawing.Color.White;
+            this.txtMa_htvc.BorderColor = System.Drawing.Color.Gray;
+            this.txtMa_htvc.CharacterCasing = System.Windows.Forms.CharacterCasing.Upper;
+            this.txtMa_htvc.Items = null;
+            this.txtMa_htvc.Location = new System.Drawing.Point(690, 7);
+            this.txtMa_htvc.MaxLength = 0;
+            this.txtMa_htvc.Name = "txtMa_htvc";
+            this.txtMa_htvc.OldValue = null;
+            this.txtMa_htvc.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtMa_htvc.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtMa_htvc.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtMa_htvc.Size = new System.Drawing.Size(94, 20);
+            this.txtMa_htvc.TabIndex = 3;
+            this.txtMa_htvc.Tag = null;
+            this.txtMa_htvc.Visible = false;
+            this.faLabel45.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel45.AutoSize = true;
+            this.faLabel45.Location = new System.Drawing.Point(559, 11);
+            this.faLabel45.Name = "faLabel45";
+            this.faLabel45.Size = new System.Drawing.Size(54, 13);
+            this.faLabel45.TabIndex = 68;
+            this.faLabel45.Tag = "#L=804#";
+            this.faLabel45.Value = "Ma thue";
+            this.faLabel45.Visible = false;
+            this.txtOng_ba3.AttachInGrid = false;
+            this.txtOng_ba3.BackColor = System.Drawing.Color.White;
+            this.txtOng_ba3.BorderColor = System.Drawing.Color.Gray;
+            this.txtOng_ba3.Items = null;
+            this.txtOng_ba3.Location = new System.Drawing.Point(119, 7);
+            this.txtOng_ba3.MaxLength = 0;
+            this.txtOng_ba3.Name = "txtOng_ba3";
+            this.txtOng_ba3.OldValue = null;
+            this.txtOng_ba3.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtOng_ba3.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtOng_ba3.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtOng_ba3.Size = new System.Drawing.Size(260, 20);
+            this.txtOng_ba3.TabIndex = 0;
+            this.txtOng_ba3.Tag = null;
+            this.faLabel46.AutoSize = true;
+            this.faLabel46.Location = new System.Drawing.Point(9, 35);
+            this.faLabel46.Name = "faLabel46";
+            this.faLabel46.Size = new System.Drawing.Size(54, 13);
+            this.faLabel46.TabIndex = 67;
+            this.faLabel46.Tag = "#L=802#";
+            this.faLabel46.Value = "Dien giai";
+            this.faLabel47.AutoSize = true;
+            this.faLabel47.Location = new System.Drawing.Point(9, 11);
+            this.faLabel47.Name = "faLabel47";
+            this.faLabel47.Size = new System.Drawing.Size(54, 13);
+            this.faLabel47.TabIndex = 66;
+            this.faLabel47.Tag = "#L=801#";
+            this.faLabel47.Value = "Nguoi giao hang";
+            this.txtDia_chi3.AttachInGrid = false;
+            this.txtDia_chi3.BackColor = System.Drawing.Color.White;
+            this.txtDia_chi3.BorderColor = System.Drawing.Color.Gray;
+            this.txtDia_chi3.Items = null;
+            this.txtDia_chi3.Location = new System.Drawing.Point(119, 31);
+            this.txtDia_chi3.MaxLength = 0;
+            this.txtDia_chi3.Name = "txtDia_chi3";
+            this.txtDia_chi3.OldValue = null;
+            this.txtDia_chi3.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtDia_chi3.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtDia_chi3.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtDia_chi3.Size = new System.Drawing.Size(260, 20);
+            this.txtDia_chi3.TabIndex = 1;
+            this.txtDia_chi3.Tag = null;
+            this.tabpagePh_page3.Controls.Add(this.faLabel1);
+            this.tabpagePh_page3.Controls.Add(this.txtghi_chu_ncc);
+            this.tabpagePh_page3.Location = new System.Drawing.Point(4, 22);
+            this.tabpagePh_page3.Name = "tabpagePh_page3";
+            this.tabpagePh_page3.Padding = new System.Windows.Forms.Padding(3);
+            this.tabpagePh_page3.Size = new System.Drawing.Size(794, 202);
+            this.tabpagePh_page3.TabIndex = 5;
+            this.tabpagePh_page3.Tag = "#L=960#";
+            this.tabpagePh_page3.Text = "Danh gia NCC";
+            this.tabpagePh_page3.UseVisualStyleBackColor = true;
+            this.faLabel1.AutoSize = true;
+            this.faLabel1.Location = new System.Drawing.Point(21, 22);
+            this.faLabel1.Name = "faLabel1";
+            this.faLabel1.Size = new System.Drawing.Size(48, 13);
+            this.faLabel1.TabIndex = 15;
+            this.faLabel1.Tag = "#L=961#";
+            this.faLabel1.Value = "Dien giai";
+            this.txtghi_chu_ncc.AttachInGrid = false;
+            this.txtghi_chu_ncc.BorderColor = System.Drawing.Color.Gray;
+            this.txtghi_chu_ncc.Items = null;
+            this.txtghi_chu_ncc.Location = new System.Drawing.Point(143, 19);
+            this.txtghi_chu_ncc.MaxLength = 0;
+            this.txtghi_chu_ncc.Multiline = true;
+            this.txtghi_chu_ncc.Name = "txtghi_chu_ncc";
+            this.txtghi_chu_ncc.OldValue = null;
+            this.txtghi_chu_ncc.PostValidation.Validation = C1.Win.C1Input.PostValidationTypeEnum.CharactersChecked;
+            this.txtghi_chu_ncc.PreValidation.Inherit = ((C1.Win.C1Input.PreValidationInheritFlags)(((C1.Win.C1Input.PreValidationInheritFlags.Constraints | C1.Win.C1Input.PreValidationInheritFlags.Text)
+                        | C1.Win.C1Input.PreValidationInheritFlags.Base)));
+            this.txtghi_chu_ncc.PreValidation.Validation = C1.Win.C1Input.PreValidationTypeEnum.CharactersChecked;
+            this.txtghi_chu_ncc.ScrollBars = System.Windows.Forms.ScrollBars.Horizontal;
+            this.txtghi_chu_ncc.Size = new System.Drawing.Size(404, 68);
+            this.txtghi_chu_ncc.TabIndex = 14;
+            this.txtghi_chu_ncc.Tag = null;
+            this.faLabel7.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel7.AutoSize = true;
+            this.faLabel7.Location = new System.Drawing.Point(8, 543);
+            this.faLabel7.Name = "faLabel7";
+            this.faLabel7.Size = new System.Drawing.Size(48, 13);
+            this.faLabel7.TabIndex = 85;
+            this.faLabel7.Tag = "#L=934#";
+            this.faLabel7.Value = "Tiền trước thuế";
+            this.txtT_tien_mua_nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_tien_mua_nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_tien_mua_nt.Location = new System.Drawing.Point(90, 515);
+            this.txtT_tien_mua_nt.Name = "txtT_tien_mua_nt";
+            this.txtT_tien_mua_nt.OldValue = null;
+            this.txtT_tien_mua_nt.ReadOnly = true;
+            this.txtT_tien_mua_nt.Size = new System.Drawing.Size(80, 20);
+            this.txtT_tien_mua_nt.TabIndex = 13;
+            this.txtT_tien_mua_nt.Tag = null;
+            this.txtT_tien_mua_nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_tien_mua_nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtT_tien_mua.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_tien_mua.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_tien_mua.Location = new System.Drawing.Point(173, 515);
+            this.txtT_tien_mua.Name = "txtT_tien_mua";
+            this.txtT_tien_mua.OldValue = null;
+            this.txtT_tien_mua.ReadOnly = true;
+            this.txtT_tien_mua.Size = new System.Drawing.Size(80, 20);
+            this.txtT_tien_mua.TabIndex = 14;
+            this.txtT_tien_mua.Tag = null;
+            this.txtT_tien_mua.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_tien_mua.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.faLabel6.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel6.AutoSize = true;
+            this.faLabel6.Location = new System.Drawing.Point(527, 495);
+            this.faLabel6.Name = "faLabel6";
+            this.faLabel6.Size = new System.Drawing.Size(48, 13);
+            this.faLabel6.TabIndex = 82;
+            this.faLabel6.Tag = "#L=935#";
+            this.faLabel6.Value = "Chiết khấu";
+            this.txtT_ck.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_ck.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_ck.Location = new System.Drawing.Point(715, 491);
+            this.txtT_ck.Name = "txtT_ck";
+            this.txtT_ck.OldValue = null;
+            this.txtT_ck.ReadOnly = true;
+            this.txtT_ck.Size = new System.Drawing.Size(84, 20);
+            this.txtT_ck.TabIndex = 12;
+            this.txtT_ck.Tag = null;
+            this.txtT_ck.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_ck.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtT_ck_nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_ck_nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_ck_nt.Location = new System.Drawing.Point(625, 491);
+            this.txtT_ck_nt.Name = "txtT_ck_nt";
+            this.txtT_ck_nt.OldValue = null;
+            this.txtT_ck_nt.ReadOnly = true;
+            this.txtT_ck_nt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_ck_nt.TabIndex = 11;
+            this.txtT_ck_nt.Tag = null;
+            this.txtT_ck_nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_ck_nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtT_thue.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_thue.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_thue.Location = new System.Drawing.Point(715, 515);
+            this.txtT_thue.Name = "txtT_thue";
+            this.txtT_thue.OldValue = null;
+            this.txtT_thue.ReadOnly = true;
+            this.txtT_thue.Size = new System.Drawing.Size(84, 20);
+            this.txtT_thue.TabIndex = 18;
+            this.txtT_thue.Tag = null;
+            this.txtT_thue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_thue.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtT_thue_nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_thue_nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_thue_nt.Location = new System.Drawing.Point(625, 515);
+            this.txtT_thue_nt.Name = "txtT_thue_nt";
+            this.txtT_thue_nt.OldValue = null;
+            this.txtT_thue_nt.ReadOnly = true;
+            this.txtT_thue_nt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_thue_nt.TabIndex = 17;
+            this.txtT_thue_nt.Tag = null;
+            this.txtT_thue_nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_thue_nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.faLabel5.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel5.AutoSize = true;
+            this.faLabel5.Location = new System.Drawing.Point(527, 519);
+            this.faLabel5.Name = "faLabel5";
+            this.faLabel5.Size = new System.Drawing.Size(48, 13);
+            this.faLabel5.TabIndex = 79;
+            this.faLabel5.Tag = "#L=936#";
+            this.faLabel5.Value = "Thuế ";
+            this.lblT_Tien.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblT_Tien.AutoSize = true;
+            this.lblT_Tien.Location = new System.Drawing.Point(268, 543);
+            this.lblT_Tien.Name = "lblT_Tien";
+            this.lblT_Tien.Size = new System.Drawing.Size(51, 13);
+            this.lblT_Tien.TabIndex = 44;
+            this.lblT_Tien.Tag = "#L=942#";
+            this.lblT_Tien.Value = "Tiền vốn";
+            this.txtT_Tien.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Tien.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Tien.Location = new System.Drawing.Point(429, 539);
+            this.txtT_Tien.Name = "txtT_Tien";
+            this.txtT_Tien.OldValue = null;
+            this.txtT_Tien.ReadOnly = true;
+            this.txtT_Tien.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Tien.TabIndex = 22;
+            this.txtT_Tien.Tag = null;
+            this.txtT_Tien.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Tien.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtT_Tien_Nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Tien_Nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Tien_Nt.Location = new System.Drawing.Point(339, 539);
+            this.txtT_Tien_Nt.Name = "txtT_Tien_Nt";
+            this.txtT_Tien_Nt.OldValue = null;
+            this.txtT_Tien_Nt.ReadOnly = true;
+            this.txtT_Tien_Nt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Tien_Nt.TabIndex = 21;
+            this.txtT_Tien_Nt.Tag = null;
+            this.txtT_Tien_Nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Tien_Nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txbHide_col_yn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txbHide_col_yn.AutoSize = true;
+            this.txbHide_col_yn.BackColor = System.Drawing.Color.Transparent;
+            this.txbHide_col_yn.Location = new System.Drawing.Point(682, 288);
+            this.txbHide_col_yn.Name = "txbHide_col_yn";
+            this.txbHide_col_yn.Size = new System.Drawing.Size(116, 17);
+            this.txbHide_col_yn.TabIndex = 6;
+            this.txbHide_col_yn.TabStop = false;
+            this.txbHide_col_yn.Tag = "#L=904#";
+            this.txbHide_col_yn.Text = "Hiển thị các cột ần";
+            this.txbHide_col_yn.UseVisualStyleBackColor = false;
+            this.txbHide_col_yn.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txbHide_col_yn_MouseClick);
+            this.txtCach_tinh_thue.AutoSize = true;
+            this.txtCach_tinh_thue.BackColor = System.Drawing.Color.Transparent;
+            this.txtCach_tinh_thue.Location = new System.Drawing.Point(276, 262);
+            this.txtCach_tinh_thue.Name = "txtCach_tinh_thue";
+            this.txtCach_tinh_thue.Size = new System.Drawing.Size(146, 17);
+            this.txtCach_tinh_thue.TabIndex = 3;
+            this.txtCach_tinh_thue.TabStop = false;
+            this.txtCach_tinh_thue.Tag = "#L=902#";
+            this.txtCach_tinh_thue.Text = "Tính thuế sau chiết khấu";
+            this.txtCach_tinh_thue.UseVisualStyleBackColor = false;
+            this.txtCach_tinh_thue.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txbCach_tinh_thue_MouseClick);
+            this.txtCach_tinh_ck.AutoSize = true;
+            this.txtCach_tinh_ck.BackColor = System.Drawing.Color.Transparent;
+            this.txtCach_tinh_ck.Location = new System.Drawing.Point(433, 262);
+            this.txtCach_tinh_ck.Name = "txtCach_tinh_ck";
+            this.txtCach_tinh_ck.Size = new System.Drawing.Size(155, 17);
+            this.txtCach_tinh_ck.TabIndex = 4;
+            this.txtCach_tinh_ck.TabStop = false;
+            this.txtCach_tinh_ck.Tag = "#L=903#";
+            this.txtCach_tinh_ck.Text = "Chiết khấu giảm trừ giá vốn";
+            this.txtCach_tinh_ck.UseVisualStyleBackColor = false;
+            this.txtCach_tinh_ck.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txbCach_tinh_ck_MouseClick);
+            this.txtMa_bang_gia.AddItemSeparator = ';';
+            this.txtMa_bang_gia.Caption = "";
+            this.txtMa_bang_gia.CaptionHeight = 17;
+            this.txtMa_bang_gia.CaptionStyle = style17;
+            this.txtMa_bang_gia.CharacterCasing = System.Windows.Forms.CharacterCasing.Normal;
+            this.txtMa_bang_gia.ColumnCaptionHeight = 17;
+            this.txtMa_bang_gia.ColumnFooterHeight = 17;
+            this.txtMa_bang_gia.ContentHeight = 15;
+            this.txtMa_bang_gia.DeadAreaBackColor = System.Drawing.Color.Empty;
+            this.txtMa_bang_gia.EditorBackColor = System.Drawing.SystemColors.Window;
+            this.txtMa_bang_gia.EditorFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txtMa_bang_gia.EditorForeColor = System.Drawing.SystemColors.WindowText;
+            this.txtMa_bang_gia.EditorHeight = 15;
+            this.txtMa_bang_gia.EvenRowStyle = style18;
+            this.txtMa_bang_gia.FooterStyle = style19;
+            this.txtMa_bang_gia.HeadingStyle = style20;
+            this.txtMa_bang_gia.HighLightRowStyle = style21;
+            this.txtMa_bang_gia.Images.Add(((System.Drawing.Image)(resources.GetObject("txtMa_bang_gia.Images"))));
+            this.txtMa_bang_gia.ItemHeight = 15;
+            this.txtMa_bang_gia.ItemsString = null;
+            li5.Display = "01 - Bảng giá mua";
+            li5.Value = "01";
+            this.txtMa_bang_gia.List = new FAList[] {
+        li5};
+            this.txtMa_bang_gia.Location = new System.Drawing.Point(5, 261);
+            this.txtMa_bang_gia.MatchEntryTimeout = ((long)(2000));
+            this.txtMa_bang_gia.MaxDropDownItems = ((short)(5));
+            this.txtMa_bang_gia.MaxLength = 32767;
+            this.txtMa_bang_gia.MouseCursor = System.Windows.Forms.Cursors.Default;
+            this.txtMa_bang_gia.Name = "txtMa_bang_gia";
+            this.txtMa_bang_gia.OddRowStyle = style22;
+            this.txtMa_bang_gia.OldValue = null;
+            this.txtMa_bang_gia.RowDivider.Color = System.Drawing.Color.DarkGray;
+            this.txtMa_bang_gia.RowDivider.Style = C1.Win.C1List.LineStyleEnum.None;
+            this.txtMa_bang_gia.RowSubDividerColor = System.Drawing.Color.DarkGray;
+            li6.Display = "01 - Bảng giá mua";
+            li6.Value = "01";
+            this.txtMa_bang_gia.select = li6;
+            this.txtMa_bang_gia.SelectedStyle = style23;
+            this.txtMa_bang_gia.Size = new System.Drawing.Size(148, 21);
+            this.txtMa_bang_gia.Style = style24;
+            this.txtMa_bang_gia.TabIndex = 1;
+            this.txtMa_bang_gia.TabStop = false;
+            this.txtMa_bang_gia.Text = "faCombo2";
+            this.txtMa_bang_gia.PropBag = resources.GetString("txtMa_bang_gia.PropBag");
+            this.faLabel8.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel8.AutoSize = true;
+            this.faLabel8.Location = new System.Drawing.Point(8, 519);
+            this.faLabel8.Name = "faLabel8";
+            this.faLabel8.Size = new System.Drawing.Size(48, 13);
+            this.faLabel8.TabIndex = 206;
+            this.faLabel8.Tag = "#L=933#";
+            this.faLabel8.Value = "Tiền hàng";
+            this.txtCach_tinh_gv.AutoSize = true;
+            this.txtCach_tinh_gv.BackColor = System.Drawing.Color.Transparent;
+            this.txtCach_tinh_gv.Location = new System.Drawing.Point(598, 262);
+            this.txtCach_tinh_gv.Name = "txtCach_tinh_gv";
+            this.txtCach_tinh_gv.Size = new System.Drawing.Size(132, 17);
+            this.txtCach_tinh_gv.TabIndex = 5;
+            this.txtCach_tinh_gv.TabStop = false;
+            this.txtCach_tinh_gv.Tag = "#L=940#";
+            this.txtCach_tinh_gv.Text = "Tính thuế vào giá vốn";
+            this.txtCach_tinh_gv.UseVisualStyleBackColor = false;
+            this.txtCach_tinh_gv.Visible = false;
+            this.txtCach_tinh_gv.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txbCach_tinh_gv_MouseClick);
+            this.faLabel9.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.faLabel9.AutoSize = true;
+            this.faLabel9.Location = new System.Drawing.Point(268, 519);
+            this.faLabel9.Name = "faLabel9";
+            this.faLabel9.Size = new System.Drawing.Size(48, 13);
+            this.faLabel9.TabIndex = 210;
+            this.faLabel9.Tag = "#L=941#";
+            this.faLabel9.Value = "Thuế nk";
+            this.txtT_Nk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Nk.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Nk.Location = new System.Drawing.Point(429, 515);
+            this.txtT_Nk.Name = "txtT_Nk";
+            this.txtT_Nk.OldValue = null;
+            this.txtT_Nk.ReadOnly = true;
+            this.txtT_Nk.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Nk.TabIndex = 16;
+            this.txtT_Nk.Tag = null;
+            this.txtT_Nk.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Nk.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtT_Nk_Nt.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtT_Nk_Nt.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
+            this.txtT_Nk_Nt.Location = new System.Drawing.Point(339, 515);
+            this.txtT_Nk_Nt.Name = "txtT_Nk_Nt";
+            this.txtT_Nk_Nt.OldValue = null;
+            this.txtT_Nk_Nt.ReadOnly = true;
+            this.txtT_Nk_Nt.Size = new System.Drawing.Size(84, 20);
+            this.txtT_Nk_Nt.TabIndex = 15;
+            this.txtT_Nk_Nt.Tag = null;
+            this.txtT_Nk_Nt.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.txtT_Nk_Nt.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
+            this.txtLoai_gia.AutoSize = true;
+            this.txtLoai_gia.BackColor = System.Drawing.Color.Transparent;
+            this.txtLoai_gia.Location = new System.Drawing.Point(159, 262);
+            this.txtLoai_gia.Name = "txtLoai_gia";
+            this.txtLoai_gia.Size = new System.Drawing.Size(66, 17);
+            this.txtLoai_gia.TabIndex = 2;
+            this.txtLoai_gia.TabStop = false;
+            this.txtLoai_gia.Tag = "#L=901#";
+            this.txtLoai_gia.Text = "Loai_gia";
+            this.txtLoai_gia.UseVisualStyleBackColor = false;
+            this.txtLoai_gia.MouseClick += new System.Windows.Forms.MouseEventHandler(this.txbLoai_gia_MouseClick);
 
-        public void vTextRefresh()
-        {
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Kh.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Kh.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nx.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nx.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kh2.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kh2.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_nvbh.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_nvbh.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_tt.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_tt.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kho.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kho.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Gd.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Gd.Value;
-            ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_httt.OldValue = ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_httt.Value;
-        }
+            //
+            // voucher
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(806, 591);
+            this.Controls.Add(this.txtLoai_gia);
+            this.Controls.Add(this.faLabel9);
+            this.Controls.Add(this.txtT_Nk);
+            this.Controls.Add(this.txtT_Nk_Nt);
+            this.Controls.Add(this.txtCach_tinh_gv);
+            this.Controls.Add(this.faLabel8);
+            this.Controls.Add(this.txtT_So_Luong);
+            this.Controls.Add(this.faLabel12);
+            this.Controls.Add(this.txtT_Tt_Nt);
+            this.Controls.Add(this.txtT_Tt);
+            this.Controls.Add(this.faLabel6);
+            this.Controls.Add(this.faLabel16);
+            this.Controls.Add(this.faLabel7);
+            this.Controls.Add(this.txtT_ck);
+            this.Controls.Add(this.txtMa_bang_gia);
+            this.Controls.Add(this.txtT_ck_nt);
+            this.Controls.Add(this.txtT_tien_mua_nt);
+            this.Controls.Add(this.txtT_thue);
+            this.Controls.Add(this.txtT_Cp_Nt);
+            this.Controls.Add(this.txtT_thue_nt);
+            this.Controls.Add(this.txtT_tien_mua);
+            this.Controls.Add(this.faLabel5);
+            this.Controls.Add(this.txtT_Cp);
+            this.Controls.Add(this.txtCach_tinh_ck);
+            this.Controls.Add(this.txbHide_col_yn);
+            this.Controls.Add(this.txtT_Tien_Nt0);
+            this.Controls.Add(this.txtCach_tinh_thue);
+            this.Controls.Add(this.lblT_Tien);
+            this.Controls.Add(this.txtT_Tien0);
+            this.Controls.Add(this.txtT_Tien);
+            this.Controls.Add(this.tabPh);
+            this.Controls.Add(this.txtT_Tien_Nt);
+            this.Controls.Add(this.tabCt);
+            this.Controls.Add(this.faLabel14);
+            this.Name = "voucher";
+            this.Text = "voucher";
+            this.Load += new System.EventHandler(this.voucher_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.cboAction)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtStatus)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTy_Gia)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_Ct)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_Lct)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtSo_Ct)).EndInit();
+            this.tabCt.ResumeLayout(false);
+            this.tabPageCt.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Kh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtOng_Ba)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDien_Giai)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Nx)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_Nx)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien0)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien_Nt0)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Cp)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Cp_Nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tt_Nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_So_Luong)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel12)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel14)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel16)).EndInit();
+            this.tabPh.ResumeLayout(false);
+            this.tabpagePh_page0.ResumeLayout(false);
+            this.tabpagePh_page0.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_dvcs)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel15)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel4)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDien_Giai2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_gd)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_Gd)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel24)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_nvbh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_nvbh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel19)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDia_chi)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_Kh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel20)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel21)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel22)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel23)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel25)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel26)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel27)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel28)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel29)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel30)).EndInit();
+            this.tabpagePh_page1.ResumeLayout(false);
+            this.tabpagePh_page1.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_httt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_tt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_kh2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDia_chi2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel31)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_httt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel32)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel33)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel34)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel35)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_tt_ck)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel36)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTen_kh2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPt_tt_ck)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtOng_ba2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel37)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel38)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_tt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel39)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_tt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_So_Thue2)).EndInit();
+            this.tabpagePh_page2.ResumeLayout(false);
+            this.tabpagePh_page2.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel40)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_Nh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtThoi_gian_ch)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel41)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel42)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_de_nghi_nh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_kho)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel43)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel44)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNgay_hua_nh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_htvc)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel45)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtOng_ba3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel46)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel47)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDia_chi3)).EndInit();
+            this.tabpagePh_page3.ResumeLayout(false);
+            this.tabpagePh_page3.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtghi_chu_ncc)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel7)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_tien_mua_nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_tien_mua)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel6)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_ck)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_ck_nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_thue)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_thue_nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel5)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblT_Tien)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Tien_Nt)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtMa_bang_gia)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel8)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.faLabel9)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Nk)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtT_Nk_Nt)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
 
-        public void vCaptionRefresh()
-        {
-            ApplyCurrencyVisibility();
-            BitArray m_curMenuItemEnableStateAnd = new BitArray(new bool[] { true, false, true, true, true, true, true, true, true, true, true, true, true, true, true });
-
-            voucherlib.voucherlib.vlib.curMenuItemEnableState = voucherlib.voucherlib.vlib.curMenuItemEnableState.And(m_curMenuItemEnableStateAnd);
-            voucherlib.voucherlib.vlib.frmVoucher_Refresh_Menu(voucherlib.voucherlib.vlib.curMenuItemEnableState, voucherlib.voucherlib.vlib.MenuItems, voucherlib.voucherlib.vlib.ToolBarButtons);
-
-            int i;
-            if (!voucherlib.voucherlib.CheckRights("edit"))
-            {
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Gd.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Kh.ReadOnly = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtOng_Ba.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDia_chi.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDien_Giai.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDien_Giai2.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_nvbh.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nx.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_Ct.ReadOnly = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Lct.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = (voucherlib.voucherlib.boDmct.M_Ngay_Ct == 0 && voucherlib.voucherlib.boLanguage.KeyName != "Language4") ? false : false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = (voucherlib.voucherlib.Ma_Nt == FA.Global.Options.Str("M_MA_NT0")) ? false : false ;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Enabled = false;
-                
-                ((voucher)voucherlib.voucherlib.frmVoucher).cboAction.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_bang_gia.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kh2.ReadOnly = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtOng_ba2.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDia_chi2.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_So_Thue2.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_tt.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_tt.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtPt_tt_ck.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_tt_ck.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_httt.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtOng_ba3.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDia_chi3.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_htvc.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Nh.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_de_nghi_nh.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_hua_nh.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtThoi_gian_ch.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kho.Enabled = false;
-  
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtLoai_gia.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_thue.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_gv.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_ck.Enabled = false;
-
-                for (i = 0; i < voucherlib.voucherlib.ListGridDetails.Length; i++)
-                {
-                    voucherlib.voucherlib.ListGridDetails[i].AllowAddNew = false;
-                    voucherlib.voucherlib.ListGridDetails[i].AllowEditing = false;
-                    voucherlib.voucherlib.ListGridDetails[i].AllowDelete = false;
-                }
-
-                }
-            else
-            {
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Gd.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Kh.ReadOnly = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtOng_Ba.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDia_chi.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDien_Giai.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDien_Giai2.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_nvbh.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nx.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_Ct.ReadOnly = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Lct.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = (voucherlib.voucherlib.boDmct.M_Ngay_Ct == 0 && voucherlib.voucherlib.boLanguage.KeyName != "Language4") ? true : true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = (voucherlib.voucherlib.Ma_Nt == FA.Global.Options.Str("M_MA_NT0")) ? false : true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Enabled = true;
-
-                ((voucher)voucherlib.voucherlib.frmVoucher).cboAction.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_bang_gia.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kh2.ReadOnly = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtOng_ba2.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDia_chi2.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_So_Thue2.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_tt.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_tt.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtPt_tt_ck.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_tt_ck.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_httt.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtOng_ba3.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtDia_chi3.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_htvc.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Nh.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_de_nghi_nh.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_hua_nh.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtThoi_gian_ch.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_kho.Enabled = true;
-                
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtLoai_gia.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_thue.Enabled = true;
-                if (static_cach_tinh_ck != 0)
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_ck.Enabled = false;
-                else
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_ck.Enabled = true;
-                if (static_cach_tinh_gv != 0)
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_gv.Enabled = false;
-                else
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_gv.Enabled = true;
-
-                for (i = 0; i < voucherlib.voucherlib.ListGridDetails.Length; i++)
-                {
-                    voucherlib.voucherlib.ListGridDetails[i].AllowAddNew = true;
-                    voucherlib.voucherlib.ListGridDetails[i].AllowEditing = true;
-                    voucherlib.voucherlib.ListGridDetails[i].AllowDelete = true;
-                }
-                Ma_Gd_Refresh();
-            }
-
-            SetCheckBoxDataBinding();
-            InitDataMap();
-            Hide_Col_Yn();
-        }
-
-        private void SetCheckBoxDataBinding()
-        {
-            try
-            {
-
-                if (Get_Int(voucherlib.voucherlib.drvPh["loai_gia"]) == 1)
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtLoai_gia.Checked = true;
-                else
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtLoai_gia.Checked = false;
-
-                if (Get_Int(voucherlib.voucherlib.drvPh["cach_tinh_ck"]) == 1)
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_ck.Checked = true;
-                else
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_ck.Checked = false;
-
-                if (Get_Int(voucherlib.voucherlib.drvPh["cach_tinh_gv"]) == 1)
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_gv.Checked = true;
-                else
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_gv.Checked = false;
-
-                if (Get_Int(voucherlib.voucherlib.drvPh["cach_tinh_thue"]) == 1)
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_thue.Checked = true;
-                else
-                    ((voucher)voucherlib.voucherlib.frmVoucher).txtCach_tinh_thue.Checked = false;
-            }
-            catch
-            {
-
-            }
-        }
-        public static void InitDataMap()
-        {
-            DataTable dt2 = new DataTable();
-            dt2.TableName = "madvtck4";
-            dt2.Columns.Add("id", typeof(String));
-            dt2.Columns.Add("name", typeof(String));
-            DataRow dr2 = dt2.NewRow();
-            dr2["id"] = "2";
-            dr2["name"] = "2-Sau ck";
-            dt2.Rows.Add(dr2);
-            initgridcombo(voucherlib.voucherlib.ListGridDetails[0], "dvt_ck4", dt2);
-
-            DataTable dt3 = new DataTable();
-            dt3.TableName = "madvtck5";
-            dt3.Columns.Add("id", typeof(String));
-            dt3.Columns.Add("name", typeof(String));
-            DataRow dr3 = dt3.NewRow();
-            dr3["id"] = "3";
-            dr3["name"] = "3-Sau ck4";
-            dt3.Rows.Add(dr3);
-            initgridcombo(voucherlib.voucherlib.ListGridDetails[0], "dvt_ck5", dt3);
-        }
-        public static void InitDataMap2()
-        {
-            DataTable dt2 = new DataTable();
-            dt2.TableName = "madvtck";
-            dt2.Columns.Add("id", typeof(String));
-            dt2.Columns.Add("name", typeof(String));
-            DataRow dr2 = dt2.NewRow();
-            dr2["id"] = "0";
-            dr2["name"] = "0-Cố định";
-            dt2.Rows.Add(dr2);
-            dr2 = dt2.NewRow();
-            dr2["id"] = "1";
-            dr2["name"] = "1-Tiền nhập";
-            dt2.Rows.Add(dr2);
-            dr2 = dt2.NewRow();
-            dr2["id"] = "2";
-            dr2["name"] = "2-Sau ck";
-            dt2.Rows.Add(dr2);
-            dr2 = dt2.NewRow();
-            dr2["id"] = "3";
-            dr2["name"] = "3-Sau ck4";
-            dt2.Rows.Add(dr2);
-            initgridcombo(voucherlib.voucherlib.ListGridDetails[0], "dvt_ck4", dt2);
-            initgridcombo(voucherlib.voucherlib.ListGridDetails[0], "dvt_ck5", dt2);
-
-        }
-
-        private static void initgridcombo(FAGrid _grid, string _column, DataTable _dtmap)
-        {
-            dvt_ck_map = new MultiColumnDictionary(_dtmap, "id", new string[] { "name" }, 0);
-            _grid.Cols[_column].DataMap = dvt_ck_map;
         }
     }
 }
