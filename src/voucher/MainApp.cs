@@ -13,19 +13,19 @@ namespace voucher
             Public.CreateConnetion();
             Public.CreatePublic();
             voucherlib.voucherlib vlib = new voucherlib.voucherlib();
-            string _macausers = "";
-            string _phonght = "";
+            string _ma_ct = "";
+            string _stt_rec = "";
             // Argument order is voucher type first, then optional record key; with no arguments
             // both stay empty.
             if (args.Length == 2)
             {
-                _phonght  = args[1];
-                _macausers = args[0];
+                _stt_rec  = args[1];
+                _ma_ct = args[0];
             }
             else if (args.Length == 1)
             {
-                _phonght = "";
-                _macausers = args[0];
+                _stt_rec = "";
+                _ma_ct = args[0];
             }
 
             System.Windows.Forms.Application.CurrentCulture = Public.ci;
@@ -38,34 +38,32 @@ namespace voucher
                     BusinessTier boVoucher = new FA.Business.Poctpr1();
                     boVoucher.PhOrder = voucherlib.voucherlib.PhOrderDefault;
                     boVoucher.CtOrder = voucherlib.voucherlib.CtOrderDefault;
-                    #region "Múc -1111"
                     string phwhere1 = "";
                     string lstBranch = SmRightsLib.VoucherRights.GetBranchRights();
-                    if (_phonght != string.Empty)
+                    if (_stt_rec != string.Empty)
                     {
                         // With a record key, the query targets that one voucher in any branch the
                         // user has rights to; quotes in both arguments are doubled so they stay
                         // inside the SQL literals.
-                        phwhere1 = string.Format("status <> '*' AND ma_ct = '{0}' AND stt_rec = '{1}'", _macausers.Replace("'", "''"), _phonght.Replace("'", "''"));
+                        phwhere1 = string.Format("status <> '*' AND ma_ct = '{0}' AND stt_rec = '{1}'", _ma_ct.Replace("'", "''"), _stt_rec.Replace("'", "''"));
                         phwhere1 += string.Format(" AND inlist(ma_dvcs,'{0}')", lstBranch);
                     }
                     else
                     {
                         // Without a record key, only the default unit's vouchers are loaded, and a
                         // user lacking read rights sees just their own entries.
-                        phwhere1 = string.Format("status <> '*'  AND ma_ct = '{0}'", _macausers.Replace("'", "''"));
+                        phwhere1 = string.Format("status <> '*'  AND ma_ct = '{0}'", _ma_ct.Replace("'", "''"));
                         phwhere1 += string.Format(" AND ma_dvcs = '{0}'", Session.DfUnit);
                         if (!Security.CheckRights("read"))
                         {
                             phwhere1 += string.Format(" AND user_id0 = {0}", Session.CurrUserId);
                         }
                     }
-                    #endregion
 
                     voucher frmVoucher = new voucher();
                     
-                    DmCt boDmct = new DmCt(_macausers);
-                    voucherlib.voucherlib.Ma_Ct = _macausers;
+                    DmCt boDmct = new DmCt(_ma_ct);
+                    voucherlib.voucherlib.Ma_Ct = _ma_ct;
                     voucherlib.voucherlib.boDmct = boDmct;
                     voucherlib.voucherlib.boVoucher = boVoucher;
 

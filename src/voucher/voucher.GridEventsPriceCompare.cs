@@ -420,8 +420,8 @@ namespace voucher
             formMain = new frmList();
             formMain.Width = voucherlib.voucherlib.frmVoucher.Width;
             formMain.Height = voucherlib.voucherlib.frmVoucher.Height;
-            frmList.menuEventHandler = new EventHandler(Main_mnuItems_Click2);
-            frmList.toolbarButtonClickEventHandler = new ToolBarButtonClickEventHandler(Main_tbFile_ButtonClick2);
+            frmList.menuEventHandler = new EventHandler(PriceCompare_mnuItems_Click);
+            frmList.toolbarButtonClickEventHandler = new ToolBarButtonClickEventHandler(PriceCompare_tbFile_ButtonClick);
             formMain.MenuItemsTexts = Public.M_LAN == "V" ? "&Sửa giá,&Làm tươi,-,&In,-,&Thoát ra" : "&Edit price,&Refres,-,Print,-,&Exit";
             // The shortcut and picture lists are positional and must stay aligned with the six
             // menu entries, separators included.
@@ -432,11 +432,11 @@ namespace voucher
             frmList.boObject = boDetail;
             frmList.FormList = formMain;
 
-            frmList.FormList.Load += new EventHandler(FomImport_LoadPR);
+            frmList.FormList.Load += new EventHandler(FormImport_LoadPR);
             formMain.Show();
             Public.SysID = "PRTran";
         }
-        public void FomImport_LoadPR(object sender, EventArgs e)
+        public void FormImport_LoadPR(object sender, EventArgs e)
         {
             frmList.FormList.Size = new System.Drawing.Size(voucherlib.voucherlib.frmVoucher.Width, voucherlib.voucherlib.frmVoucher.Height);
             frmList.FormList.grdLookUp.Dock = DockStyle.None;
@@ -451,7 +451,7 @@ namespace voucher
             }
             frmList.dv.Sort = "stt_rec,ln";
         }
-        private void Main_mnuItems_Click2(object sender, EventArgs e)
+        private void PriceCompare_mnuItems_Click(object sender, EventArgs e)
         {
             MenuItem item = sender as MenuItem;
             // Indexes 2 and 4 are separators, so the handled cases are 0, 1, 3 and 5. The toolbar
@@ -487,7 +487,7 @@ namespace voucher
             }
         }
 
-        private void Main_tbFile_ButtonClick2(object sender, ToolBarButtonClickEventArgs e)
+        private void PriceCompare_tbFile_ButtonClick(object sender, ToolBarButtonClickEventArgs e)
         {
             ToolBarButton item = e.Button;
             switch (item.ImageIndex)

@@ -493,7 +493,7 @@ namespace voucher
             {
                 ImportDetailView[i]["tag"] = lType;
             }
-            gridLooUp1.Refresh();
+            gridLookUpCt.Refresh();
         }
 
         public static void SelectRowsCt2(string stt_rec, int lType)
@@ -508,7 +508,7 @@ namespace voucher
             {
                 dv2[i]["tag"] = lType;
             }
-            gridLooUp1.Refresh();
+            gridLookUpCt.Refresh();
         }
         private static void grdMouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {

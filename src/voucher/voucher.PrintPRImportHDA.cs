@@ -352,7 +352,7 @@ namespace voucher
       frmList.boObject = lsql;
       frmList.FormList = formMain;
       // The grids are laid out in the Load handler, after frmList has filled its dataset.
-      frmList.FormList.Load += FomImport_LoadPO1;
+      frmList.FormList.Load += FormImport_LoadPO1;
       // Show is modeless and returns at once, so SysID is restored while the list form is still
       // open.
       formMain.Show();
@@ -360,7 +360,7 @@ namespace voucher
 
       Public.SysID = p_sysid;
     }
-    public void FomImport_LoadPO1(object sender, EventArgs e)
+    public void FormImport_LoadPO1(object sender, EventArgs e)
     {
       ImportDataSet = frmList.ds;
       frmList.FormList.Size = new Size(voucherlib.voucherlib.frmVoucher.Width, voucherlib.voucherlib.frmVoucher.Height);
@@ -379,24 +379,24 @@ namespace voucher
       frmList.FormList.grdLookUp.KeyUp += new KeyEventHandler(grdKeyup);
       frmList.FormList.grdLookUp.MouseClick += new MouseEventHandler(grdMouseClick);
 
-      gridLooUp1 = new FA.Form.Control.FAGrid();
-      gridLooUp1.Location = new System.Drawing.Point(0, frmList.FormList.grdLookUp.Size.Height + 25);
-      gridLooUp1.Size = frmList.FormList.grdLookUp.Size;
-      gridLooUp1.AutoResize = false;
-      frmList.FormList.Controls.Add(gridLooUp1);
+      gridLookUpCt = new FA.Form.Control.FAGrid();
+      gridLookUpCt.Location = new System.Drawing.Point(0, frmList.FormList.grdLookUp.Size.Height + 25);
+      gridLookUpCt.Size = frmList.FormList.grdLookUp.Size;
+      gridLookUpCt.AutoResize = false;
+      frmList.FormList.Controls.Add(gridLookUpCt);
       ImportOrderTable = ImportDataSet.Tables["ctxx"];
       ImportDetailView = new DataView(ImportOrderTable);
-      gridLooUp1.SetDataBinding(ImportDetailView, null);
-      gridLooUp1.SetGridDefine("PRTranPO1CT");
-      gridLooUp1.AllowEditing = true;
+      gridLookUpCt.SetDataBinding(ImportDetailView, null);
+      gridLookUpCt.SetGridDefine("PRTranPO1CT");
+      gridLookUpCt.AllowEditing = true;
 
       // In the detail grid only the quantity and tag columns stay editable. Column 0 and the last
       // two columns are left untouched by this loop.
-      for (int i = 1; i < gridLooUp1.Cols.Count - 2; i++)
+      for (int i = 1; i < gridLookUpCt.Cols.Count - 2; i++)
       {
-        if ((string.Compare(gridLooUp1.Cols[i].Name.ToUpper(), "SO_LUONG") != 0) &&
-            (string.Compare(gridLooUp1.Cols[i].Name.ToUpper(), "TAG") != 0))
-          gridLooUp1.Cols[i].AllowEditing = false;
+        if ((string.Compare(gridLookUpCt.Cols[i].Name.ToUpper(), "SO_LUONG") != 0) &&
+            (string.Compare(gridLookUpCt.Cols[i].Name.ToUpper(), "TAG") != 0))
+          gridLookUpCt.Cols[i].AllowEditing = false;
       }
       // Moving through the header list refreshes the detail filter through cm_PositionChanged.
       frmList.FormList.cm.PositionChanged += new EventHandler(cm_PositionChanged);

@@ -28,7 +28,7 @@ namespace voucher
         public static DataSet ImportDataSet;
         public static DataTable dtImp, ImportOrderTable, dtImp2, dtImp3;
         public static DataView ImportView, ImportDetailView, dvImp2, dvImp3;
-        public static FAGrid gridLooUp1;
+        public static FAGrid gridLookUpCt;
         public static frmList formMain;
         public static MultiColumnDictionary dvt_ck_map;
 
