@@ -554,11 +554,11 @@ namespace voucher
                 _newRow["ln"] = _ln;
 
                 string _po_khsx = Public.Get_String(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(po_khsx)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ln = " + _lnct));
-                string _and_tuan = Public.Get_String(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(dau_tuan)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ln = " + _lnct));
+                string _dau_tuan = Public.Get_String(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(dau_tuan)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ln = " + _lnct));
 
                 // The lot code joins po_khsx and dau_tuan with a dash only when dau_tuan is
                 // present, e.g. "A" and "W1" give "A-W1".
-                string _loConvert = _po_khsx + (_and_tuan.Equals("") ? "" : "-") + _and_tuan;
+                string _loConvert = _po_khsx + (_dau_tuan.Equals("") ? "" : "-") + _dau_tuan;
 
 
                 // For ma_gd 1, an empty lot code falls back to the line's so_ct_po1.

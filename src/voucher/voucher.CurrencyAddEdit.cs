@@ -210,12 +210,12 @@ namespace voucher
         public bool Edit()
         {
 
-            int i = 0;
-            // PoProcess fills i as well as returning a result; the alert is shown only when i is
-            // 1. For any other value of i the edit is refused without a message.
-            if (!CheckEdit.PoProcess(curVoucherID, Ma_Ct, ref i))
+            int is_edit = 0;
+            // PoProcess fills is_edit as well as returning a result; the alert is shown only when
+            // is_edit is 1. For any other value of is_edit the edit is refused without a message.
+            if (!CheckEdit.PoProcess(curVoucherID, Ma_Ct, ref is_edit))
             {
-                if (i == 1)
+                if (is_edit == 1)
                     Msg.Alert(Message.Str("M02"));
                 return false;
             }

@@ -74,8 +74,8 @@ namespace voucher
             {
                 // Only documents and lines tagged in the selection grid are imported.
                 if (Public.Get_Int(ImportView[i]["tag"]) == 0) continue;
-                string ma_kh = Strings.Trim(Public.Get_String(ImportView[i]["stt_rec"]));
-                string ma_kh1 = Public.Get_String(ImportView[i]["ma_kh"]).Trim();
+                string stt_rec = Strings.Trim(Public.Get_String(ImportView[i]["stt_rec"]));
+                string ma_kh = Public.Get_String(ImportView[i]["ma_kh"]).Trim();
                 string ten_kh = Public.Get_String(ImportView[i]["ten_kh"]).Trim();
                 string dia_chi = Public.Get_String(ImportView[i]["dia_chi"]).Trim();
                 string ma_bp = Public.Get_String(ImportView[i]["ma_bp"]).Trim();
@@ -84,7 +84,7 @@ namespace voucher
                 string dia_chi3 = Public.Get_String(ImportView[i]["dia_chi3"]).Trim();
                 // Header party and address fields are overwritten for every tagged source
                 // document, so the last one tagged wins.
-                voucherlib.voucherlib.drvPh["ma_kh"] = ((voucherlib.voucherlib.frmVoucher as voucher).txtMa_Kh.Value = ma_kh1);
+                voucherlib.voucherlib.drvPh["ma_kh"] = ((voucherlib.voucherlib.frmVoucher as voucher).txtMa_Kh.Value = ma_kh);
                 voucherlib.voucherlib.drvPh["ten_kh"] = ((voucherlib.voucherlib.frmVoucher as voucher).txtTen_Kh.Value = ten_kh);
                 voucherlib.voucherlib.drvPh["dia_chi"] = ((voucherlib.voucherlib.frmVoucher as voucher).txtDia_chi.Value = dia_chi);
                 voucherlib.voucherlib.drvPh["ong_ba3"] = ((voucherlib.voucherlib.frmVoucher as voucher).txtOng_ba3.Value = ong_ba3);
@@ -99,7 +99,7 @@ namespace voucher
                 // ones; with no detail lines the first line number is -32768.
                 if (voucherlib.voucherlib.ListDataViews[1].Count != 0) ln = Public.Get_Int(voucherlib.voucherlib.ListDataTables[1].Compute("MAX(ln)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) + 256;
                 // The detail view is narrowed to the lines of the document being imported.
-                ImportDetailView.RowFilter = "stt_rec = '" + QuoteSql(ma_kh) + "'";
+                ImportDetailView.RowFilter = "stt_rec = '" + QuoteSql(stt_rec) + "'";
                 for (int k = 0; k < ImportDetailView.Count; k++)
                 {
                     if (Public.Get_Int(ImportDetailView[k]["tag"]) == 0) continue;
@@ -171,19 +171,19 @@ namespace voucher
                     row["ma_thue"] = ImportDetailView[k]["ma_thue"];
                     decimal thue_suat = Public.Get_Decimal(ImportDetailView[k]["thue_suat"]);
                     row["thue_suat"] = thue_suat;
-                    decimal thue_nt = 0, thue_ = 0;
+                    decimal thue_nt = 0, thue = 0;
                     // Tax uses the same percentage rule on the pre-discount amount, e.g. tien
                     // 1000000 at thue_suat 10 gives thue 100000.
                     if (tien_nt * thue_suat != 0) thue_nt = Math.Round(tien_nt * thue_suat / 100, Options.Int("M_ROUND_TIEN_NT"));
-                    if (tien * thue_suat != 0) thue_ = Math.Round(tien * thue_suat / 100, Options.Int("M_ROUND_TIEN"));
+                    if (tien * thue_suat != 0) thue = Math.Round(tien * thue_suat / 100, Options.Int("M_ROUND_TIEN"));
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                     {
                         thue_nt = Math.Round(tien_nt * thue_suat / 100, Options.Int("M_ROUND_TIEN"));
-                        thue_ = thue_nt;
+                        thue = thue_nt;
                     }
 
                     row["thue_nt"] = thue_nt;
-                    row["thue"] = thue_;
+                    row["thue"] = thue;
                     row["tk_vt"] = ImportDetailView[k]["tk_vt"];
                     // The row is fully built before this check but is only added when the quantity
                     // is non-zero, so zero-quantity source lines leave no detail line and no lot

@@ -341,14 +341,14 @@ namespace voucher
 
             // t_ck is the line discounts plus those discount-table entries. For example, 30,000 of
             // line discounts and 10,000 of table discounts gives 40,000.
-            decimal TotalWTax = (tck + t_ck_1);
-            decimal TotalWTax_nt = (tck_nt + t_ck_nt_1);
+            decimal t_ck = (tck + t_ck_1);
+            decimal t_ck_nt = (tck_nt + t_ck_nt_1);
 
             ((voucher)voucherlib.voucherlib.frmVoucher).txtT_ck.Value =
-                voucherlib.voucherlib.drvPh["t_ck"] = TotalWTax;
+                voucherlib.voucherlib.drvPh["t_ck"] = t_ck;
 
             ((voucher)voucherlib.voucherlib.frmVoucher).txtT_ck_nt.Value =
-                voucherlib.voucherlib.drvPh["t_ck_nt"] = TotalWTax_nt;
+                voucherlib.voucherlib.drvPh["t_ck_nt"] = t_ck_nt;
 
             ((voucher)voucherlib.voucherlib.frmVoucher).txtT_thue.Value =
                 voucherlib.voucherlib.drvPh["t_thue"] =
@@ -397,8 +397,8 @@ namespace voucher
             // duty plus tax minus discount, for example 1,000,000 + 20,000 + 50,000 + 100,000 −
             // 40,000 = 1,130,000. Any other value leaves duty and tax out, which gives 980,000 for
             // the same figures.
-            int le_cp = Public.Get_Int(voucherlib.voucherlib.drvPh["loai_gia"]);
-            if (le_cp == 0)
+            int loai_gia = Public.Get_Int(voucherlib.voucherlib.drvPh["loai_gia"]);
+            if (loai_gia == 0)
             {
                 ((voucher) voucherlib.voucherlib.frmVoucher).txtT_Tt.Value =
                     voucherlib.voucherlib.drvPh["t_tt"] =

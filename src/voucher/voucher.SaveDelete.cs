@@ -112,11 +112,11 @@ namespace voucher
                 // Kiểm tra số lượng phiếu nhập hàng có lớn hơn số lượng hóa đơn mua hàng hay không
                 if (drv["stt_rec_po1"].Get_String() != "")
                 {
-                    string stt_rec = drv["stt_rec_po1"].Get_String();
-                    decimal ln_po22 = drv["ln_po1"].Get_Decimal(); 
-                    decimal ln_po23 = drv["ln_po12"].Get_Decimal();
+                    string stt_rec_po1 = drv["stt_rec_po1"].Get_String();
+                    decimal ln_po1 = drv["ln_po1"].Get_Decimal(); 
+                    decimal ln_po12 = drv["ln_po12"].Get_Decimal();
               
-                    string _strSQL = "SELECT * from  check_po1('" + stt_rec + "':: character varying, " + ln_po22 + ":: integer, " + ln_po23 + ":: integer, '" + voucherlib.voucherlib.curVoucherID + "':: character varying,  2::integer  );";
+                    string _strSQL = "SELECT * from  check_po1('" + stt_rec_po1 + "':: character varying, " + ln_po1 + ":: integer, " + ln_po12 + ":: integer, '" + voucherlib.voucherlib.curVoucherID + "':: character varying,  2::integer  );";
                     Decimal _sum = Public.cn.SQLExecuteScalar(_strSQL).Get_Decimal();
 
                     if (so_luong > _sum)
@@ -132,8 +132,8 @@ namespace voucher
                     return false;
                 }
                 int vt_ton_kho = Public.cn.GetValue("dmvt", "vt_ton_kho", "ma_vt = '" + drv["ma_vt"].Get_String() + "'").Get_Int();
-                int _wait_cs = FA.Business.Poctpr1.PostPRDetailsCheck(drv);
-                if (_wait_cs == -2 && vt_ton_kho == 1)
+                int _details_check = FA.Business.Poctpr1.PostPRDetailsCheck(drv);
+                if (_details_check == -2 && vt_ton_kho == 1)
                 {
                   Msg.Alert(String.Format(Message.Str("M12"), drv["ma_vt"], drv["so_ct_po1"]));
                 }

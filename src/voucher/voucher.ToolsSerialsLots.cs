@@ -557,9 +557,9 @@ namespace voucher
                 int ln_item = Public.Get_Int(drv["ln_item"]);
                 string ma_lo = Public.Get_String(drv["ma_lo"]);
                 string ma_vi_tri = Public.Get_String(drv["ma_vi_tri"]);
-                decimal so_luong1 = Public.Get_Decimal(drv["so_luong"]);
+                decimal so_luong = Public.Get_Decimal(drv["so_luong"]);
 
-                if (stt_rec == voucherlib.voucherlib.curVoucherID && ((ma_lo == "" && ma_vi_tri == "") || so_luong1 == 0))
+                if (stt_rec == voucherlib.voucherlib.curVoucherID && ((ma_lo == "" && ma_vi_tri == "") || so_luong == 0))
                 {
                     drv.Delete();
                 }
