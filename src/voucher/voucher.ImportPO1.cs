@@ -294,8 +294,8 @@ namespace voucher
                 if (voucherlib.voucherlib.ListDataViews[3].Count != 0)
                     ln = Public.Get_Int(voucherlib.voucherlib.ListDataTables[3].Compute("MAX(ln)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) + 8;
 
-                dvImp2 = FA.Business.Poctpr1.GetDataView("SELECT * FROM ctck30 WHERE stt_rec = '" + QuoteSql(stt_rec) + "'", "ctck30");
-                for (int i = 0; i < dvImp2.Count; i++)
+                ImportDiscountView = FA.Business.Poctpr1.GetDataView("SELECT * FROM ctck30 WHERE stt_rec = '" + QuoteSql(stt_rec) + "'", "ctck30");
+                for (int i = 0; i < ImportDiscountView.Count; i++)
                 {
                     #region Nhap ctck30
 
@@ -303,16 +303,16 @@ namespace voucher
                     newRow["ma_ct"] = voucherlib.voucherlib.Ma_Ct;
                     newRow["stt_rec"] = voucherlib.voucherlib.curVoucherID;
                     newRow["ln"] = ln;
-                    string ma_ck = Public.Get_String(dvImp2[i]["ma_loai_ck"]);
+                    string ma_ck = Public.Get_String(ImportDiscountView[i]["ma_loai_ck"]);
                     newRow["ma_loai_ck"] = ma_ck;
-                    newRow["ten_loai_ck"] = dvImp2[i]["ten_loai_ck"];
-                    newRow["loai_ck"] = dvImp2[i]["loai_ck"];
-                    newRow["loai_ck2"] = dvImp2[i]["loai_ck2"];
-                    newRow["loai_ck3"] = dvImp2[i]["loai_ck3"];
-                    newRow["ma_ck"] = dvImp2[i]["ma_ck"];
+                    newRow["ten_loai_ck"] = ImportDiscountView[i]["ten_loai_ck"];
+                    newRow["loai_ck"] = ImportDiscountView[i]["loai_ck"];
+                    newRow["loai_ck2"] = ImportDiscountView[i]["loai_ck2"];
+                    newRow["loai_ck3"] = ImportDiscountView[i]["loai_ck3"];
+                    newRow["ma_ck"] = ImportDiscountView[i]["ma_ck"];
 
-                    decimal pt_ck = Public.Get_Decimal(dvImp2[i]["pt_ck"]);
-                    decimal tien_ck_nt = Public.Get_Decimal(dvImp2[i]["tien_ck_nt"]);
+                    decimal pt_ck = Public.Get_Decimal(ImportDiscountView[i]["pt_ck"]);
+                    decimal tien_ck_nt = Public.Get_Decimal(ImportDiscountView[i]["tien_ck_nt"]);
                     // A percentage discount is recomputed from the current line total. For
                     // example, 2% of 1,000,000 gives 20,000. When either the percentage or the
                     // total is 0, the fixed amount stored on the order is kept.
@@ -330,8 +330,8 @@ namespace voucher
                     newRow["pt_ck"] = pt_ck;
                     newRow["tien_ck_nt"] = tien_ck_nt;
                     newRow["tien_ck"] = tien_ck;
-                    newRow["tk_no"] = dvImp2[i]["tk_no"]; ;
-                    newRow["tk_co"] = dvImp2[i]["tk_co"]; ;
+                    newRow["tk_no"] = ImportDiscountView[i]["tk_no"]; ;
+                    newRow["tk_co"] = ImportDiscountView[i]["tk_co"]; ;
                     // Discount rows with no discount type code are not added, and they do not use
                     // up a line number.
                     if (ma_ck != "")
@@ -346,22 +346,22 @@ namespace voucher
                 if (voucherlib.voucherlib.ListDataViews[2].Count != 0)
                     ln = Public.Get_Int(voucherlib.voucherlib.ListDataTables[2].Compute("MAX(ln)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) + 8;
 
-                dvImp3 = FA.Business.Poctpr1.GetDataView("SELECT * FROM ctcp30 WHERE stt_rec = '" + QuoteSql(stt_rec) + "'", "ctcp30");
-                for (int i = 0; i < dvImp3.Count; i++)
+                ImportChargeView = FA.Business.Poctpr1.GetDataView("SELECT * FROM ctcp30 WHERE stt_rec = '" + QuoteSql(stt_rec) + "'", "ctcp30");
+                for (int i = 0; i < ImportChargeView.Count; i++)
                 {
                     System.Data.DataRow newRow = voucherlib.voucherlib.ListDataTables[2].NewRow();
                     newRow["ma_ct"] = voucherlib.voucherlib.Ma_Ct;
                     newRow["stt_rec"] = voucherlib.voucherlib.curVoucherID;
                     newRow["ln"] = ln;
-                    string ma_cp = Public.Get_String(dvImp3[i]["ma_cp"]);
+                    string ma_cp = Public.Get_String(ImportChargeView[i]["ma_cp"]);
                     newRow["ma_cp"] = ma_cp;
                     // The charge name is looked up in dmcp by the code held in ma_loai.
                     string ten_cp = Public.Get_String(Sql.GetValue(Public.cn, "dmcp", "ten_cp", "ma_loai = '" + QuoteSql(ma_cp) + "'"));
                     newRow["ten_cp"] = ten_cp;
                     decimal tien_cp = 0;
                     decimal tien_cp_nt = 0;
-                    newRow["tien_cp"] = tien_cp = Public.Get_Decimal(dvImp3[i]["tien_cp"]);
-                    newRow["tien_cp_nt"] = tien_cp_nt = Public.Get_Decimal(dvImp3[i]["tien_cp_nt"]);
+                    newRow["tien_cp"] = tien_cp = Public.Get_Decimal(ImportChargeView[i]["tien_cp"]);
+                    newRow["tien_cp_nt"] = tien_cp_nt = Public.Get_Decimal(ImportChargeView[i]["tien_cp_nt"]);
                     // In base currency, both charge amounts are set to the foreign amount rounded
                     // to base precision, and the stored base amount is ignored.
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))

@@ -250,24 +250,24 @@ namespace voucher
 
                 // Discount lines belong to the orders referenced by this source document's ct96
                 // lines.
-                dvImp2 = FA.Business.Poctpr1.GetDataView(
+                ImportDiscountView = FA.Business.Poctpr1.GetDataView(
                     "SELECT * FROM ctck30 WHERE EXISTS " +
                     "(SELECT 1 FROM ct96 WHERE ctck30.stt_rec = stt_rec_po1 AND stt_rec = '" + QuoteSql(stt_rec) + "')", "ctck30");
-                for (int k = 0; k < dvImp2.Count; k++) 
+                for (int k = 0; k < ImportDiscountView.Count; k++) 
                 {
                     DataRow dr = voucherlib.voucherlib.ListDataTables[3].NewRow();
                     dr["ma_ct"] = voucherlib.voucherlib.Ma_Ct;
                     dr["stt_rec"] = voucherlib.voucherlib.curVoucherID;
                     dr["ln"] = ln;
-                    string ma_loai_ck = FA.Global.Public.Get_String(dvImp2[k]["ma_loai_ck"]);
+                    string ma_loai_ck = FA.Global.Public.Get_String(ImportDiscountView[k]["ma_loai_ck"]);
                     dr["ma_loai_ck"] = ma_loai_ck;
-                    dr["ten_loai_ck"] = dvImp2[k]["ten_loai_ck"];
-                    dr["loai_ck"] = dvImp2[k]["loai_ck"];
-                    dr["loai_ck2"] = dvImp2[k]["loai_ck2"];
-                    dr["loai_ck3"] = dvImp2[k]["loai_ck3"];
-                    dr["ma_ck"] = dvImp2[k]["ma_ck"];
-                    decimal pt_ck = FA.Global.Public.Get_Decimal(dvImp2[k]["pt_ck"]);
-                    decimal tien_ck_nt = FA.Global.Public.Get_Decimal(dvImp2[k]["tien_ck_nt"]);
+                    dr["ten_loai_ck"] = ImportDiscountView[k]["ten_loai_ck"];
+                    dr["loai_ck"] = ImportDiscountView[k]["loai_ck"];
+                    dr["loai_ck2"] = ImportDiscountView[k]["loai_ck2"];
+                    dr["loai_ck3"] = ImportDiscountView[k]["loai_ck3"];
+                    dr["ma_ck"] = ImportDiscountView[k]["ma_ck"];
+                    decimal pt_ck = FA.Global.Public.Get_Decimal(ImportDiscountView[k]["pt_ck"]);
+                    decimal tien_ck_nt = FA.Global.Public.Get_Decimal(ImportDiscountView[k]["tien_ck_nt"]);
                     // A percentage discount is recalculated on the current total and overrides the
                     // stored amount. The stored amount is used only when the percentage or the
                     // total is zero. Example: pt_ck 2 on tong_tien_nt 1000 gives 20.
@@ -282,8 +282,8 @@ namespace voucher
                     dr["pt_ck"] = pt_ck;
                     dr["tien_ck_nt"] = tien_ck_nt;
                     dr["tien_ck"] = tien_ck;
-                    dr["tk_no"] = dvImp2[k]["tk_no"];
-                    dr["tk_co"] = dvImp2[k]["tk_co"];
+                    dr["tk_no"] = ImportDiscountView[k]["tk_no"];
+                    dr["tk_co"] = ImportDiscountView[k]["tk_co"];
                     // Discount rows with an empty type code are dropped.
                     if (ma_loai_ck != "") 
                     {
@@ -299,23 +299,23 @@ namespace voucher
                         "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) + 8;
 
                 // Cost lines are gathered the same way, from the orders referenced in ct96.
-                dvImp3 = FA.Business.Poctpr1.GetDataView(
+                ImportChargeView = FA.Business.Poctpr1.GetDataView(
                     "SELECT * FROM ctcp30 WHERE EXISTS " +
                     "(SELECT 1 FROM ct96 WHERE ctcp30.stt_rec = stt_rec_po1 AND stt_rec = '" + QuoteSql(stt_rec) + "')", "ctcp30");
-                for (int k = 0; k < dvImp3.Count; k++)
+                for (int k = 0; k < ImportChargeView.Count; k++)
                 {
                     DataRow dr = voucherlib.voucherlib.ListDataTables[2].NewRow();
                     dr["ma_ct"] = voucherlib.voucherlib.Ma_Ct;
                     dr["stt_rec"] = voucherlib.voucherlib.curVoucherID;
                     dr["ln"] = ln;
-                    string ma_cp = FA.Global.Public.Get_String(dvImp3[k]["ma_cp"]);
+                    string ma_cp = FA.Global.Public.Get_String(ImportChargeView[k]["ma_cp"]);
                     dr["ma_cp"] = ma_cp;
                     string ten_cp = FA.Global.Public.Get_String(
                         FA.Global.Sql.GetValue(FA.Global.Public.cn, "dmcp", "ten_cp", "ma_loai = '" + QuoteSql(ma_cp) + "'"));
                     dr["ten_cp"] = ten_cp;
                     decimal tien_cp = 0, tien_cp_nt = 0;
-                    dr["tien_cp"] = tien_cp = FA.Global.Public.Get_Decimal(dvImp3[k]["tien_cp"]);
-                    dr["tien_cp_nt"] = tien_cp_nt = FA.Global.Public.Get_Decimal(dvImp3[k]["tien_cp_nt"]);
+                    dr["tien_cp"] = tien_cp = FA.Global.Public.Get_Decimal(ImportChargeView[k]["tien_cp"]);
+                    dr["tien_cp_nt"] = tien_cp_nt = FA.Global.Public.Get_Decimal(ImportChargeView[k]["tien_cp_nt"]);
                     if (voucherlib.voucherlib.Ma_Nt == FA.Global.Public.Get_String(FA.Global.Options.Str("M_MA_NT0")))
                     {
                         // In base currency the cost amount equals the rounded foreign amount.

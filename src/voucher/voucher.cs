@@ -27,7 +27,7 @@ namespace voucher
         public static solib.VoucherDefault Defaults;
         public static DataSet ImportDataSet;
         public static DataTable dtImp, ImportOrderTable, dtImp2, dtImp3;
-        public static DataView ImportView, ImportDetailView, dvImp2, dvImp3;
+        public static DataView ImportView, ImportDetailView, ImportDiscountView, ImportChargeView;
         public static FAGrid gridLookUpCt;
         public static frmList formMain;
         public static MultiColumnDictionary dvt_ck_map;
