@@ -132,136 +132,136 @@ namespace voucher
 
         private void cmdOk_Click(object sender, EventArgs e)
         {
-            string text = SmRightsLib.VoucherRights.GetBranchRights();
-            string text2 = string.Format("status <> '*'   AND ma_ct = '{0}'", voucherlib.voucherlib.Ma_Ct);
+            string lstBranch = SmRightsLib.VoucherRights.GetBranchRights();
+            string masterWhere = string.Format("status <> '*'   AND ma_ct = '{0}'", voucherlib.voucherlib.Ma_Ct);
 
             if (Public.Get_String(txtMa_dvcs.Value) != "")
             {
                 // Each filter control's Tag holds "Master#<clause>#" or "Detail#<clause>#"; word 2
                 // between the '#' marks is the SQL fragment with {0} (and {1} for the number
                 // range) standing for the entered value.
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_dvcs.Tag), 2, '#'), SqlText(txtMa_dvcs.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_dvcs.Tag), 2, '#'), SqlText(txtMa_dvcs.Value));
             }
             // With or without a unit entered, the search is limited to the units the user has
             // rights to, never to every unit.
-            text2 += string.Format(" AND inlist(ma_dvcs,'{0}')", text);
+            masterWhere += string.Format(" AND inlist(ma_dvcs,'{0}')", lstBranch);
             if (Public.Get_String(txtLoc_NSD.Value) == "1")
             {
                 // Filtering by user compares user_id0 to the session's user id, which goes in
                 // without quotes.
-                text2 += string.Format(" AND user_id0 = {0}", FA.Global.Session.CurrUserId);
+                masterWhere += string.Format(" AND user_id0 = {0}", FA.Global.Session.CurrUserId);
             }
 
             // "*" is the "all" item added when the combos are filled in Load; any other choice
             // adds its clause, and the transaction code goes in as a number.
             if (Public.Get_String(txtMa_gd.SelectedValue) != "*")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_gd.Tag), 2, '#'), Public.Get_Int(txtMa_gd.SelectedValue));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_gd.Tag), 2, '#'), Public.Get_Int(txtMa_gd.SelectedValue));
             }
 
             if (Public.Get_String(txtStatus.SelectedValue) != "*")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtStatus.Tag), 2, '#'), Public.Get_String(txtStatus.SelectedValue));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtStatus.Tag), 2, '#'), Public.Get_String(txtStatus.SelectedValue));
             }
 
             // The stored width of so_ct is read once and used to pad both sides of the
             // number-range filters, so "9" sorts below "10" rather than above it as in plain text
             // order.
-            int num = Public.Get_Int(Sql.GetValue(Public.cn, "columns", "length", "trim(column_name) = 'so_ct'"));
+            int soCtLength = Public.Get_Int(Sql.GetValue(Public.cn, "columns", "length", "trim(column_name) = 'so_ct'"));
             if (Public.Get_String(txtSo_ct.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct.Tag), 2, '#'), SqlText(txtSo_ct.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct.Tag), 2, '#'), SqlText(txtSo_ct.Value));
             }
             if (Public.Get_String(txtSo_Ct1.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_Ct1.Tag), 2, '#'), num, SqlText(txtSo_Ct1.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_Ct1.Tag), 2, '#'), soCtLength, SqlText(txtSo_Ct1.Value));
             }
             if (Public.Get_String(txtSo_Ct2.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_Ct2.Tag), 2, '#'), num, SqlText(txtSo_Ct2.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_Ct2.Tag), 2, '#'), soCtLength, SqlText(txtSo_Ct2.Value));
             }
             // An empty date field reads back as the empty date and adds no bound; chosen dates are
             // written in en-US form so the database reads them the same on any locale.
             if (Public.Get_DateTime(txtNgay_Ct1.Value) != Public.GetEmptyDate())
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtNgay_Ct1.Tag), 2, '#'), Public.Convert_to_en_US(txtNgay_Ct1.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtNgay_Ct1.Tag), 2, '#'), Public.Convert_to_en_US(txtNgay_Ct1.Value));
             }
             if (Public.Get_DateTime(txtNgay_ct2.Value) != Public.GetEmptyDate())
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtNgay_ct2.Tag), 2, '#'), Public.Convert_to_en_US(txtNgay_ct2.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtNgay_ct2.Tag), 2, '#'), Public.Convert_to_en_US(txtNgay_ct2.Value));
             }
             // A zero amount is taken as "no bound", so 0 can never be searched for as an exact
             // lower or upper limit.
             if (Public.Get_Decimal(txtT_Tt1.Value) != 0)
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtT_Tt1.Tag), 2, '#'), Public.Get_String(txtT_Tt1.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtT_Tt1.Tag), 2, '#'), Public.Get_String(txtT_Tt1.Value));
             }
             if (Public.Get_Decimal(txtT_Tt2.Value) != 0)
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtT_Tt2.Tag), 2, '#'), Public.Get_String(txtT_Tt2.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtT_Tt2.Tag), 2, '#'), Public.Get_String(txtT_Tt2.Value));
             }
             if (Public.Get_String(txtMa_Nt.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Nt.Tag), 2, '#'), SqlText(txtMa_Nt.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Nt.Tag), 2, '#'), SqlText(txtMa_Nt.Value));
             }
             if (Public.Get_String(txtMa_Nx.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Nx.Tag), 2, '#'), SqlText(txtMa_Nx.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Nx.Tag), 2, '#'), SqlText(txtMa_Nx.Value));
             }
             if (Public.Get_String(txtMa_Kh.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Kh.Tag), 2, '#'), SqlText(txtMa_Kh.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Kh.Tag), 2, '#'), SqlText(txtMa_Kh.Value));
             }
             if (Public.Get_String(txtMa_nvbh.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_nvbh.Tag), 2, '#'), SqlText(txtMa_nvbh.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_nvbh.Tag), 2, '#'), SqlText(txtMa_nvbh.Value));
             }
             if (Public.Get_String(txtDien_Giai.Value) != "")
             {
-                text2 += string.Format(Strings.GetWordNum(Public.Get_String(txtDien_Giai.Tag), 2, '#'), SqlText(txtDien_Giai.Value));
+                masterWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtDien_Giai.Tag), 2, '#'), SqlText(txtDien_Giai.Value));
             }
 
             // "1=1" lets every detail clause begin with " AND"; if it is still bare afterwards, no
             // detail filter was entered and the EXISTS is left out.
-            string text3 = "1=1";
+            string detailWhere = "1=1";
             if (Public.Get_String(txtMa_Vt.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Vt.Tag), 2, '#'), SqlText(txtMa_Vt.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Vt.Tag), 2, '#'), SqlText(txtMa_Vt.Value));
             }
             if (Public.Get_String(txtTk_vt.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtTk_vt.Tag), 2, '#'), SqlText(txtTk_vt.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtTk_vt.Tag), 2, '#'), SqlText(txtTk_vt.Value));
             }
             if (Public.Get_String(txtMa_lo.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_lo.Tag), 2, '#'), SqlText(txtMa_lo.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_lo.Tag), 2, '#'), SqlText(txtMa_lo.Value));
             }
             if (Public.Get_String(txtMa_Kho.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Kho.Tag), 2, '#'), SqlText(txtMa_Kho.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtMa_Kho.Tag), 2, '#'), SqlText(txtMa_Kho.Value));
             }
             if (Public.Get_String(txtSo_ct_qc1.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct_qc1.Tag), 2, '#'), SqlText(txtSo_ct_qc1.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct_qc1.Tag), 2, '#'), SqlText(txtSo_ct_qc1.Value));
             }
             if (Public.Get_String(txtSo_ct_pxc.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct_pxc.Tag), 2, '#'), SqlText(txtSo_ct_pxc.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct_pxc.Tag), 2, '#'), SqlText(txtSo_ct_pxc.Value));
             }
             if (Public.Get_String(txtSo_dh.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_dh.Tag), 2, '#'), SqlText(txtSo_dh.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_dh.Tag), 2, '#'), SqlText(txtSo_dh.Value));
             }
             if (Public.Get_String(txtSo_ct_hda.Value) != "")
             {
-                text3 += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct_hda.Tag), 2, '#'), SqlText(txtSo_ct_hda.Value));
+                detailWhere += string.Format(Strings.GetWordNum(Public.Get_String(txtSo_ct_hda.Tag), 2, '#'), SqlText(txtSo_ct_hda.Value));
             }
-            if (text3.Trim() != "1=1")
+            if (detailWhere.Trim() != "1=1")
             {
                 // Item-level filters go into a correlated EXISTS on the detail table, so a voucher
                 // matches when any one of its lines matches and appears once however many lines
                 // match.
-                text2 += string.Format(" AND exists (select 1 from {0} where stt_rec = {1}.stt_rec and {2})", voucherlib.voucherlib.boDmct.M_Ct, voucherlib.voucherlib.boDmct.M_Ph, text3);
+                masterWhere += string.Format(" AND exists (select 1 from {0} where stt_rec = {1}.stt_rec and {2})", voucherlib.voucherlib.boDmct.M_Ct, voucherlib.voucherlib.boDmct.M_Ph, detailWhere);
             }
 
             // The current master filter, paging position and detail filter are saved first so a
@@ -269,9 +269,9 @@ namespace voucher
             string phWhere = voucherlib.voucherlib.boVoucher.PhWhere;
             int first = voucherlib.voucherlib.boVoucher.First;
             string ctWhere = voucherlib.voucherlib.boVoucher.CtWhere;
-            voucherlib.voucherlib.boVoucher.PhWhere = voucherlib.voucherlib.GetPhWhere(text2);
+            voucherlib.voucherlib.boVoucher.PhWhere = voucherlib.voucherlib.GetPhWhere(masterWhere);
             voucherlib.voucherlib.boVoucher.First = -1;
-            voucherlib.voucherlib.boVoucher.CtWhere = text3;
+            voucherlib.voucherlib.boVoucher.CtWhere = detailWhere;
             DataSet dataSet = voucherlib.voucherlib.boVoucher.ReadData();
             // With no matches the three saved values are restored and the loaded DataSet is thrown
             // away; dsVoucher and the bindings are only replaced when at least one record came
@@ -313,17 +313,17 @@ namespace voucher
             // Starts from the session's default unit, so the unit filter is set unless the user
             // clears it.
             txtMa_dvcs.Value = FA.Global.Session.DfUnit;
-            string text = SmRightsLib.VoucherRights.GetBranchRights();
-            string wHERE_CO = string.Format("inlist(ma_dvcs,'{0}')", text);
-            LookUpLib lookUpLib = new LookUpLib(txtMa_dvcs, lblTen_dvcs, false, true, wHERE_CO, "dmdvcs");
-            LookUpLib lookUpLib2 = new LookUpLib(txtMa_Nt, null, false, true, "dmnt");
-            LookUpLib lookUpLib3 = new LookUpLib(txtMa_Kh, null, false, true, "dmkh");
-            LookUpLib lookUpLib4 = new LookUpLib(txtMa_Nx, null, false, true, "dmtk");
-            LookUpLib lookUpLib5 = new LookUpLib(txtMa_Vt, null, false, true, "dmvt");
-            LookUpLib lookUpLib6 = new LookUpLib(txtTk_vt, null, false, true, "dmtk");
-            LookUpLib lookUpLib7 = new LookUpLib(txtMa_lo, null, false, true, "dmlo");
-            LookUpLib lookUpLib8 = new LookUpLib(txtMa_Kho, null, false, true, "dmkho2");
-            LookUpLib lookUpLib9 = new LookUpLib(txtMa_nvbh, null, false, true, "dmnvbh");
+            string lstBranch = SmRightsLib.VoucherRights.GetBranchRights();
+            string branchWhere = string.Format("inlist(ma_dvcs,'{0}')", lstBranch);
+            new LookUpLib(txtMa_dvcs, lblTen_dvcs, false, true, branchWhere, "dmdvcs");
+            new LookUpLib(txtMa_Nt, null, false, true, "dmnt");
+            new LookUpLib(txtMa_Kh, null, false, true, "dmkh");
+            new LookUpLib(txtMa_Nx, null, false, true, "dmtk");
+            new LookUpLib(txtMa_Vt, null, false, true, "dmvt");
+            new LookUpLib(txtTk_vt, null, false, true, "dmtk");
+            new LookUpLib(txtMa_lo, null, false, true, "dmlo");
+            new LookUpLib(txtMa_Kho, null, false, true, "dmkho2");
+            new LookUpLib(txtMa_nvbh, null, false, true, "dmnvbh");
             // The date range starts as the current month, e.g. a day in 15 Mar 2024 gives 1 Mar to
             // 31 Mar.
             txtNgay_Ct1.Value = GetFirstDayOfMonth(DateTime.Now);
@@ -368,7 +368,7 @@ namespace voucher
         {
             DateTime result = dtInput;
             result = result.AddMonths(1);
-            result = result.AddDays((double)(-(double)result.Day));
+            result = result.AddDays(-result.Day);
             return result;
         }
 
@@ -379,7 +379,7 @@ namespace voucher
         public static DateTime GetFirstDayOfMonth(DateTime dtInput)
         {
             DateTime result = dtInput;
-            result = result.AddDays((double)(-(double)result.Day + 1));
+            result = result.AddDays(-result.Day + 1);
             return result;
         }
 
@@ -1019,7 +1019,7 @@ namespace voucher
             txtMa_Nx.Size = new System.Drawing.Size(90, 20);
             txtMa_Nx.TabIndex = 10;
             txtMa_Nx.Tag = "Master# AND ma_nx LIKE '{0}%'#";
-            txtT_Tt2.FormatType = (C1.Win.C1Input.FormatTypeEnum)2;
+            txtT_Tt2.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
             txtT_Tt2.Location = new System.Drawing.Point(219, 110);
             txtT_Tt2.Name = "txtT_Tt2";
             txtT_Tt2.OldValue = null;
@@ -1028,7 +1028,7 @@ namespace voucher
             txtT_Tt2.Tag = "Master# AND t_tt<={0}#";
             txtT_Tt2.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             txtT_Tt2.VisibleButtons = C1.Win.C1Input.DropDownControlButtonFlags.None;
-            txtT_Tt1.FormatType = (C1.Win.C1Input.FormatTypeEnum)2;
+            txtT_Tt1.FormatType = C1.Win.C1Input.FormatTypeEnum.NumericEditFixedPoint;
             txtT_Tt1.Location = new System.Drawing.Point(123, 110);
             txtT_Tt1.Name = "txtT_Tt1";
             txtT_Tt1.OldValue = null;
