@@ -22,19 +22,19 @@ namespace voucher
                 // replaces earlier content rather than adding to it. Each view is cleared in its
                 // own try block with an empty catch, so an error in one view is ignored and the
                 // other two are still cleared.
-                foreach (System.Data.DataRowView drv in (System.Collections.IList)voucherlib.voucherlib.ListDataViews[1])
+                foreach (System.Data.DataRowView drv in voucherlib.voucherlib.ListDataViews[1])
                     drv.Delete();
             }
             catch { }
             try
             {
-                foreach (System.Data.DataRowView drv in (System.Collections.IList)voucherlib.voucherlib.ListDataViews[2])
+                foreach (System.Data.DataRowView drv in voucherlib.voucherlib.ListDataViews[2])
                     drv.Delete();
             }
             catch { }
             try
             {
-                foreach (System.Data.DataRowView drv in (System.Collections.IList)voucherlib.voucherlib.ListDataViews[3])
+                foreach (System.Data.DataRowView drv in voucherlib.voucherlib.ListDataViews[3])
                     drv.Delete();
             }
             catch { }
@@ -178,19 +178,19 @@ namespace voucher
                     decimal so_luong = Public.Get_Decimal(ImportDetailView[i]["so_luong"]);
                     // Quantities are rounded to M_ROUND_SL decimals. For example, 2.345 with 2
                     // decimals gives 2.35 if Math.Round rounds halves up.
-                    newRow["so_luong"] = FA.Global.Math.Round(so_luong, Public.Get_Int(Options.Int("M_ROUND_SL")));
-                    newRow["so_luong1"] = FA.Global.Math.Round(so_luong * he_so, Public.Get_Int(Options.Int("M_ROUND_SL")));
+                    newRow["so_luong"] = FA.Global.Math.Round(so_luong, Options.Int("M_ROUND_SL"));
+                    newRow["so_luong1"] = FA.Global.Math.Round(so_luong * he_so, Options.Int("M_ROUND_SL"));
 
                     decimal gia_nt = Public.Get_Decimal(ImportDetailView[i]["gia_nt"]);
                     newRow["gia_mua_nt"] = gia_nt;
-                    decimal tien_mua_nt = FA.Global.Math.Round(so_luong * gia_nt, Public.Get_Int(Options.Int("M_ROUND_TIEN_NT")));
+                    decimal tien_mua_nt = FA.Global.Math.Round(so_luong * gia_nt, Options.Int("M_ROUND_TIEN_NT"));
                     newRow["tien_mua_nt"] = tien_mua_nt;
 
                     // The base-currency price is the foreign price times the rate. For example,
                     // 2.5 × 23000 = 57500, rounded to M_ROUND_GIA decimals.
-                    decimal gia_mua = FA.Global.Math.Round(gia_nt * voucherlib.voucherlib.Ty_Gia, Public.Get_Int(Options.Int("M_ROUND_GIA")));
+                    decimal gia_mua = FA.Global.Math.Round(gia_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_GIA"));
                     newRow["gia_mua"] = gia_mua;
-                    decimal tien_mua = FA.Global.Math.Round(tien_mua_nt * voucherlib.voucherlib.Ty_Gia, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                    decimal tien_mua = FA.Global.Math.Round(tien_mua_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_TIEN"));
                     newRow["tien_mua"] = tien_mua;
 
                     //Tinh thue nk
@@ -204,9 +204,9 @@ namespace voucher
                     newRow["thue_suat_nk"] = thue_suat_nk;
                     // Import duty is a percentage of the foreign amount. For example, 1000 × 5 /
                     // 100 = 50, then 50 × rate gives the base-currency duty.
-                    decimal nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Public.Get_Int(Options.Int("M_ROUND_TIEN_NT")));
+                    decimal nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Options.Int("M_ROUND_TIEN_NT"));
                     newRow["nk_nt"] = nk_nt;
-                    decimal nk = FA.Global.Math.Round(nk_nt * voucherlib.voucherlib.Ty_Gia, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                    decimal nk = FA.Global.Math.Round(nk_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_TIEN"));
                     newRow["nk"] = nk;
 
                     // When the order is already in base currency, the foreign and base amounts are
@@ -215,9 +215,9 @@ namespace voucher
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                     {
                         newRow["gia_mua"] = gia_mua = gia_nt;
-                        newRow["tien_mua_nt"] = tien_mua_nt = FA.Global.Math.Round(gia_nt * so_luong, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                        newRow["tien_mua_nt"] = tien_mua_nt = FA.Global.Math.Round(gia_nt * so_luong, Options.Int("M_ROUND_TIEN"));
                         newRow["tien_mua"] = tien_mua = tien_mua_nt;
-                        newRow["nk_nt"] = nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                        newRow["nk_nt"] = nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Options.Int("M_ROUND_TIEN"));
                         newRow["nk"] = nk_nt;
                     }
 
@@ -230,7 +230,7 @@ namespace voucher
                     // fields replace those read from the detail view, and the duty is worked out
                     // again. If no record is found, the duty computed above is kept and the
                     // discount and VAT columns are left unset.
-                    PO1 = FA.Business.Poctpr1.GetLnDetailFromPO1(Public.Get_String(stt_rec), Public.Get_Int(ImportDetailView[i]["ln"]));
+                    PO1 = FA.Business.Poctpr1.GetLnDetailFromPO1(stt_rec, Public.Get_Int(ImportDetailView[i]["ln"]));
                     if (PO1 != null)
                     {
                         string ma_ck = Public.Get_String(PO1["ma_ck"]);
@@ -262,12 +262,12 @@ namespace voucher
                         newRow["tk_thue_nk"] = tk_thue_nk;
                         newRow["ma_thue_nk"] = ma_thue_nk;
                         newRow["thue_suat_nk"] = thue_suat_nk;
-                        newRow["nk_nt"] = nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Public.Get_Int(Options.Int("M_ROUND_TIEN_NT")));
-                        newRow["nk"] = nk = FA.Global.Math.Round(nk_nt * voucherlib.voucherlib.Ty_Gia, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                        newRow["nk_nt"] = nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Options.Int("M_ROUND_TIEN_NT"));
+                        newRow["nk"] = nk = FA.Global.Math.Round(nk_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_TIEN"));
 
                         if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                         {
-                            newRow["nk_nt"] = nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                            newRow["nk_nt"] = nk_nt = FA.Global.Math.Round(tien_mua_nt * thue_suat_nk / 100, Options.Int("M_ROUND_TIEN"));
                             newRow["nk"] = nk_nt;
                         }
                     }
@@ -316,22 +316,22 @@ namespace voucher
                     // A percentage discount is recomputed from the current line total. For
                     // example, 2% of 1,000,000 gives 20,000. When either the percentage or the
                     // total is 0, the fixed amount stored on the order is kept.
-                    if (pt_ck * tien_mua_nt_new != 0) tien_ck_nt = FA.Global.Math.Round(pt_ck * tien_mua_nt_new / 100, Public.Get_Int(Options.Int("M_ROUND_TIEN_NT")));
+                    if (pt_ck * tien_mua_nt_new != 0) tien_ck_nt = FA.Global.Math.Round(pt_ck * tien_mua_nt_new / 100, Options.Int("M_ROUND_TIEN_NT"));
 
-                    decimal tien_ck = FA.Global.Math.Round(tien_ck_nt * voucherlib.voucherlib.Ty_Gia, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                    decimal tien_ck = FA.Global.Math.Round(tien_ck_nt * voucherlib.voucherlib.Ty_Gia, Options.Int("M_ROUND_TIEN"));
 
                     // In base currency, the recomputed discount uses base rounding, and the base
                     // and foreign amounts are kept equal.
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                     {
-                        if (pt_ck * tien_mua_nt_new != 0) tien_ck = tien_ck_nt = FA.Global.Math.Round(pt_ck * tien_mua_nt_new / 100, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                        if (pt_ck * tien_mua_nt_new != 0) tien_ck = tien_ck_nt = FA.Global.Math.Round(pt_ck * tien_mua_nt_new / 100, Options.Int("M_ROUND_TIEN"));
                     }
 
                     newRow["pt_ck"] = pt_ck;
                     newRow["tien_ck_nt"] = tien_ck_nt;
                     newRow["tien_ck"] = tien_ck;
-                    newRow["tk_no"] = ImportDiscountView[i]["tk_no"]; ;
-                    newRow["tk_co"] = ImportDiscountView[i]["tk_co"]; ;
+                    newRow["tk_no"] = ImportDiscountView[i]["tk_no"];
+                    newRow["tk_co"] = ImportDiscountView[i]["tk_co"];
                     // Discount rows with no discount type code are not added, and they do not use
                     // up a line number.
                     if (ma_ck != "")
@@ -366,7 +366,7 @@ namespace voucher
                     // to base precision, and the stored base amount is ignored.
                     if (voucherlib.voucherlib.Ma_Nt == Public.Get_String(Options.Str("M_MA_NT0")))
                     {
-                        tien_cp = tien_cp_nt = FA.Global.Math.Round(tien_cp_nt, Public.Get_Int(Options.Int("M_ROUND_TIEN")));
+                        tien_cp = tien_cp_nt = FA.Global.Math.Round(tien_cp_nt, Options.Int("M_ROUND_TIEN"));
                     }
                     newRow["tien_cp"] = tien_cp;
                     newRow["tien_cp_nt"] = tien_cp_nt;
@@ -421,7 +421,7 @@ namespace voucher
                 //Nhap tu don han
                 case 0:
                     ImportItemPO1();
-                    ((System.Windows.Forms.Form)formMain).Close();
+                    formMain.Close();
                     break;
 
                 case 1:

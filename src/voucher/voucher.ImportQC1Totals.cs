@@ -418,13 +418,13 @@ namespace voucher
                 ((voucher) voucherlib.voucherlib.frmVoucher).txtT_Tt.Value =
                     voucherlib.voucherlib.drvPh["t_tt"] =
                     Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_tien_mua"]) +
-                    Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_cp"]) +
-                    -Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_ck"]);
+                    Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_cp"]) -
+                    Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_ck"]);
                 ((voucher) voucherlib.voucherlib.frmVoucher).txtT_Tt_Nt.Value =
                     voucherlib.voucherlib.drvPh["t_tt_nt"] =
                     Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_tien_mua_nt"]) +
-                    Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_cp_nt"]) +
-                    -Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_ck_nt"]);
+                    Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_cp_nt"]) -
+                    Public.Get_Decimal(voucherlib.voucherlib.drvPh["t_ck_nt"]);
             }
         }
 
@@ -436,8 +436,7 @@ namespace voucher
         {
             if (voucherlib.voucherlib.frmSearch == null)
             {
-                var temp = new search {Text = SysMessage.Str("122")};
-                voucherlib.voucherlib.frmSearch = temp;
+                voucherlib.voucherlib.frmSearch = new search {Text = SysMessage.Str("122")};
                 voucherlib.voucherlib.frmSearch.StartPosition = FormStartPosition.CenterParent;
                 voucherlib.voucherlib.frmSearch.MaximizeBox = false;
                 voucherlib.voucherlib.frmSearch.MinimizeBox = false;

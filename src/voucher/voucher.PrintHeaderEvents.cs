@@ -52,7 +52,7 @@ namespace voucher
                 string Rpt_File = Public.Get_String(reportlib.dtReports.Rows[prt.cboMau_Bao_Cao.SelectedIndex]["rep_file"]);
                 Rpt_File = Public.Rpts_Path + Rpt_File + ".rpt";
 
-                reportlib frpt = new reportlib(prt, Rpt_File, dsReportData);
+                new reportlib(prt, Rpt_File, dsReportData);
                 // The header row is passed separately from the detail tables so the report can
                 // read header fields directly.
                 reportlib.drReportData = voucherlib.drvPh.Row;

@@ -54,7 +54,7 @@ namespace voucher
         string path= Public.Get_String(reportlib.dtReports.Rows[myAppPrint.cboMau_Bao_Cao.SelectedIndex]["rep_file"]);
         path = Public.Rpts_Path + path;
           path = path + ".rpt";
-        reportlib FAReport = new reportlib(myAppPrint, path, ds);
+        new reportlib(myAppPrint, path, ds);
         reportlib.drReportData = voucherlib.voucherlib.drvPh.Row;
         //==================================================
         // BUNG BIEN HOA DON MUA HANG

@@ -30,7 +30,7 @@ namespace voucher
             {
                 try
                 {
-                    ((C1FlexGridBase)voucherlib.voucherlib.ListGridDetails[j]).Select(1, 1);
+                    voucherlib.voucherlib.ListGridDetails[j].Select(1, 1);
                 }
                 catch { }
             }
@@ -54,7 +54,7 @@ namespace voucher
             {
                 string ma_vt = dr_old["ma_vt"].Get_String();
                 string ma_kho = dr_old["ma_kho"].Get_String();
-                DateTime ngay_ct = ((C1TextBox)(voucherlib.voucherlib.frmVoucher as voucher).txtNgay_Lct).Value.Get_DateTime();
+                DateTime ngay_ct = (voucherlib.voucherlib.frmVoucher as voucher).txtNgay_Lct.Value.Get_DateTime();
                 decimal sl77 = voucherlib.voucherlib.ListDataTables[1].Compute("sum(so_luong1)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ma_vt = '" + ma_vt + "' AND ma_kho = '" + ma_kho + "'").Get_Decimal();
 
                 bool is_ctlo = Public.cn.SQLExecuteScalar("select 1 from ctlo where stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ma_vt = '" + ma_vt + "'").Get_Bool();
@@ -198,7 +198,7 @@ namespace voucher
                 {
                     string ma_vt = drv["ma_vt"].Get_String();
                     string ma_kho = drv["ma_kho"].Get_String();
-                    DateTime ngay_ct = ((C1TextBox)(voucherlib.voucherlib.frmVoucher as voucher).txtNgay_Lct).Value.Get_DateTime();
+                    DateTime ngay_ct = (voucherlib.voucherlib.frmVoucher as voucher).txtNgay_Lct.Value.Get_DateTime();
                     decimal sl77 = voucherlib.voucherlib.ListDataTables[1].Compute("sum(so_luong1)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' AND ma_vt = '" + ma_vt + "' AND ma_kho = '" + ma_kho + "'").Get_Decimal();
 
                     bool is_ctlo = Public.cn.SQLExecuteScalar("select 1 from ctlo where stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' and ma_vt = '" + ma_vt + "'").Get_Bool();

@@ -277,7 +277,7 @@ namespace voucher
             MgSerial.frmDetail.M_MODE = voucherlib.voucherlib.M_MODE;
             MgSerial.frmDetail frm1 = new MgSerial.frmDetail();
             frm1.StartPosition = FormStartPosition.CenterParent;
-            frm1.Width = ((voucher)voucherlib.voucherlib.frmVoucher).Width;
+            frm1.Width = voucherlib.voucherlib.frmVoucher.Width;
             frm1.Height = voucherlib.voucherlib.frmVoucher.Height;
             frm1.ShowDialog();
 
@@ -302,7 +302,6 @@ namespace voucher
                 {
                 }
 
-                int nghi3 = 1;
                 // New serial rows are numbered from -32768 in steps of 4, so the first two kept
                 // rows get -32768 and -32764.
                 int ln_seriesno = -32768;
@@ -315,7 +314,7 @@ namespace voucher
                     drNew["stt_rec"] = voucherlib.voucherlib.curVoucherID;
                     drNew["ln_item"] = dr1["ln_item"];
                     drNew["ln"] = ln_seriesno;
-                    drNew["nxt"] = nghi3;
+                    drNew["nxt"] = 1;
                     drNew["ma_gd"] = voucherlib.voucherlib.drvPh["ma_gd"];
                     drNew["ma_dvcs"] = voucherlib.voucherlib.drvPh["ma_dvcs"];
                     drNew["ma_kh"] = voucherlib.voucherlib.drvPh["ma_kh"];
@@ -324,8 +323,7 @@ namespace voucher
                     drNew["ngay_ct"] = voucherlib.voucherlib.drvPh["ngay_ct"];
                     // Each serial row stands for exactly one unit.
                     drNew["so_luong"] = 1;
-                    string m_ma_vt = Public.Get_String(dr1["ma_vt"]);
-                    drNew["ma_vt"] = m_ma_vt;
+                    drNew["ma_vt"] = Public.Get_String(dr1["ma_vt"]);
                     drNew["dvt"] = Public.Get_String(dr1["dvt"]);
                     drNew["ma_kho"] = Public.Get_String(dr1["ma_kho"]);
                     string m_serial = Public.Get_String(dr1["so_seri_vt"]);
@@ -408,7 +406,7 @@ namespace voucher
             MgBatch.frmDetail.M_MODE = voucherlib.voucherlib.M_MODE;
             MgBatch.frmDetail frm1 = new MgBatch.frmDetail();
             frm1.StartPosition = FormStartPosition.CenterParent;
-            frm1.Width = ((voucher)voucherlib.voucherlib.frmVoucher).Width;
+            frm1.Width = voucherlib.voucherlib.frmVoucher.Width;
             frm1.Height = voucherlib.voucherlib.frmVoucher.Height;
             frm1.ShowDialog();
 
