@@ -30,15 +30,10 @@ namespace voucher
 
             foreach (DataRowView row in voucherlib.voucherlib.ListDataViews[1])
             {
-                string sttRec = Public.Get_String(row["stt_rec"]);
-                int ln = Public.Get_Int(row["ln"]);
                 decimal soLuong = Public.Get_Decimal(row["so_luong"]);
 
                 decimal tienMuaNT = Public.Get_Decimal(row["tien_mua_nt"]);
                 decimal tienMua = Public.Get_Decimal(row["tien_mua"]);
-
-                decimal giaMuaNT = Public.Get_Decimal(row["gia_mua_nt"]);
-                decimal giaMua = Public.Get_Decimal(row["gia_mua"]);
 
                 decimal giaNT0 = Public.Get_Decimal(row["gia_nt0"]);
                 decimal gia0 = Public.Get_Decimal(row["gia0"]);
@@ -387,7 +382,6 @@ namespace voucher
 
                 DataRow drdmCP = dsDmCp.Tables["dmcp"].Rows[0];
                 string loaicp = Public.Get_String(drdmCP["loai_cp"]);
-                string loaiPB = Public.Get_String(drdmCP["loai_pb"]);
 
                 if (loaicp == "1") { totalVC += tien_cp; totalVC_NT += tien_cp_nt; }
                 else if (loaicp == "2") { totalBH += tien_cp; totalBH_NT += tien_cp_nt; }

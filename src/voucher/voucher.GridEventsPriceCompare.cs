@@ -27,10 +27,7 @@ namespace voucher
             DataRowView rowData = grdDetail.Rows[e.Row].DataSource as System.Data.DataRowView;
             try
             {
-                string ma_vt = rowData["ma_vt"].Get_String(),
-                    ma_vv = rowData["ma_vv"].Get_String(),
-                    _ma_vv = rowData["ma_vv"].Get_String(),
-                    _stt_rec_qc1 = rowData["stt_rec_qc1"].Get_String(),
+                string _stt_rec_qc1 = rowData["stt_rec_qc1"].Get_String(),
                     _stt_rec_vc = rowData["stt_rec_vc"].Get_String(),
                     _stt_rec_pxc = rowData["stt_rec_pxc"].Get_String(),
                     _stt_rec_po1 = rowData["stt_rec_po1"].Get_String(),
@@ -408,12 +405,10 @@ namespace voucher
             frm.StartPosition = FormStartPosition.CenterParent;
             if (frm.ShowDialog() != DialogResult.OK) return;
 
-            string ma_dvcs = Public.Get_String(voucherlib.voucherlib.drvPh["ma_dvcs"]);
-
             Dmgiabanct boDetail = new Dmgiabanct();
             boDetail.DvSource = voucherlib.voucherlib.ListDataViews[1];
-            // Reads prices for the unit chosen in the filter (ma_dvcs_loc), not the local ma_dvcs
-            // taken from the header.
+            // Reads prices for the unit chosen in the filter (ma_dvcs_loc), not the header's
+            // ma_dvcs.
             boDetail.Ma_dvcs = ma_dvcs_loc;
             ImportDataSet = boDetail.ReadData();
 

@@ -59,8 +59,6 @@ namespace voucher
                 string ma_kh = Public.Get_String(ImportView[k]["ma_kh"]).Trim();
                 string ten_kh = Public.Get_String(ImportView[k]["ten_kh"]).Trim();
                 string dia_chi = Public.Get_String(ImportView[k]["dia_chi"]).Trim();
-                string ma_bp = Public.Get_String(ImportView[k]["ma_bp"]).Trim();
-                string ma_nvbh = Public.Get_String(ImportView[k]["ma_nvbh"]).Trim();
                 string ong_ba3 = Public.Get_String(ImportView[k]["ong_ba3"]).Trim();
                 string dia_chi3 = Public.Get_String(ImportView[k]["dia_chi3"]).Trim();
                 string ma_nt = Public.Get_String(ImportView[k]["ma_nt"]);
@@ -172,7 +170,6 @@ namespace voucher
                     // this item and unit.
                     newRow["he_so"] = he_so = (he_so == 0 ? 1 : he_so);
 
-                    string ma_kho = Public.Get_String(ImportDetailView[i]["ma_kho"]);
                     newRow["ma_lo"] = "";
 
                     decimal so_luong = Public.Get_Decimal(ImportDetailView[i]["so_luong"]);

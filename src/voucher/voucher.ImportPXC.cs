@@ -78,8 +78,6 @@ namespace voucher
                 string ma_kh = Public.Get_String(ImportView[i]["ma_kh"]).Trim();
                 string ten_kh = Public.Get_String(ImportView[i]["ten_kh"]).Trim();
                 string dia_chi = Public.Get_String(ImportView[i]["dia_chi"]).Trim();
-                string ma_bp = Public.Get_String(ImportView[i]["ma_bp"]).Trim();
-                string ma_nvbh = Public.Get_String(ImportView[i]["ma_nvbh"]).Trim();
                 string ong_ba3 = Public.Get_String(ImportView[i]["ong_ba3"]).Trim();
                 string dia_chi3 = Public.Get_String(ImportView[i]["dia_chi3"]).Trim();
                 // Header party and address fields are overwritten for every tagged source

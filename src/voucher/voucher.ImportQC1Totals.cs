@@ -44,7 +44,6 @@ namespace voucher
                 string ma_kh = Public.Get_String(ImportView[ii]["ma_kh"]).Trim();
                 string ten_kh = Public.Get_String(ImportView[ii]["ten_kh"]).Trim();
                 string dia_chi = Public.Get_String(ImportView[ii]["dia_chi"]).Trim();
-                string ma_bp = Public.Get_String(ImportView[ii]["ma_bp"]).Trim();
 
 
 

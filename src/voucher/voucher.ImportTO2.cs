@@ -64,10 +64,6 @@ namespace voucher
                     ImportView[i]["ten_kh"]).Trim();
                 string dia_chi = FA.Global.Public.Get_String(
                     ImportView[i]["dia_chi"]).Trim();
-                string ma_bp = FA.Global.Public.Get_String(
-                    ImportView[i]["ma_bp"]).Trim();
-                string ma_nvbh = FA.Global.Public.Get_String(
-                    ImportView[i]["ma_nvbh"]).Trim();
                 string ma_nt = FA.Global.Public.Get_String(ImportView[i]["ma_nt"]);
                 decimal ty_gia = FA.Global.Public.Get_Decimal(ImportView[i]["ty_gia"]);
                 DataRowView drvPo1 = FA.Business.Poctpr1.GetDataFromPO1(

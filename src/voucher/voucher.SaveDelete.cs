@@ -213,9 +213,6 @@ namespace voucher
                         foreach (DataRow dr_Ct in dtctlo.Rows)
                         {
                             var ma_lo = dr_Ct["ma_lo"].Get_String();
-                            DataView dve = new DataView(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"]);
-                            dve.RowFilter = "ma_vt = '" + dr_Ct["ma_vt"] + "' and ma_lo = '" + ma_lo + "'";
-                            DataTable dt = dve.ToTable();
                             var sl_nhap_old = Public.cn.SQLExecuteScalar("select sum(so_luong) from ctlo where ma_vt = '" + dr_Ct["ma_vt"] + "'" + "and ma_lo = '" + ma_lo + "' and stt_rec = '" + voucherlib.voucherlib.curVoucherID + "' ").Get_Decimal();
 
                             _SQLStringlo1 = "SELECT sum(ton_cuoi) FROM incdlo ('" + Public.Convert_to_en_US(ngay_ct) + "', '" + Public.Convert_to_en_US(ngay_ct) + "', 'ma_vt in (select ma_vt from dmvt where ma_vt = ' || CHR(39) || '" + dr_Ct["ma_vt"] + "' || CHR(39) || ' )', '1=1', 'ma_kho in (select ma_kho from dmkho where ma_kho = ' || CHR(39) || '" + ma_kho + "' || CHR(39) ||')', '1=1', '3', '0')  where ma_lo = '" + ma_lo + "'";

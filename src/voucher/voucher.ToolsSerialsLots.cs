@@ -530,7 +530,6 @@ namespace voucher
             dv.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
             foreach (DataRowView dr in dv)
             {
-                int ln_item = Public.Get_Int(dr["ln_item"]);
                 string stt_rec = Public.Get_String(dr["stt_rec"]);
                 string ma_vt = Public.Get_String(dr["ma_vt"]);
 
@@ -552,7 +551,6 @@ namespace voucher
             foreach (DataRowView drv in dv)
             {
                 string stt_rec = Public.Get_String(drv["stt_rec"]);
-                int ln_item = Public.Get_Int(drv["ln_item"]);
                 string ma_lo = Public.Get_String(drv["ma_lo"]);
                 string ma_vi_tri = Public.Get_String(drv["ma_vi_tri"]);
                 decimal so_luong = Public.Get_Decimal(drv["so_luong"]);
@@ -587,8 +585,6 @@ namespace voucher
                 decimal so_luong = Public.Get_Decimal(dr["so_luong"]);
                 decimal tien_mua_nt = Public.Get_Decimal(dr["tien_mua_nt"]);
                 decimal tien_mua = Public.Get_Decimal(dr["tien_mua"]);
-                decimal gia_mua_nt = Public.Get_Decimal(dr["gia_mua_nt"]);
-                decimal gia_mua = Public.Get_Decimal(dr["gia_mua"]);
                 decimal gia_nt0 = Public.Get_Decimal(dr["gia_nt0"]);
                 decimal gia0 = Public.Get_Decimal(dr["gia0"]);
                 decimal tien_nt0 = Public.Get_Decimal(dr["tien_nt0"]);
