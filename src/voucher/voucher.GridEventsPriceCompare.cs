@@ -236,10 +236,6 @@ namespace voucher
             XG_Charge.Cols["cp_khac2"].Visible =
             XG_Charge.Cols["cp_bh2"].Visible = false;
             #endregion
-            #region
-
-
-            #endregion
             // On OK, each row's cp and cp_nt become the sum of its three charges, e.g. 100 + 20 +
             // 5 = 125.
             if (frmCharge.ShowDialog(this) == DialogResult.OK)

@@ -121,8 +121,8 @@ namespace voucher
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nx.Enabled = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_Ct.ReadOnly = true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Lct.Enabled = false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = (voucherlib.voucherlib.boDmct.M_Ngay_Ct == 0 && voucherlib.voucherlib.boLanguage.KeyName != "Language4") ? false : false;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = (voucherlib.voucherlib.Ma_Nt == FA.Global.Options.Str("M_MA_NT0")) ? false : false ;
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = false;
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Enabled = false;
                 
                 ((voucher)voucherlib.voucherlib.frmVoucher).cboAction.Enabled = false;
@@ -170,7 +170,7 @@ namespace voucher
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nx.Enabled = true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtSo_Ct.ReadOnly = false;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Lct.Enabled = true;
-                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = (voucherlib.voucherlib.boDmct.M_Ngay_Ct == 0 && voucherlib.voucherlib.boLanguage.KeyName != "Language4") ? true : true;
+                ((voucher)voucherlib.voucherlib.frmVoucher).txtNgay_Ct.Enabled = true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtTy_Gia.Enabled = (voucherlib.voucherlib.Ma_Nt == FA.Global.Options.Str("M_MA_NT0")) ? false : true;
                 ((voucher)voucherlib.voucherlib.frmVoucher).txtMa_Nt.Enabled = true;
 

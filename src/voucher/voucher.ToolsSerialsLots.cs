@@ -42,8 +42,8 @@ namespace voucher
 
         #region Public functions
         /// <summary>
-        /// True when at least one quote line points back to this voucher through stt_rec_pr1 and
-        /// its quote header status is not '0'.
+        /// True when at least one quality-check line points back to this voucher through stt_rec_pr1
+        /// and its quality-check header status is not '0'.
         /// </summary>
         private bool KiemTraQC1()
         {
@@ -59,7 +59,7 @@ namespace voucher
         }
 
         /// <summary>
-        /// Same check as KiemTraQC1, against the ct67/ph67 requisition tables.
+        /// Same check as KiemTraQC1, against the ct67/ph67 supplier-return tables.
         /// </summary>
         private bool KiemTraRQ2()
         {
