@@ -20,150 +20,150 @@ namespace FA.Business
         public override DataSet ReadData()
         {
             DataSet ds = new DataSet("Poctpr1");
-            DataTable mt94, dt94;
-            DataTable gmt94, gdt94;
-            DataTable gddt94, gvtdt94, gckdt94;
+            DataTable ph77, ct77;
+            DataTable serial, lo;
+            DataTable cp30, vt, ck30;
             try
             {
                 this.Exception = null;
-                Table tbMt94 = new Table("Ph77");
-                tbMt94.Group = PhGroup;
-                tbMt94.Order = PhOrder;
-                tbMt94.Where = PhWhere;
-                tbMt94.First = First;
-                tbMt94.SetDataRelation("ten_kh", "ten_kh", "dmkh", "ma_kh", "dmkh", "ma_kh",
+                Table tablePh77 = new Table("Ph77");
+                tablePh77.Group = PhGroup;
+                tablePh77.Order = PhOrder;
+                tablePh77.Where = PhWhere;
+                tablePh77.First = First;
+                tablePh77.SetDataRelation("ten_kh", "ten_kh", "dmkh", "ma_kh", "dmkh", "ma_kh",
                                                             "Ph77", null, null, false);
-                tbMt94.SetDataRelation("ten_kh", "ten_kh2", "dmkh2", "ma_kh", "dmkh", "ma_kh2",
+                tablePh77.SetDataRelation("ten_kh", "ten_kh2", "dmkh2", "ma_kh", "dmkh", "ma_kh2",
                                                             "Ph77", null, null, false);
-                tbMt94.SetDataRelation("ten_nvbh", "ten_nvbh", "dmnvbh", "ma_nvbh", "dmnvbh", "ma_nvbh",
+                tablePh77.SetDataRelation("ten_nvbh", "ten_nvbh", "dmnvbh", "ma_nvbh", "dmnvbh", "ma_nvbh",
                                                             "Ph77", null, null, false);
-                tbMt94.SetDataRelation("ten_nx", "ten_nx", "dmnx", "ma_nx", "dmnx", "ma_nx", 
+                tablePh77.SetDataRelation("ten_nx", "ten_nx", "dmnx", "ma_nx", "dmnx", "ma_nx", 
                                                             "Ph77", null, null, false);
-                tbMt94.SetDataRelation("ten_gd", "ten_gd", "dmmagd", "ma_gd, ma_ct", "dmmagd", "ma_gd, ma_ct",
+                tablePh77.SetDataRelation("ten_gd", "ten_gd", "dmmagd", "ma_gd, ma_ct", "dmmagd", "ma_gd, ma_ct",
                                                             "Ph77", "ma_ct = '" + voucherlib.voucherlib.Ma_Ct + "'", null, true);
-                tbMt94.SetDataRelation("ten_httt", "ten_httt", "dmhttt", "ma_httt", "dmhttt", "ma_httt",
+                tablePh77.SetDataRelation("ten_httt", "ten_httt", "dmhttt", "ma_httt", "dmhttt", "ma_httt",
                                                             "Ph77", null, null, false);
-                tbMt94.SetDataRelation("ten_tt", "ten_tt", "dmtt", "ma_tt", "dmtt", "ma_tt",
+                tablePh77.SetDataRelation("ten_tt", "ten_tt", "dmtt", "ma_tt", "dmtt", "ma_tt",
                                                             "Ph77", null, null, false);
-                mt94 = tbMt94.ReadData();
-                mt94.PrimaryKey = new DataColumn[] { mt94.Columns["Stt_Rec"] };
-                Table tbDt94 = new Table("Ct77");
-                tbDt94.Group = CtGroup;
-                tbDt94.Order = CtOrder;
-                if (tbMt94.First >= 0)
+                ph77 = tablePh77.ReadData();
+                ph77.PrimaryKey = new DataColumn[] { ph77.Columns["Stt_Rec"] };
+                Table tableCt77 = new Table("Ct77");
+                tableCt77.Group = CtGroup;
+                tableCt77.Order = CtOrder;
+                if (tablePh77.First >= 0)
                 {
-                    tbDt94.Where = CtWhere = " stt_rec IN (SELECT stt_rec from Ph77 where " + 
-                                                PhWhere + " ORDER BY " + tbMt94.Order + " LIMIT " + tbMt94.First + ")";
+                    tableCt77.Where = CtWhere = " stt_rec IN (SELECT stt_rec from Ph77 where " + 
+                                                PhWhere + " ORDER BY " + tablePh77.Order + " LIMIT " + tablePh77.First + ")";
                 }
                 else
                 {
-                    tbDt94.Where = CtWhere = " stt_rec IN (SELECT stt_rec from Ph77 where " + PhWhere + " ORDER BY " + tbMt94.Order + ")";
+                    tableCt77.Where = CtWhere = " stt_rec IN (SELECT stt_rec from Ph77 where " + PhWhere + " ORDER BY " + tablePh77.Order + ")";
                 }
-                tbDt94.SetDataRelation("ten_vt, gia_ton, sua_tk_vt, weight, volume, lo_yn, part_no", "ten_vt, gia_ton, sua_tk_vt, weight, volume, lo_yn, part_no",
+                tableCt77.SetDataRelation("ten_vt, gia_ton, sua_tk_vt, weight, volume, lo_yn, part_no", "ten_vt, gia_ton, sua_tk_vt, weight, volume, lo_yn, part_no",
                                                             "dmvt", "ma_vt", "dmvt", "ma_vt",
                                                             "Ct77", null, null, false);
-                dt94 = tbDt94.ReadData();
-                dt94.PrimaryKey = new DataColumn[2] { dt94.Columns["Stt_Rec"], dt94.Columns["Ln"] };
-                Table tbGiftMt94 = new Table("Ctserial");
-                if (tbMt94.First >= 0)
+                ct77 = tableCt77.ReadData();
+                ct77.PrimaryKey = new DataColumn[2] { ct77.Columns["Stt_Rec"], ct77.Columns["Ln"] };
+                Table tableSerial = new Table("Ctserial");
+                if (tablePh77.First >= 0)
                 {
-                    tbGiftMt94.Where =  " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + " LIMIT " + tbMt94.First + ")";
+                    tableSerial.Where =  " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + " LIMIT " + tablePh77.First + ")";
 
                 }
                 else
                 {
-                    tbGiftMt94.Where = " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + ")";
+                    tableSerial.Where = " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + ")";
 
                 }
-                gmt94 = tbGiftMt94.ReadData();
-                gmt94.PrimaryKey = new DataColumn[] { gmt94.Columns["Stt_Rec"], gmt94.Columns["Ln_Item"], gmt94.Columns["Ln"] };
-                Table tbGiftDt94 = new Table("Ctlo");
-                if (tbMt94.First >= 0)
+                serial = tableSerial.ReadData();
+                serial.PrimaryKey = new DataColumn[] { serial.Columns["Stt_Rec"], serial.Columns["Ln_Item"], serial.Columns["Ln"] };
+                Table tableLo = new Table("Ctlo");
+                if (tablePh77.First >= 0)
                 {
-                    tbGiftDt94.Where =  " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere + 
-                                                " ORDER BY " + tbMt94.Order + " LIMIT " + tbMt94.First + ")";
+                    tableLo.Where =  " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere + 
+                                                " ORDER BY " + tablePh77.Order + " LIMIT " + tablePh77.First + ")";
                 }
                 else
                 {
-                    tbGiftDt94.Where = "stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + ")";
+                    tableLo.Where = "stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + ")";
                 }
-                gdt94 = tbGiftDt94.ReadData();
-                gdt94.PrimaryKey = new DataColumn[] { gdt94.Columns["Stt_Rec"], gdt94.Columns["Ln_Item"], gdt94.Columns["Ln"] };
-                Table tbGiftVtMt94 = new Table("Ctvitri");
-                if (tbMt94.First >= 0)
+                lo = tableLo.ReadData();
+                lo.PrimaryKey = new DataColumn[] { lo.Columns["Stt_Rec"], lo.Columns["Ln_Item"], lo.Columns["Ln"] };
+                Table tableVt = new Table("Ctvitri");
+                if (tablePh77.First >= 0)
                 {
-                    tbGiftVtMt94.Where = " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + " LIMIT " + tbMt94.First + ")";
-
-                }
-                else
-                {
-                    tbGiftVtMt94.Where =  "stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + ")";
-                }
-                gvtdt94 = tbGiftVtMt94.ReadData();
-                gvtdt94.PrimaryKey = new DataColumn[] { gvtdt94.Columns["Stt_Rec"], gvtdt94.Columns["Ln_Item"], gvtdt94.Columns["Ln"] };
-                Table tbGiftDtChiPhi = new Table("Ctcp30");
-                tbGiftDtChiPhi.Group = CtGroup;
-                tbGiftDtChiPhi.Order = CtOrder;
-                if (tbMt94.First >= 0)
-                {
-                    tbGiftDtChiPhi.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM Ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + " LIMIT " + tbMt94.First + ")";
+                    tableVt.Where = " stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + " LIMIT " + tablePh77.First + ")";
 
                 }
                 else
                 {
-                    tbGiftDtChiPhi.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM Ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + ")";
+                    tableVt.Where =  "stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + ")";
                 }
-                tbGiftDtChiPhi.SetDataRelation("ten_cp", "ten_cp", "dmcp", "ma_loai", "dmcp", "ma_cp",
+                vt = tableVt.ReadData();
+                vt.PrimaryKey = new DataColumn[] { vt.Columns["Stt_Rec"], vt.Columns["Ln_Item"], vt.Columns["Ln"] };
+                Table tableCp30 = new Table("Ctcp30");
+                tableCp30.Group = CtGroup;
+                tableCp30.Order = CtOrder;
+                if (tablePh77.First >= 0)
+                {
+                    tableCp30.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM Ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + " LIMIT " + tablePh77.First + ")";
+
+                }
+                else
+                {
+                    tableCp30.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM Ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + ")";
+                }
+                tableCp30.SetDataRelation("ten_cp", "ten_cp", "dmcp", "ma_loai", "dmcp", "ma_cp",
                                                         "ctcp30", null, null, false);
-                gddt94 = tbGiftDtChiPhi.ReadData();
-                gddt94.PrimaryKey = new DataColumn[2] { gddt94.Columns["Stt_Rec"], gddt94.Columns["Ln"] };
-                Table tbGiftDtChietKhau = new Table("Ctck30");
-                tbGiftDtChietKhau.Group = CtGroup;
-                tbGiftDtChietKhau.Order = CtOrder;
-                if (tbMt94.First >= 0)
+                cp30 = tableCp30.ReadData();
+                cp30.PrimaryKey = new DataColumn[2] { cp30.Columns["Stt_Rec"], cp30.Columns["Ln"] };
+                Table tableCk30 = new Table("Ctck30");
+                tableCk30.Group = CtGroup;
+                tableCk30.Order = CtOrder;
+                if (tablePh77.First >= 0)
                 {
-                    tbGiftDtChietKhau.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + " LIMIT " + tbMt94.First + ")";
+                    tableCk30.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + " LIMIT " + tablePh77.First + ")";
 
                 }
                 else
                 {
-                    tbGiftDtChietKhau.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
-                                                " ORDER BY " + tbMt94.Order + ")";
+                    tableCk30.Where = " 1 = 1 AND stt_rec IN ( SELECT stt_rec FROM ph77 WHERE " + PhWhere +
+                                                " ORDER BY " + tablePh77.Order + ")";
                 }
                 
-                gckdt94 = tbGiftDtChietKhau.ReadData();
-                gckdt94.PrimaryKey = new DataColumn[2] { gckdt94.Columns["Stt_Rec"], gckdt94.Columns["Ln"] };
-                ds.Tables.Add(dt94); ds.Tables.Add(mt94); ds.Tables.Add(gmt94); ds.Tables.Add(gdt94);
-                ds.Tables.Add(gvtdt94);
-                ds.Tables.Add(gddt94); ds.Tables.Add(gckdt94);
-                DataRelation phCtRelation = new DataRelation("Ph_Ct", mt94.Columns["stt_rec"],
-                                                                dt94.Columns["stt_rec"]);
-                DataRelation gphGmctRelation = new DataRelation("Ph_Serial", mt94.Columns["stt_rec"],
-                                                                gmt94.Columns["stt_rec"]);
-                DataRelation gphGctLoRelation = new DataRelation("Ph_Lo", mt94.Columns["stt_rec"],
-                                                                gdt94.Columns["stt_rec"]);
-                DataRelation gphGctVitriRelation = new DataRelation("Ph_Vitri", mt94.Columns["stt_rec"],
-                                                                gvtdt94.Columns["stt_rec"]);
-                DataRelation ctqtRelation = new DataRelation("Ph_Cp", mt94.Columns["stt_rec"],
-                                                                gddt94.Columns["stt_rec"]);
-                DataRelation clkQtRelation = new DataRelation("Ph_Ck", mt94.Columns["stt_rec"],
-                                                                gckdt94.Columns["stt_rec"]);
+                ck30 = tableCk30.ReadData();
+                ck30.PrimaryKey = new DataColumn[2] { ck30.Columns["Stt_Rec"], ck30.Columns["Ln"] };
+                ds.Tables.Add(ct77); ds.Tables.Add(ph77); ds.Tables.Add(serial); ds.Tables.Add(lo);
+                ds.Tables.Add(vt);
+                ds.Tables.Add(cp30); ds.Tables.Add(ck30);
+                DataRelation phCtRelation = new DataRelation("Ph_Ct", ph77.Columns["stt_rec"],
+                                                                ct77.Columns["stt_rec"]);
+                DataRelation serialRelation = new DataRelation("Ph_Serial", ph77.Columns["stt_rec"],
+                                                                serial.Columns["stt_rec"]);
+                DataRelation loRelation = new DataRelation("Ph_Lo", ph77.Columns["stt_rec"],
+                                                                lo.Columns["stt_rec"]);
+                DataRelation vitriRelation = new DataRelation("Ph_Vitri", ph77.Columns["stt_rec"],
+                                                                vt.Columns["stt_rec"]);
+                DataRelation cpRelation = new DataRelation("Ph_Cp", ph77.Columns["stt_rec"],
+                                                                cp30.Columns["stt_rec"]);
+                DataRelation ckRelation = new DataRelation("Ph_Ck", ph77.Columns["stt_rec"],
+                                                                ck30.Columns["stt_rec"]);
                 ds.Relations.Add(phCtRelation);
-                ds.Relations.Add(gphGmctRelation);
-                ds.Relations.Add(gphGctLoRelation);
-                ds.Relations.Add(gphGctVitriRelation);
-                ds.Relations.Add(ctqtRelation);
-                ds.Relations.Add(clkQtRelation);
+                ds.Relations.Add(serialRelation);
+                ds.Relations.Add(loRelation);
+                ds.Relations.Add(vitriRelation);
+                ds.Relations.Add(cpRelation);
+                ds.Relations.Add(ckRelation);
 
-                this.AffectedRecords = tbMt94.AffectedRecords;
+                this.AffectedRecords = tablePh77.AffectedRecords;
                 ds.AcceptChanges();
                 return ds;
             }
@@ -175,9 +175,9 @@ namespace FA.Business
             }
             finally
             {
-                mt94 = null; dt94 = null;
-                gmt94 = null; gdt94 = null;
-                gddt94 = null; gvtdt94 = null; gckdt94 = null;
+                ph77 = null; ct77 = null;
+                serial = null; lo = null;
+                cp30 = null; vt = null; ck30 = null;
             }
         }
 
@@ -195,45 +195,45 @@ namespace FA.Business
                         dr["date2"] = now;
                         dr["time2"] = now.ToString("HH:mm:ss");
                     }
-                    DataTable ctqt77 = dsDataSet.Tables["Ph77"].GetChanges();
-                    DataTable gctqt77 = dsDataSet.Tables["Ct77"].GetChanges();
+                    DataTable ph77 = dsDataSet.Tables["Ph77"].GetChanges();
+                    DataTable ct77 = dsDataSet.Tables["Ct77"].GetChanges();
                     DataTable cp30 = dsDataSet.Tables["ctcp30"].GetChanges();
                     DataTable serial = dsDataSet.Tables["ctserial"].GetChanges();
                     DataTable ck30 = dsDataSet.Tables["ctck30"].GetChanges();
                     DataTable lo = dsDataSet.Tables["Ctlo"].GetChanges();
                     DataTable vt = dsDataSet.Tables["ctvitri"].GetChanges();
-                    if (gctqt77 != null || ctqt77 != null || cp30 != null || ck30 != null || lo != null || vt != null || serial != null)
+                    if (ct77 != null || ph77 != null || cp30 != null || ck30 != null || lo != null || vt != null || serial != null)
                     {
-                        Table gTableCtqt77 = new Table("Ct77");
-                        Table tableCtqt77 = new Table("Ph77");
+                        Table tableCt77 = new Table("Ct77");
+                        Table tablePh77 = new Table("Ph77");
                         Table tableCp30 = new Table("Ctcp30");
                         Table tableCk30 = new Table("Ctck30");
                         Table tableSerial = new Table("Ctserial");
                         Table tableLo = new Table("Ctlo");
                         Table tableVt = new Table("Ctvitri"); 
                         bool dataChange = false;
-                        if (ctqt77 != null)
+                        if (ph77 != null)
                         {
-                            tableCtqt77.SaveData(ctqt77);
+                            tablePh77.SaveData(ph77);
                             dataChange = true;
                         }
 
                         // A header that could not be saved stops the save before its lines, the
                         // log and the posting; so do lines that could not be saved.
-                        if (tableCtqt77.Exception != null)
+                        if (tablePh77.Exception != null)
                         {
                             this.AffectedRecords = 0;
-                            throw tableCtqt77.Exception;
+                            throw tablePh77.Exception;
                         }
-                        if (gctqt77 != null)
+                        if (ct77 != null)
                         {
-                            gTableCtqt77.SaveData(gctqt77);
+                            tableCt77.SaveData(ct77);
                             dataChange = true;
                         }
-                        if (gTableCtqt77.Exception != null)
+                        if (tableCt77.Exception != null)
                         {
                             this.AffectedRecords = 0;
-                            throw gTableCtqt77.Exception;
+                            throw tableCt77.Exception;
                         }
                         if (cp30 != null)
                             tableCp30.SaveData(cp30);
@@ -253,7 +253,7 @@ namespace FA.Business
                         {
                             string sqlInsertLog = "insert into logdata values('{0}', '{1}', '{2}'::json, '{3}'::json, current_date, current_time);";
                             var sqlText = string.Format(sqlInsertLog, Environment.MachineName, Global.Session.CurrUserId, "{}",
-                                                        SqlText(Newtonsoft.Json.JsonConvert.SerializeObject(new TablePair<DataTable, DataTable>(ctqt77, gctqt77))));
+                                                        SqlText(Newtonsoft.Json.JsonConvert.SerializeObject(new TablePair<DataTable, DataTable>(ph77, ct77))));
                             Sql.SQLExecute(Global.Public.syscn, sqlText);
                         }
                         #endregion
@@ -268,14 +268,14 @@ namespace FA.Business
                         }
 
                         
-                        if (gTableCtqt77.Exception != null)
+                        if (tableCt77.Exception != null)
                         {
                             this.AffectedRecords = 0;
-                            throw gTableCtqt77.Exception;
+                            throw tableCt77.Exception;
                         }
                         else
                         {
-                            this.AffectedRecords = gTableCtqt77.AffectedRecords;
+                            this.AffectedRecords = tableCt77.AffectedRecords;
                             dsDataSet.Tables["ct77"].AcceptChanges();
                         }
                         if (tableCp30.Exception != null)
@@ -331,14 +331,14 @@ namespace FA.Business
                             dsDataSet.Tables["ctvitri"].AcceptChanges();
                         }
 
-                        if (tableCtqt77.Exception != null)
+                        if (tablePh77.Exception != null)
                         {
                             this.AffectedRecords = 0;
-                            throw tableCtqt77.Exception;
+                            throw tablePh77.Exception;
                         }
                         else
                         {
-                            this.AffectedRecords = tableCtqt77.AffectedRecords;
+                            this.AffectedRecords = tablePh77.AffectedRecords;
                             dsDataSet.Tables["Ph77"].AcceptChanges();
                         }
                     }
@@ -376,8 +376,7 @@ namespace FA.Business
             SQL = SQL + " WHERE stt_rec = '" + SqlText(pstt_rec) + "' and ln = " + pln;
             DataSet tempDs = new DataSet();
             Sql.SQLRetrieve(FA.Global.Public.cn, SQL, "ct94", ref tempDs);
-            DataTable dt1 = tempDs.Tables["ct94"];
-            DataView dv1 = new System.Data.DataView(dt1);
+            DataView dv1 = new System.Data.DataView(tempDs.Tables["ct94"]);
 
             if (dv1 != null && dv1.Count > 0) return dv1[0];
             else return null;
@@ -388,8 +387,7 @@ namespace FA.Business
             SQL = SQL + " WHERE stt_rec = '" + SqlText(pstt_rec) + "' ";
             DataSet tempDs = new DataSet();
             Sql.SQLRetrieve(FA.Global.Public.cn, SQL, "ph94", ref tempDs);
-            DataTable dt1 = tempDs.Tables["ph94"];
-            DataView dv1 = new System.Data.DataView(dt1);
+            DataView dv1 = new System.Data.DataView(tempDs.Tables["ph94"]);
 
             if (dv1 != null && dv1.Count > 0) return dv1[0];
             else return null;
@@ -405,22 +403,18 @@ namespace FA.Business
             DataView dv = new DataView(dsOrigin.Tables["vdmgiamua"]);
             for (int i = 0; i < dv.Count; i++)
             {
-                DataRowView drv = dv[i];
-
-                result = drv;
+                result = dv[i];
             }
             return result;
         }
 
         public static DataView GetDataView(string strSQL, string strTable)
         {
-            DataSet I_DA_Phh = new DataSet();
-            Sql.SQLRetrieve(FA.Global.Public.cn, strSQL, strTable, ref I_DA_Phh);
-            DataTable dtDa_Phh = I_DA_Phh.Tables[strTable];
-            System.Data.DataView dvDa_Phh = new System.Data.DataView(dtDa_Phh);
+            DataSet ds = new DataSet();
+            Sql.SQLRetrieve(FA.Global.Public.cn, strSQL, strTable, ref ds);
+            System.Data.DataView dv = new System.Data.DataView(ds.Tables[strTable]);
 
-            if (dvDa_Phh != null) return dvDa_Phh;
-            else return null;
+            return dv;
         }
 
         internal static string SqlText(string value)
