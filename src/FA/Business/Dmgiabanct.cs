@@ -44,9 +44,7 @@ namespace FA.Business
             {
                 this.Exception = null;
                 string SQL = string.Format(" SELECT * FROM sopricecompare( '{0}', '{1}') ORDER BY ln", voucherlib.voucherlib.curVoucherID, Poctpr1.SqlText(_ma_dvcs));
-                DataSet dsds = new DataSet();
                 Sql.SQLRetrieve(FA.Global.Public.cn, SQL, "phxx", ref ds);
-                DataTable dtMaster = ds.Tables["phxx"];
 
                 return ds;
             }
@@ -70,7 +68,7 @@ namespace FA.Business
                     if (dtCt != null)
                     {
                         Table tbCt = new Table("Dmgiabanct");
-                        if (dtCt != null) tbCt.SaveData(dtCt);
+                        tbCt.SaveData(dtCt);
                         if (tbCt.Exception != null)
                         {
                             this.AffectedRecords = 0;

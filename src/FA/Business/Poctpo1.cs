@@ -47,7 +47,6 @@ namespace FA.Business
                                                                     Poctpr1.SqlText(_so_dh),
                                                                     Poctpr1.SqlText(Ma_kh),
                                                                     Poctpr1.SqlText(Ma_dvcs));
-            DataSet dsdetail = new DataSet();
             Sql.SQLRetrieve(FA.Global.Public.cn, SQLdetail, "ctxx", ref ds);
             ctxx = ds.Tables["ctxx"];
             
@@ -56,12 +55,11 @@ namespace FA.Business
             SQL = string.Format(    " SELECT 0 as tag, a.*, b.ten_kh as ten_kh, b.ma_so_thue");
             SQL += string.Format(   " FROM ph94 a LEFT JOIN dmkh b ON a.ma_kh = b.ma_kh ");
             SQL += string.Format(   " WHERE a.status <> '0' and a.stt_rec IN (SELECT stt_rec FROM ({0})a)", SQLdetail);
-            DataSet dsmaster = new DataSet();
             Sql.SQLRetrieve(FA.Global.Public.cn, SQL, "phxx", ref ds);
             phxx = ds.Tables["phxx"];
         
-            DataRelation ctqtRel = new DataRelation("rPh_Ct", phxx.Columns["stt_rec"], ctxx.Columns["stt_rec"], false);
-            ds.Relations.Add(ctqtRel);
+            DataRelation phCtRelation = new DataRelation("rPh_Ct", phxx.Columns["stt_rec"], ctxx.Columns["stt_rec"], false);
+            ds.Relations.Add(phCtRelation);
 
             return ds;
         }

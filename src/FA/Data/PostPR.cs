@@ -21,9 +21,7 @@ namespace FA.Data
 
         public static bool Post()
         {
-            bool tEXECUTE;
-            tEXECUTE = Sql.SQLExecute(FA.Global.Public.cn, string.Format("SELECT postpr('{0}')", voucherlib.voucherlib.curVoucherID));
-            if (tEXECUTE == false)
+            if (!Sql.SQLExecute(FA.Global.Public.cn, string.Format("SELECT postpr('{0}')", voucherlib.voucherlib.curVoucherID)))
             {
                 DialogResult result = MessageBox.Show(FA.Global.Options.Str("M_SURE_POST"), "Save Error", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                 if (result == DialogResult.OK)

@@ -32,22 +32,22 @@ namespace FA.Form
             drvReturn = Find(Public.Get_String(value), showForm, checkValue);
         }
 
-        public LookUpLib(System.Windows.Forms.Control code, System.Windows.Forms.Control name, bool a, bool b, string table)
-            : this(code, name, a, b, "", table)
+        public LookUpLib(System.Windows.Forms.Control code, System.Windows.Forms.Control name, bool showForm, bool checkValue, string table)
+            : this(code, name, showForm, checkValue, "", table)
         {
         }
 
         /// <summary>
         /// Joins the code control: when it is left, the code is looked up and the name control
-        /// shows the row's name. An unknown code opens the picker when b (check) is set; a also
-        /// opens it for an empty code.
+        /// shows the row's name. An unknown code opens the picker when checkValue is set; showForm
+        /// also opens it for an empty code.
         /// </summary>
-        public LookUpLib(System.Windows.Forms.Control code, System.Windows.Forms.Control name, bool a, bool b, string where, string table)
+        public LookUpLib(System.Windows.Forms.Control code, System.Windows.Forms.Control name, bool showForm, bool checkValue, string where, string table)
         {
             this.where = where;
             id = table;
-            showForm = a;
-            checkValue = b;
+            this.showForm = showForm;
+            this.checkValue = checkValue;
             nameControl = name;
             code.Validated += Code_Validated;
         }

@@ -223,10 +223,10 @@ namespace voucherlib
             {
                 return;
             }
-            string ma_nt = Ma_Nt;
+            string oldMa_Nt = Ma_Nt;
             Ma_Nt = Public.Get_String(drvPh["ma_nt"]);
             Ty_Gia = Public.Get_Decimal(drvPh["ty_gia"]);
-            if (Ma_Nt != ma_nt && vlib != null && vlib.MenuItems != null)
+            if (Ma_Nt != oldMa_Nt && vlib != null && vlib.MenuItems != null)
             {
                 Refresh();
             }

@@ -7,7 +7,7 @@ namespace C1.Win.C1FlexGrid
 {
     public class MultiColumnDictionary : System.Collections.Specialized.ListDictionary
     {
-        public MultiColumnDictionary(DataTable table, string keyColumn, string[] columns, int autoKey)
+        public MultiColumnDictionary(DataTable table, string keyColumn, string[] columns, int displayColumn)
         {
             foreach (DataRow dr in table.Rows)
             {

@@ -26,7 +26,7 @@ namespace FA.Form.Control
         }
 
         // The flag (keep the column layout) is false at every caller: the columns are made anew from the source.
-        public void SetDataBinding(object dataSource, string dataMember, bool b)
+        public void SetDataBinding(object dataSource, string dataMember, bool holdFields)
         {
             DataMember = dataMember;
             DataSource = dataSource;
