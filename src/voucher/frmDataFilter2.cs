@@ -53,22 +53,22 @@ namespace voucher
 
         private void txtMa_Dvcs_Validated(object sender, EventArgs e)
         {
-            string temp = Public.Get_String(this.txtMa_dvcs.Value);
-            string tempOld = Public.Get_String(this.txtMa_dvcs.OldValue);
+            string m_ma_dvcs = Public.Get_String(this.txtMa_dvcs.Value);
+            string m_oldma_dvcs = Public.Get_String(this.txtMa_dvcs.OldValue);
             // The lookup runs when the code differs from OldValue, and also whenever the code is
             // empty.
-            if (string.Compare(temp, tempOld) != 0 || temp == string.Empty)
+            if (string.Compare(m_ma_dvcs, m_oldma_dvcs) != 0 || m_ma_dvcs == string.Empty)
             {
-                FA.Form.LookUpLib c = new FA.Form.LookUpLib(temp, true, true, "dmdvcs");
+                FA.Form.LookUpLib lk = new FA.Form.LookUpLib(m_ma_dvcs, true, true, "dmdvcs");
                 // With no returned row, the typed code and the name label stay as they were.
-                if (c.drvReturn != null)
+                if (lk.drvReturn != null)
                 {
                     // The box takes the code from the returned row, which can differ from what was
                     // typed.
-                    temp = Public.Get_String(c.drvReturn["ma_dvcs"]);
-                    string tempName = Public.Get_String(c.drvReturn["ten_dvcs"]);
-                    this.txtMa_dvcs.Value = temp;
-                    this.lblTen_dvcs.Value = tempName;
+                    m_ma_dvcs = Public.Get_String(lk.drvReturn["ma_dvcs"]);
+                    string m_ten_dvcs = Public.Get_String(lk.drvReturn["ten_dvcs"]);
+                    this.txtMa_dvcs.Value = m_ma_dvcs;
+                    this.lblTen_dvcs.Value = m_ten_dvcs;
                 }
             }          
         }

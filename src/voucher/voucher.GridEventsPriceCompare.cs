@@ -510,7 +510,7 @@ namespace voucher
         {
             bool log = false;
             string fileName = "dmgiabanedit";
-            string exe = "" + fileName.Trim() + ".exe";
+            string exe = fileName.Trim() + ".exe";
             // Double quotes are stripped so each value stays a single quoted argument. A null
             // value is passed as an empty argument.
             string _par = string.Format("\"{0}\" \"{1}\"", (pma_vt ?? "").Replace("\"", ""), (pma_bang_gia ?? "").Replace("\"", ""));

@@ -140,18 +140,18 @@ namespace voucher
                     dr["stt_rec_vc"] = ImportDetailView[k]["stt_rec"];
                     dr["ln_vc"] = ImportDetailView[k]["ln"];
                     dr["so_lenh_vc"] = ImportDetailView[k]["so_ct"];
-                    DataRow drvQ1ctDetail = FA.Global.Sql.GetRow(FA.Global.Public.cn, "ct96", 
+                    DataRow drCt96 = FA.Global.Sql.GetRow(FA.Global.Public.cn, "ct96", 
                         "stt_rec = '" + QuoteSql(ImportDetailView[k]["stt_rec"]) + "' AND ln = " + ImportDetailView[k]["ln"]);
                     // If the source line is not found in ct96, the line is skipped without adding
                     // a row.
-                    if (drvQ1ctDetail == null) continue;
-                    dr["stt_rec_dh"] = drvQ1ctDetail["stt_rec_dh"];
-                    dr["so_dh"] = drvQ1ctDetail["so_dh"];
-                    dr["ln_dh"] = drvQ1ctDetail["ln_dh"];
+                    if (drCt96 == null) continue;
+                    dr["stt_rec_dh"] = drCt96["stt_rec_dh"];
+                    dr["so_dh"] = drCt96["so_dh"];
+                    dr["ln_dh"] = drCt96["ln_dh"];
                     // The order reference is written to both the dh and po1 fields.
-                    dr["stt_rec_po1"] = drvQ1ctDetail["stt_rec_dh"];
-                    dr["so_ct_po1"] = drvQ1ctDetail["so_dh"];
-                    dr["ln_po1"] = drvQ1ctDetail["ln_dh"];
+                    dr["stt_rec_po1"] = drCt96["stt_rec_dh"];
+                    dr["so_ct_po1"] = drCt96["so_dh"];
+                    dr["ln_po1"] = drCt96["ln_dh"];
                     dr["loai_vt_xuat"] = ImportDetailView[k]["loai_vt_xuat"];
                     dr["ma_vt"] = ImportDetailView[k]["ma_vt"];
                     dr["ten_vt"] = ImportDetailView[k]["ten_vt"];
@@ -205,24 +205,24 @@ namespace voucher
                         "SELECT ln_dh FROM ct96 WHERE stt_rec = '" + QuoteSql(stt_rec) + "' AND ln = " + ImportDetailView[k]["ln"]));
                     // Discount and VAT fields come from the order line. If that line is not found,
                     // they keep their new-row defaults.
-                    DataRowView drpoitc1 = FA.Business.Poctpr1.GetLnDetailFromPO1(FA.Global.Public.Get_String(drvQ1ctDetail["stt_rec_dh"]), ln_dh);
-                    if (drpoitc1 != null)
+                    DataRowView drvCtPo1 = FA.Business.Poctpr1.GetLnDetailFromPO1(FA.Global.Public.Get_String(drCt96["stt_rec_dh"]), ln_dh);
+                    if (drvCtPo1 != null)
                     {
-                        string ma_ck = FA.Global.Public.Get_String(drpoitc1["ma_ck"]);
+                        string ma_ck = FA.Global.Public.Get_String(drvCtPo1["ma_ck"]);
                         // An empty discount code falls back to the default code.
                         dr["ma_ck"] = (ma_ck =="")? Defaults.ma_ck : ma_ck ;
-                        decimal pt_ck = FA.Global.Public.Get_Decimal(drpoitc1["pt_ck"]);
+                        decimal pt_ck = FA.Global.Public.Get_Decimal(drvCtPo1["pt_ck"]);
                         dr["pt_ck"] = pt_ck;
-                        dr["pt_ck2"] = FA.Global.Public.Get_Decimal(drpoitc1["pt_ck2"]);
-                        dr["ck_nt2"] = FA.Global.Public.Get_Decimal(drpoitc1["ck_nt2"]);
-                        dr["pt_ck3"] = FA.Global.Public.Get_Decimal(drpoitc1["pt_ck3"]);
-                        dr["ck_nt3"] = FA.Global.Public.Get_Decimal(drpoitc1["ck_nt3"]);
-                        dr["dvt_ck4"] = FA.Global.Public.Get_Decimal(drpoitc1["dvt_ck4"]);
-                        dr["pt_ck4"] = FA.Global.Public.Get_Decimal(drpoitc1["pt_ck4"]);
-                        dr["dvt_ck5"] = FA.Global.Public.Get_Decimal(drpoitc1["dvt_ck5"]);
-                        dr["pt_ck5"] = FA.Global.Public.Get_Decimal(drpoitc1["pt_ck5"]);
-                        dr["ma_thue"] = drpoitc1["ma_thue"];
-                        decimal thue_suat = FA.Global.Public.Get_Decimal(drpoitc1["thue_suat"]);
+                        dr["pt_ck2"] = FA.Global.Public.Get_Decimal(drvCtPo1["pt_ck2"]);
+                        dr["ck_nt2"] = FA.Global.Public.Get_Decimal(drvCtPo1["ck_nt2"]);
+                        dr["pt_ck3"] = FA.Global.Public.Get_Decimal(drvCtPo1["pt_ck3"]);
+                        dr["ck_nt3"] = FA.Global.Public.Get_Decimal(drvCtPo1["ck_nt3"]);
+                        dr["dvt_ck4"] = FA.Global.Public.Get_Decimal(drvCtPo1["dvt_ck4"]);
+                        dr["pt_ck4"] = FA.Global.Public.Get_Decimal(drvCtPo1["pt_ck4"]);
+                        dr["dvt_ck5"] = FA.Global.Public.Get_Decimal(drvCtPo1["dvt_ck5"]);
+                        dr["pt_ck5"] = FA.Global.Public.Get_Decimal(drvCtPo1["pt_ck5"]);
+                        dr["ma_thue"] = drvCtPo1["ma_thue"];
+                        decimal thue_suat = FA.Global.Public.Get_Decimal(drvCtPo1["thue_suat"]);
                         dr["thue_suat"] = thue_suat;
                     }
                     dr["tk_vt"] = ImportDetailView[k]["tk_vt"];
