@@ -540,7 +540,7 @@ namespace voucher
             {
                 // The first lot row gets -32768. Later rows take the highest ln plus 8. A maximum
                 // that is missing or exactly 0 also restarts at -32768.
-                int _ln = -32768;
+                int _ln = Int16.MinValue;
                 if (Public.Get_Int(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Compute("MAX(ln)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) != 0)
                     _ln = Public.Get_Int(voucherlib.voucherlib.dsVoucher.Tables["Ctlo"].Compute("MAX(ln)", "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'")) + 8;
                 DataRow _newRow = voucherlib.voucherlib.ListDataTables[4].NewRow();

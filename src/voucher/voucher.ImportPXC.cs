@@ -69,7 +69,7 @@ namespace voucher
                 foreach (DataRowView drv in voucherlib.voucherlib.ListDataViews[1]) drv.Delete();
             }
             catch { }
-            Int32 ln = -32768;
+            Int32 ln = Int16.MinValue;
             for (int i = 0; i < ImportView.Count; i++)
             {
                 // Only documents and lines tagged in the selection grid are imported.

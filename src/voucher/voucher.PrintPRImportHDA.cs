@@ -181,7 +181,7 @@ namespace voucher
       importing = true;
       // If no lines remain, numbering starts at -32768. Otherwise it starts 8 above the current
       // highest ln; for example, a maximum of 20 gives 28, 32, 36 in steps of 4.
-      int lnNew = -32768;
+      int lnNew = Int16.MinValue;
       for (int i = 0; i < ImportView.Count; i++)
       {
         // A tag of 0 means the row was not ticked, so it is skipped. The same rule applies to the

@@ -304,7 +304,7 @@ namespace voucher
 
                 // New serial rows are numbered from -32768 in steps of 4, so the first two kept
                 // rows get -32768 and -32764.
-                int ln_seriesno = -32768;
+                int ln_seriesno = Int16.MinValue;
 
                 dvGrandCt.RowFilter = "stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'";
                 DataRow[] drc = dvGrandCt.Table.Select("stt_rec = '" + voucherlib.voucherlib.curVoucherID + "'");
@@ -436,7 +436,7 @@ namespace voucher
                 }
 
                 // Convert View Cthd -> Ctlo
-                int ln_lo = -32768;
+                int ln_lo = Int16.MinValue;
 
                 // Rows are taken from the dialog's batch table itself, not through dvGrandCt, so
                 // any filter on that view does not limit them. Line numbers start at -32768 and

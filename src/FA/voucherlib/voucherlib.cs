@@ -207,7 +207,7 @@ namespace voucherlib
             DataTable t = (DataTable)sender;
             string filter = "stt_rec = '" + curVoucherID.Replace("'", "''") + "'";
             e.Row["stt_rec"] = curVoucherID;
-            e.Row["ln"] = t.Select(filter).Length == 0 ? -32768 : Public.Get_Int(t.Compute("MAX(ln)", filter)) + 8;
+            e.Row["ln"] = t.Select(filter).Length == 0 ? Int16.MinValue : Public.Get_Int(t.Compute("MAX(ln)", filter)) + 8;
             if (t.Columns.Contains("ma_ct"))
             {
                 e.Row["ma_ct"] = Ma_Ct;
